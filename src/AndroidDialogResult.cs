@@ -1,0 +1,14 @@
+/*
+ * Dialog outcomes on Android, coded 0 to 5, with YES as 0.
+ */
+using UnityEngine;
+
+
+public enum AndroidDialogResult {
+	YES = 0,
+	NO =  1,
+	RATED =  2,
+	REMIND =  3,
+	DECLINED = 4,
+	CLOSED = 5
+}

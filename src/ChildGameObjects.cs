@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ChildGameObjects : MonoBehaviour {
+
+	public GameObject[] childOb;
+
+	void Start () {
+
+	}
+}

@@ -1,0 +1,10 @@
+/*
+ * Request states with implicit values: Pending is 0 and Deleted is 1.
+ */
+using UnityEngine;
+
+public enum FBAppRequestState
+{
+	Pending,
+	Deleted
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Turns a NervMemberModel into an IAbility.
+/// </summary>
+public interface IMemberAbilityType
+{
+    IAbility ToAbility(NervMemberModel memberModel);
+}

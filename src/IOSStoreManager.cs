@@ -1,0 +1,5 @@
+using UnityEngine;
+using UniRx;
+
+public class IOSStoreManager : MonoBehaviour {
+}

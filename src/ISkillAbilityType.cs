@@ -1,0 +1,7 @@
+/// <summary>
+/// Turns a SkillModel into an IAbility for a skill type.
+/// </summary>
+public interface ISkillAbilityType
+{
+    IAbility ToAbility(SkillModel skillModel);
+}

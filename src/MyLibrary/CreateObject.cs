@@ -1,0 +1,12 @@
+using SmoothMoves;
+using UnityEngine;
+
+namespace MyLibrary
+{
+	/// <summary>
+	/// Holds no members.
+	/// </summary>
+	public class CreateObject
+	{
+	}
+}

@@ -1,0 +1,28 @@
+/*
+ * Event data for interstitial ads. Each type carries the ad's SpotId plus one of the load status
+ * code, the show result or the click type, so a single handler can tell spots apart.
+ */
+using System;
+using UnityEngine;
+using NendUnityPlugin.Common;
+
+namespace NendUnityPlugin.AD
+{
+    public class NendAdInterstitialLoadEventArgs : EventArgs
+    {
+        public NendAdInterstitialStatusCode StatusCode{ get; set; }
+        public string SpotId{ get; set; }
+    }
+
+    public class NendAdInterstitialShowEventArgs : EventArgs
+    {
+        public NendAdInterstitialShowResult ShowResult{ get; set; }
+        public string SpotId{ get;set; }
+    }
+
+    public class NendAdInterstitialClickEventArgs : EventArgs
+    {
+        public NendAdInterstitialClickType ClickType{ get; set; }
+        public string SpotId{ get; set; }
+    }
+}
