@@ -1,0 +1,121 @@
+// Stand-in for the Unity engine: coroutines and the yield instructions they wait on.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class YieldInstruction { }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        readonly MonoBehaviour owner;
+        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal readonly IEnumerator routine;
+        internal string methodName;
+        internal bool finished;
+        object waitingOn;
+        float resumeAt;
+        bool resumeAtRealtime;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            this.owner = owner;
+            this.routine = routine;
+            stack.Push(routine);
+        }
+
+        internal bool waitsForEndOfFrame { get { return waitingOn is WaitForEndOfFrame; } }
+
+        internal void Stop()
+        {
+            finished = true;
+            owner.coroutines.Remove(this);
+        }
+
+        internal bool Ready()
+        {
+            switch (waitingOn)
+            {
+                case null: return true;
+                case WaitForSeconds _: return Time.time >= resumeAt;
+                case WaitForSecondsRealtime _: return Time.realtimeSinceStartup >= resumeAt;
+                case Coroutine c: return c.finished;
+                case CustomYieldInstruction custom: return !custom.keepWaiting;
+                case AsyncOperation op: return op.isDone;
+                default: return true;
+            }
+        }
+
+        // Runs the coroutine until its next yield; returns false once it has finished.
+        internal void MoveNext()
+        {
+            while (!finished)
+            {
+                var top = stack.Peek();
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception e) { Debug.LogException(e); Stop(); return; }
+                if (!more)
+                {
+                    stack.Pop();
+                    if (stack.Count == 0) { Stop(); return; }
+                    continue;
+                }
+                var current = top.Current;
+                if (current is IEnumerator nested) { stack.Push(nested); continue; }
+                waitingOn = current;
+                if (current is WaitForSeconds w) { resumeAt = Time.time + w.seconds; }
+                if (current is WaitForSecondsRealtime r) { resumeAt = Time.realtimeSinceStartup + r.waitTime; resumeAtRealtime = true; }
+                return;
+            }
+        }
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current { get { return null; } }
+        public bool MoveNext() { return keepWaiting; }
+        public virtual void Reset() { }
+    }
+
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        public float waitTime { get; set; }
+        readonly float until;
+        public WaitForSecondsRealtime(float time) { waitTime = time; until = Time.realtimeSinceStartup + time; }
+        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
+    }
+
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting { get { return !predicate(); } }
+    }
+
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        readonly Func<bool> predicate;
+        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting { get { return predicate(); } }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        public virtual bool isDone { get; internal set; } = true;
+        public virtual float progress { get { return isDone ? 1f : 0f; } }
+        public int priority { get; set; }
+        public bool allowSceneActivation { get; set; } = true;
+    }
+}
