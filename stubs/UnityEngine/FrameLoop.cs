@@ -21,8 +21,10 @@ namespace UnityEngine
         public static event Action Updated;
         public static event Action LateUpdated;
         public static event Action EndOfFrame;
-        // Called each OnGUI pass with the behaviours that draw (for the host's IMGUI recording).
+        // Before each OnGUI pass.
         public static event Action GuiPassStarting;
+        // When Reset starts: libraries that keep their own queues on the loop drop them.
+        public static event Action Resetting;
 
         internal static void Register(GameObject go) { gameObjects.Add(go); }
         internal static void Unregister(GameObject go) { gameObjects.Remove(go); }
@@ -123,11 +125,11 @@ namespace UnityEngine
         // Back to a new engine: no objects, time zero (tests start each case here).
         public static void Reset()
         {
+            Guard(Resetting);
             DestroyScene(true);
             gameObjects.Clear();
             toDestroy.Clear();
             timers.Clear();
-            Updated = null; LateUpdated = null; EndOfFrame = null; GuiPassStarting = null;
             Lifecycle.Clear();
             Time.Reset();
             Input.Clear();
