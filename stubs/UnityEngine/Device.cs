@@ -1,0 +1,59 @@
+// Stand-in for the Unity engine: the device's Java bridge (AndroidJavaClass/Object) and the
+// platform's Social API. There is no device and no sign-in service: Java calls log and give
+// defaults; the local user never signs in, and reports fail.
+using System;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        protected readonly string className;
+        public AndroidJavaObject(string className, params object[] args) { this.className = className; Debug.Log("AndroidJavaObject " + className); }
+        public void Call(string methodName, params object[] args) { Debug.Log(className + "." + methodName); }
+        public T Call<T>(string methodName, params object[] args) { Debug.Log(className + "." + methodName); return default(T); }
+        public void CallStatic(string methodName, params object[] args) { Debug.Log(className + "." + methodName); }
+        public T CallStatic<T>(string methodName, params object[] args) { Debug.Log(className + "." + methodName); return default(T); }
+        public T Get<T>(string fieldName) { return default(T); }
+        public T GetStatic<T>(string fieldName) { return default(T); }
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+
+    public static class Social
+    {
+        public static SocialPlatforms.ILocalUser localUser { get; } = new SocialPlatforms.LocalUser();
+        public static void ShowAchievementsUI() { Debug.Log("Social.ShowAchievementsUI"); }
+        public static void ShowLeaderboardUI() { Debug.Log("Social.ShowLeaderboardUI"); }
+        public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Debug.Log("Social.ReportProgress " + achievementID); callback?.Invoke(false); }
+        public static void ReportScore(long score, string board, Action<bool> callback) { Debug.Log("Social.ReportScore " + board); callback?.Invoke(false); }
+        public static void LoadAchievements(Action<SocialPlatforms.IAchievement[]> callback) { callback?.Invoke(new SocialPlatforms.IAchievement[0]); }
+    }
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+    public interface IUserProfile { string userName { get; } string id { get; } }
+    public interface ILocalUser : IUserProfile
+    {
+        bool authenticated { get; }
+        void Authenticate(Action<bool> callback);
+    }
+    public interface IAchievement
+    {
+        string id { get; set; }
+        double percentCompleted { get; set; }
+        bool completed { get; }
+    }
+
+    internal class LocalUser : ILocalUser
+    {
+        public string userName { get { return ""; } }
+        public string id { get { return ""; } }
+        public bool authenticated { get { return false; } }
+        public void Authenticate(Action<bool> callback) { Debug.Log("Social.localUser.Authenticate"); callback?.Invoke(false); }
+    }
+}
