@@ -65,7 +65,7 @@ public class Wallet<TM> : DisposableBase, IReadOnlyReactiveProperty<BigInteger> 
         return this.Spend(money.Value, dryRun);
     }
 
-    public IDisposable Subscribe(UniRx.IObserver<BigInteger> observer) {
+    public IDisposable Subscribe(IObserver<BigInteger> observer) {
         return this.property.Subscribe(observer);
     }
 }

@@ -810,7 +810,7 @@ namespace Story
 			}
 		}
 
-		public UniRx.IObservable<Unit> FinishedAsObservable()
+		public IObservable<Unit> FinishedAsObservable()
 		{
 			// The subject is created on first request. A finish before anyone subscribes is not
 			// delivered, since OnFinished only signals an existing subject.

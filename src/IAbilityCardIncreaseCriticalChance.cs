@@ -1,7 +1,0 @@
-/// <summary>
-/// A percent ability for cards that also reports an int LeveL.
-/// </summary>
-public interface IAbilityCardIncreaseCriticalChance : IPercentAbility
-{
-    int LeveL { get; }
-}
