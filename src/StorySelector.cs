@@ -3,7 +3,6 @@ using System.Linq;
 using ObdeNex.AttributeLoader;
 using UniRx;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: what Instantiate does. The whole hierarchy is copied; the
-// serialized fields of each component (public, or [SerializeField]) are copied, references into the
+// serialized fields of each component (public, or [SerializeField], and all of an engine
+// component's own state) are copied, references into the
 // copied hierarchy are pointed at the copies, and serializable lists/arrays start empty, not null.
 using System;
 using System.Collections;
@@ -21,7 +22,8 @@ namespace UnityEngine
             for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component)
                  && t != typeof(Object) && t != typeof(ScriptableObject) && t != typeof(object); t = t.BaseType)
                 list.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsNotSerialized && !f.IsInitOnly
+                    .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField), true) || t.Assembly == typeof(Object).Assembly)
+                        && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly
                         && !typeof(Delegate).IsAssignableFrom(f.FieldType)));
             return fieldCache[type] = list.ToArray();
         }

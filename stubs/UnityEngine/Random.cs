@@ -7,6 +7,8 @@ namespace UnityEngine
     {
         static System.Random random = Create();
 
+        static Random() { FrameLoop.Resetting += () => random = Create(); }
+
         static System.Random Create()
         {
             int seed;

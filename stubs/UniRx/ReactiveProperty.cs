@@ -1,0 +1,203 @@
+// Replacement for UniRx: ReactiveProperty (sends its value on subscribe and each change, not equal
+// repeats), ReadOnlyReactiveProperty, the typed properties, and ReactiveCollection with its events.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using RxSubjects = System.Reactive.Subjects;
+
+namespace UniRx
+{
+    public interface IReadOnlyReactiveProperty<T> : IObservable<T>
+    {
+        T Value { get; }
+    }
+
+    public interface IReactiveProperty<T> : IReadOnlyReactiveProperty<T>
+    {
+        new T Value { get; set; }
+    }
+
+    public class ReactiveProperty<T> : IReactiveProperty<T>, IDisposable
+    {
+        T value;
+        bool disposed;
+        readonly RxSubjects.Subject<T> changes = new RxSubjects.Subject<T>();
+
+        public ReactiveProperty() : this(default(T)) { }
+        public ReactiveProperty(T initialValue) { value = initialValue; }
+
+        public T Value
+        {
+            get { return value; }
+            set
+            {
+                if (EqualityComparer<T>.Default.Equals(this.value, value)) return;
+                this.value = value;
+                if (!disposed) changes.OnNext(value);
+            }
+        }
+
+        public IDisposable Subscribe(IObserver<T> observer)
+        {
+            if (disposed) { observer.OnCompleted(); return Disposable.Empty; }
+            observer.OnNext(value);
+            return changes.Subscribe(observer);
+        }
+
+        public void Dispose()
+        {
+            if (disposed) return;
+            disposed = true;
+            changes.OnCompleted();
+        }
+
+        public override string ToString() { return value == null ? "(null)" : value.ToString(); }
+    }
+
+    public class BoolReactiveProperty : ReactiveProperty<bool>
+    {
+        public BoolReactiveProperty() { }
+        public BoolReactiveProperty(bool initialValue) : base(initialValue) { }
+    }
+
+    public class FloatReactiveProperty : ReactiveProperty<float>
+    {
+        public FloatReactiveProperty(float initialValue) : base(initialValue) { }
+    }
+
+    public class DoubleReactiveProperty : ReactiveProperty<double>
+    {
+        public DoubleReactiveProperty(double initialValue) : base(initialValue) { }
+    }
+
+    public class StringReactiveProperty : ReactiveProperty<string>
+    {
+        public StringReactiveProperty(string initialValue) : base(initialValue) { }
+    }
+
+    // Follows a source from creation on; keeps its last value (sent on subscribe once there is one)
+    // and passes on changes only.
+    public class ReadOnlyReactiveProperty<T> : IReadOnlyReactiveProperty<T>, IDisposable
+    {
+        T value;
+        bool hasValue;
+        readonly RxSubjects.Subject<T> changes = new RxSubjects.Subject<T>();
+        readonly IDisposable sourceSubscription;
+
+        internal ReadOnlyReactiveProperty(IObservable<T> source, bool hasInitialValue, T initialValue)
+        {
+            value = initialValue;
+            hasValue = hasInitialValue;
+            sourceSubscription = System.ObservableExtensions.Subscribe(source, OnSourceNext, changes.OnError, changes.OnCompleted);
+        }
+
+        void OnSourceNext(T next)
+        {
+            if (hasValue && EqualityComparer<T>.Default.Equals(value, next)) return;
+            value = next;
+            hasValue = true;
+            changes.OnNext(next);
+        }
+
+        public T Value { get { return value; } }
+
+        public IDisposable Subscribe(IObserver<T> observer)
+        {
+            if (hasValue) observer.OnNext(value);
+            return changes.Subscribe(observer);
+        }
+
+        public void Dispose()
+        {
+            sourceSubscription.Dispose();
+            changes.OnCompleted();
+        }
+
+        public override string ToString() { return value == null ? "(null)" : value.ToString(); }
+    }
+
+    public struct CollectionAddEvent<T>
+    {
+        public int Index { get; }
+        public T Value { get; }
+        public CollectionAddEvent(int index, T value) { Index = index; Value = value; }
+    }
+
+    public struct CollectionRemoveEvent<T>
+    {
+        public int Index { get; }
+        public CollectionRemoveEvent(int index) { Index = index; }
+    }
+
+    public struct CollectionMoveEvent<T>
+    {
+        public int OldIndex { get; }
+        public int NewIndex { get; }
+        public CollectionMoveEvent(int oldIndex, int newIndex) { OldIndex = oldIndex; NewIndex = newIndex; }
+    }
+
+    public struct CollectionReplaceEvent<T>
+    {
+        public int Index { get; }
+        public T NewValue { get; }
+        public CollectionReplaceEvent(int index, T newValue) { Index = index; NewValue = newValue; }
+    }
+
+    public interface IReactiveCollection<T> : IList<T>
+    {
+        void Move(int oldIndex, int newIndex);
+        IObservable<CollectionAddEvent<T>> ObserveAdd();
+        IObservable<CollectionMoveEvent<T>> ObserveMove();
+        IObservable<CollectionRemoveEvent<T>> ObserveRemove();
+        IObservable<CollectionReplaceEvent<T>> ObserveReplace();
+        IObservable<Unit> ObserveReset();
+    }
+
+    // A list that reports each add, move, remove, replace and clear.
+    public class ReactiveCollection<T> : Collection<T>, IReactiveCollection<T>
+    {
+        readonly Subject<CollectionAddEvent<T>> added = new Subject<CollectionAddEvent<T>>();
+        readonly Subject<CollectionMoveEvent<T>> moved = new Subject<CollectionMoveEvent<T>>();
+        readonly Subject<CollectionRemoveEvent<T>> removed = new Subject<CollectionRemoveEvent<T>>();
+        readonly Subject<CollectionReplaceEvent<T>> replaced = new Subject<CollectionReplaceEvent<T>>();
+        readonly Subject<Unit> reset = new Subject<Unit>();
+
+        protected override void InsertItem(int index, T item)
+        {
+            base.InsertItem(index, item);
+            added.OnNext(new CollectionAddEvent<T>(index, item));
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            base.RemoveItem(index);
+            removed.OnNext(new CollectionRemoveEvent<T>(index));
+        }
+
+        protected override void SetItem(int index, T item)
+        {
+            base.SetItem(index, item);
+            replaced.OnNext(new CollectionReplaceEvent<T>(index, item));
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            reset.OnNext(Unit.Default);
+        }
+
+        public void Move(int oldIndex, int newIndex)
+        {
+            var item = this[oldIndex];
+            base.RemoveItem(oldIndex);
+            base.InsertItem(newIndex, item);
+            moved.OnNext(new CollectionMoveEvent<T>(oldIndex, newIndex));
+        }
+
+        public IObservable<CollectionAddEvent<T>> ObserveAdd() { return added; }
+        public IObservable<CollectionMoveEvent<T>> ObserveMove() { return moved; }
+        public IObservable<CollectionRemoveEvent<T>> ObserveRemove() { return removed; }
+        public IObservable<CollectionReplaceEvent<T>> ObserveReplace() { return replaced; }
+        public IObservable<Unit> ObserveReset() { return reset; }
+    }
+}

@@ -1,0 +1,62 @@
+// Replacement for UniRx: AddTo (to a collection, or to a GameObject/Component: disposed when it is
+// destroyed) and the UnityEvent / Button observables.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace UniRx
+{
+    public static class DisposableExtensions
+    {
+        public static T AddTo<T>(this T disposable, ICollection<IDisposable> container) where T : IDisposable
+        {
+            container.Add(disposable);
+            return disposable;
+        }
+
+        public static T AddTo<T>(this T disposable, GameObject gameObject) where T : IDisposable
+        {
+            if (gameObject == null) { disposable.Dispose(); return disposable; }
+            var trigger = gameObject.GetComponent<ObservableDestroyTrigger>() ?? gameObject.AddComponent<ObservableDestroyTrigger>();
+            trigger.Add(disposable);
+            return disposable;
+        }
+
+        public static T AddTo<T>(this T disposable, Component component) where T : IDisposable
+        {
+            if (component == null) { disposable.Dispose(); return disposable; }
+            return disposable.AddTo(component.gameObject);
+        }
+    }
+
+    // Added to a GameObject on demand; the engine calls OnDestroy when the object is destroyed.
+    internal sealed class ObservableDestroyTrigger : MonoBehaviour
+    {
+        readonly CompositeDisposable disposables = new CompositeDisposable();
+        internal void Add(IDisposable disposable) { disposables.Add(disposable); }
+        void OnDestroy() { disposables.Dispose(); }
+    }
+
+    public static class UnityEventExtensions
+    {
+        public static IObservable<Unit> AsObservable(this UnityEvent unityEvent)
+        {
+            return Observable.Create<Unit>(observer =>
+            {
+                UnityAction handler = () => observer.OnNext(Unit.Default);
+                unityEvent.AddListener(handler);
+                return Disposable.Create(() => unityEvent.RemoveListener(handler));
+            });
+        }
+    }
+
+    public static class UnityUIComponentExtensions
+    {
+        public static IObservable<Unit> OnClickAsObservable(this Button button)
+        {
+            return button.onClick.AsObservable();
+        }
+    }
+}
