@@ -7,6 +7,7 @@
  * failed subjects. Each Download call resets these results and stops any running load, so only the
  * latest request reports.
  */
+using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

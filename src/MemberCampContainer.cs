@@ -101,7 +101,7 @@ public class MemberCampContainer : MonoBehaviour
 
     private GameModel GameModel { get; set; }
 
-    private IEnumerator LoadMemberPrefab(IObserver<ResourceRequest> observer, string memberName)
+    private IEnumerator LoadMemberPrefab(System.IObserver<ResourceRequest> observer, string memberName)
     {
         // Waits frame by frame until the number of loads in progress drops below the limit.
         while (loadingCount.Count >= MAX_MEMBER_PREFAB_LOADING_COUNT)

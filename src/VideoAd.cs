@@ -178,7 +178,7 @@ public class VideoAd : AttributeLoaderBaseBehaviour
 		}
 	}
 
-	public IObservable<Unit> CompletedAsObservable ()
+	public System.IObservable<Unit> CompletedAsObservable ()
 	{
 		return completed = completed ?? new Subject<Unit> ();
 	}
@@ -191,7 +191,7 @@ public class VideoAd : AttributeLoaderBaseBehaviour
 		}
 	}
 
-	public IObservable<Unit> FailedAsObservable ()
+	public System.IObservable<Unit> FailedAsObservable ()
 	{
 		return failed = failed ?? new Subject<Unit> ();
 	}
@@ -203,7 +203,7 @@ public class VideoAd : AttributeLoaderBaseBehaviour
 		}
 	}
 
-	public IObservable<VideoType> ShowAsObservable ()
+	public System.IObservable<VideoType> ShowAsObservable ()
 	{
 		return show = show ?? new Subject<VideoType> ();
 	}

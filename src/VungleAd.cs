@@ -3,6 +3,7 @@
  * reports the show at once, without waiting for a callback. The viewed event becomes a finished
  * flag that is true only when the watched time reached the ad's duration.
  */
+using System;
 using UnityEngine;
 using UniRx;
 

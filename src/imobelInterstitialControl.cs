@@ -5,6 +5,7 @@
  * and clears the flag. The plugin's imobileSdkAdsSpot callbacks each forward to a lazily created
  * subject that drops events until someone subscribes.
  */
+using System;
 using UnityEngine;
 using UniRx;
 

@@ -1,5 +1,5 @@
-// Replacement for UniRx: the Observable factories and operators the game calls. Operators are
-// System.Reactive's; timers run on the frame clock and coroutines on the MainThreadDispatcher.
+// Replacement for UniRx: the Observable factories and operators that the game calls.
+// Operators are System.Reactive's; timers run on the frame clock and coroutines on the MainThreadDispatcher.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -103,6 +103,7 @@ namespace UniRx
         public static IObservable<T> Merge<T>(this IEnumerable<IObservable<T>> sources) { return Rx.Merge(sources); }
         public static IObservable<T> Merge<T>(this IObservable<T> first, params IObservable<T>[] seconds) { return Rx.Merge(new[] { first }.Concat(seconds)); }
         public static IObservable<IList<T>> Zip<T>(params IObservable<T>[] sources) { return Rx.Zip(sources); }
+        public static IObservable<TR> Zip<TL, TRight, TR>(this IObservable<TL> left, IObservable<TRight> right, Func<TL, TRight, TR> selector) { return Rx.Zip(left, right, selector); }
 
         public static ReadOnlyReactiveProperty<T> ToReadOnlyReactiveProperty<T>(this IObservable<T> source)
         {

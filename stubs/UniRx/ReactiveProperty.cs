@@ -1,5 +1,5 @@
-// Replacement for UniRx: ReactiveProperty (sends its value on subscribe and each change, not equal
-// repeats), ReadOnlyReactiveProperty, the typed properties, and ReactiveCollection with its events.
+// Replacement for UniRx: ReactiveProperty, ReadOnlyReactiveProperty, the typed properties, ReactiveCollection.
+// A property sends its value on subscribe and on each change (not on an equal value).
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -17,9 +17,11 @@ namespace UniRx
         new T Value { get; set; }
     }
 
+    // Serializable, as in UniRx, so that Instantiate gives a copy its own property with the value.
+    [Serializable]
     public class ReactiveProperty<T> : IReactiveProperty<T>, IDisposable
     {
-        T value;
+        [UnityEngine.SerializeField] T value;
         bool disposed;
         readonly RxSubjects.Subject<T> changes = new RxSubjects.Subject<T>();
 
@@ -54,22 +56,26 @@ namespace UniRx
         public override string ToString() { return value == null ? "(null)" : value.ToString(); }
     }
 
+    [Serializable]
     public class BoolReactiveProperty : ReactiveProperty<bool>
     {
         public BoolReactiveProperty() { }
         public BoolReactiveProperty(bool initialValue) : base(initialValue) { }
     }
 
+    [Serializable]
     public class FloatReactiveProperty : ReactiveProperty<float>
     {
         public FloatReactiveProperty(float initialValue) : base(initialValue) { }
     }
 
+    [Serializable]
     public class DoubleReactiveProperty : ReactiveProperty<double>
     {
         public DoubleReactiveProperty(double initialValue) : base(initialValue) { }
     }
 
+    [Serializable]
     public class StringReactiveProperty : ReactiveProperty<string>
     {
         public StringReactiveProperty(string initialValue) : base(initialValue) { }

@@ -1,6 +1,6 @@
-// Replacement for UniRx: the schedulers and the main-thread clock. Time-based work runs on the
-// engine's frame loop (FrameLoop.Updated, by Time.time); coroutines run on a hidden
-// MainThreadDispatcher object, so their first step runs at once. Nothing uses other threads.
+// Replacement for UniRx: the schedulers, the main-thread frame clock and the coroutine dispatcher.
+// Time-based work runs on the engine's frame loop (FrameLoop.Updated, by Time.time); coroutines run on a
+// hidden MainThreadDispatcher object, so their first step runs at once. Nothing uses other threads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,7 +29,7 @@ namespace UniRx
 
     // The frame clock: work due by Time.time runs when the frame loop raises Updated (earliest first),
     // then the per-frame listeners. A reset of the engine drops all of it.
-    internal sealed class FrameClock : IScheduler
+    internal sealed class FrameClock : RxScheduler
     {
         sealed class Work { public float due; public Action run; }
         sealed class Listener { public Action tick; public bool alive = true; }

@@ -1,5 +1,5 @@
-// Replacement for UniRx.Triggers: per-frame Update and pointer down/up as observables, from small
-// trigger components added to the GameObject on demand; they complete when it is destroyed.
+// Replacement for UniRx.Triggers: Update and pointer down/up as observables (UpdateAsObservable...).
+// Small trigger components are added to the GameObject on demand; they complete when it is destroyed.
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,5 +1,5 @@
-// Replacement for UniRx: AddTo (to a collection, or to a GameObject/Component: disposed when it is
-// destroyed) and the UnityEvent / Button observables.
+// Replacement for UniRx: AddTo, and the UnityEvent / Button observables.
+// AddTo a GameObject or Component disposes when that object is destroyed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,6 +21,7 @@ namespace UniRx
             if (gameObject == null) { disposable.Dispose(); return disposable; }
             var trigger = gameObject.GetComponent<ObservableDestroyTrigger>() ?? gameObject.AddComponent<ObservableDestroyTrigger>();
             trigger.Add(disposable);
+            if (!trigger.awake) trigger.WatchWhileInactive();
             return disposable;
         }
 
@@ -31,11 +32,29 @@ namespace UniRx
         }
     }
 
-    // Added to a GameObject on demand; the engine calls OnDestroy when the object is destroyed.
+    // Added to a GameObject on demand; the engine calls OnDestroy when the object is destroyed. On an
+    // object that has never been active (no Awake, so no OnDestroy either) it checks each frame, as
+    // UniRx does, whether the object was destroyed meanwhile.
     internal sealed class ObservableDestroyTrigger : MonoBehaviour
     {
         readonly CompositeDisposable disposables = new CompositeDisposable();
+        IDisposable watch;
+        internal bool awake;
+
         internal void Add(IDisposable disposable) { disposables.Add(disposable); }
+
+        internal void WatchWhileInactive()
+        {
+            if (watch != null) return;
+            var go = gameObject;
+            watch = FrameClock.EveryFrame(() =>
+            {
+                if (awake) watch.Dispose();
+                else if (go == null) { watch.Dispose(); disposables.Dispose(); }
+            });
+        }
+
+        void Awake() { awake = true; }
         void OnDestroy() { disposables.Dispose(); }
     }
 

@@ -41,6 +41,7 @@ namespace UnityEngine.EventSystems
         public Vector2 position { get; set; }
         public Vector2 pressPosition { get; set; }
         public Vector2 delta { get; set; }
+        public bool dragging { get; set; }
         public int pointerId { get; set; }
         public int clickCount { get; set; } = 1;
         public InputButton button { get; set; }

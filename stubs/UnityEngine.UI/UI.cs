@@ -120,6 +120,7 @@ namespace UnityEngine.UI
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
         public float verticalNormalizedPosition { get; set; } = 1f;
         public float horizontalNormalizedPosition { get; set; }
+        public Vector2 velocity { get; set; }
         public bool vertical { get; set; } = true;
         public bool horizontal { get; set; }
     }
