@@ -20,7 +20,7 @@ namespace UnityEngine
         public int GetInstanceID() { return instanceId; }
         public override string ToString() { return (name ?? "") + " (" + GetType().FullName + ")"; }
         public override int GetHashCode() { return instanceId; }
-        public override bool Equals(object other) { var o = other as Object; return o == this; }
+        public override bool Equals(object other) { return other == null ? destroyed : ReferenceEquals(this, other); }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
         public static bool operator ==(Object a, Object b)
