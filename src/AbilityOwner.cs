@@ -37,6 +37,11 @@ public static class AbilityOwner
 		return Observable.Merge (source.Abilities.Where (x => x is T).Select (x => x.AbilityChanged ().Select (_ => x)));
 	}
 
+	public static IObservable<IAbility> AbilityChanged (this IAbilityOwner source)
+	{
+		return source.AbilityChanged<IAbility> ();
+	}
+
 	private class AnonymousAbilityOwner : IAbilityOwner
 	{
 		private Func<IEnumerable<IAbility>> abilities;

@@ -1,3 +1,4 @@
+using RxGui;
 using UnityEngine;
 
 public static class BattlefieldGui

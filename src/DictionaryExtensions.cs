@@ -111,6 +111,8 @@ public static class DictionaryExtensions
             return defaultValueFactory();
     }
 
+    public static T DeserializeValueOrDefaultLazy<T>(this IDictionary<string, object> source, string key, Func<T> defaultValueFactory) { return source.DeserializeValueOrDefaultLazy(key, null, defaultValueFactory); }
+
 
     /// <summary>
     /// Uses the indexer, so a missing key throws instead of falling back.

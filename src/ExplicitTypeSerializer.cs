@@ -56,7 +56,7 @@ public static class ExplicitTypeSerializer
 	/// If the key is missing, the property keeps its current value. That value is only written to
 	/// the dictionary when the subscription below first emits.
 	/// </summary>
-	public static IDisposable BindWithDefault<T> (this IExplicitTypeSerializer serializer, IReactiveProperty<T> reactiveProperty, System.Collections.Generic.IDictionary<string, object> dictionary, string key, object context)
+	public static IDisposable BindWithDefault<T> (this IExplicitTypeSerializer serializer, IReactiveProperty<T> reactiveProperty, System.Collections.Generic.IDictionary<string, object> dictionary, string key, object context = null)
 	{
 		object value;
 		if (dictionary.TryGetValue (key, out value)) {
@@ -73,6 +73,8 @@ public static class ExplicitTypeSerializer
 		});
 	}
 	
+	public static IDisposable BindWithDefault<T> (this System.Collections.Generic.IDictionary<string, object> dictionary, IExplicitTypeSerializer serializer, IReactiveProperty<T> reactiveProperty, string key) { return serializer.BindWithDefault (reactiveProperty, dictionary, key); }
+
 	public static IDisposable BindWithDefault<T> (this IExplicitTypeSerializer serializer, IReactiveProperty<T> reactiveProperty, System.Collections.Generic.IDictionary<string, object> dictionary, string key, object context, T defaultValue)
 	{
 		object value;
@@ -145,7 +147,7 @@ public static class ExplicitTypeSerializer
 		return source.Serialize (value, context, typeof(T));
 	}
 	
-	public static T Deserialize<T> (this IExplicitTypeSerializer source, object value, object context)
+	public static T Deserialize<T> (this IExplicitTypeSerializer source, object value, object context = null)
 	{
 		return (T)source.Deserialize (value, context, typeof(T));
 	}

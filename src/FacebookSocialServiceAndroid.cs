@@ -68,7 +68,7 @@ public class FacebookSocialServiceAndroid : ISocialService, ISocialServiceWithIm
             return;
         }
 
-        onFinish = null;
+        onFinish = ok => callback(new ISN_Result(ok));
         onAuthFinish = action;
 
         if (SA_Singleton<SPFacebook>.instance.IsLoggedIn) {

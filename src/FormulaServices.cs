@@ -100,7 +100,7 @@ public static class FormulaServices
 #if !UNITY_EDITOR && UNITY_ANDROID
         using (var assetManager = new AndroidJavaObject(
             "android.content.res.AssetManager"))
-        using (var file = assetManager.Call<AndroidJavaObject>("open", Application.streamingAssetsPath + "/" + fileName + ".csv"))
+        using (var file = assetManager.Call<AndroidJavaObject>("open", Application.streamingAssetsPath + "/" + fileName))
         using (var inputStreamReader = new AndroidJavaObject(
             "java.io.InputStreamReader", file))
         using (var reader = new AndroidJavaObject(
@@ -122,7 +122,7 @@ public static class FormulaServices
             }
         }
 #else
-        using (var sr = new StreamReader(Application.streamingAssetsPath + "/" + fileName + ".csv"))
+        using (var sr = new StreamReader(Application.streamingAssetsPath + "/" + fileName))
         {
             string ret;
             while ((ret = sr.ReadLine()) != null)

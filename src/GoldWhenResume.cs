@@ -28,8 +28,9 @@ public class GoldWhenResume : MonoBehaviour
 			Destroy(gameObject);
 			return;
 		}
-		// Elapsed seconds since leaving, measured in UTC so it matches a time stored in UTC.
-		TimeSpan totalTime = DateTime.UtcNow - time.Value;
+		// Elapsed seconds since leaving, measured in UTC so it matches a time stored in UTC; none when
+		// only an unclaimed amount is left from before.
+		TimeSpan totalTime = time == null ? TimeSpan.Zero : DateTime.UtcNow - time.Value;
 	
 		var timeCalc = new BigInteger (1);
 

@@ -17,7 +17,7 @@ public class HideModelBase : MonoBehaviour
     {
     }
 
-    public virtual void HideModel(bool hide, bool sound = true)
+    public virtual void HideModel(bool hide = true, bool sound = true)
     {
         gameObject.SetActive(!hide);
     }

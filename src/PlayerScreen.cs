@@ -135,9 +135,8 @@ public class PlayerScreen : ScreenModelBase
                     skillModel.LevelUpAsBuyableToNum(skillModel.Level.Value + 10, firestlvupButton.levelToTen.BigIntCost.Value).Buy(goldWallet, false);
                     firestlvupButton.closeSecondCountTimer = 0;
                     item.costText.text = NumberDigitsController.GainShowNumbers(skillModel.Cost);
-                    // Buy(goldWallet) with no flag is used only to test affordability, following
-                    // the pattern of the explicit Buy(goldWallet, true) calls elsewhere.
-                    item.clickButton.interactable = skillModel.LevelUpAsBuyable().Buy(goldWallet).IsSuccessful;
+                    // A dry run (true) only tests whether the next level is affordable.
+                    item.clickButton.interactable = skillModel.LevelUpAsBuyable().Buy(goldWallet, true).IsSuccessful;
                     tapDamageData.text = NumberDigitsController.GainShowNumbers(this.GameModel.MainTapAttacker.TapDamage);
                     item.dps.text = "DMG:" + NumberDigitsController.GainShowNumbers(this.GameModel.MainTapAttacker.TapDamage);
                 }).AddTo(firestlvupButton.levelToTen);
@@ -146,7 +145,7 @@ public class PlayerScreen : ScreenModelBase
                     skillModel.LevelUpAsBuyableToNum(skillModel.Level.Value + 100, firestlvupButton.levelToHundred.BigIntCost.Value).Buy(goldWallet, false);
                     firestlvupButton.closeSecondCountTimer = 0;
                     item.costText.text = NumberDigitsController.GainShowNumbers(skillModel.Cost);
-                    item.clickButton.interactable = skillModel.LevelUpAsBuyable().Buy(goldWallet).IsSuccessful;
+                    item.clickButton.interactable = skillModel.LevelUpAsBuyable().Buy(goldWallet, true).IsSuccessful;
                     tapDamageData.text = NumberDigitsController.GainShowNumbers(this.GameModel.MainTapAttacker.TapDamage);
                     item.dps.text = "DMG:" + NumberDigitsController.GainShowNumbers(this.GameModel.MainTapAttacker.TapDamage);
                 }).AddTo(firestlvupButton.levelToHundred);
@@ -252,7 +251,7 @@ public class PlayerScreen : ScreenModelBase
                 item.description.text = Localization.Current.Get("skill.common.up.description");
             }
         }).AddTo(disposable);
-        item.clickButton.interactable = skillModel.LevelUpAsBuyable().Buy(goldWallet).IsSuccessful;
+        item.clickButton.interactable = skillModel.LevelUpAsBuyable().Buy(goldWallet, true).IsSuccessful;
         item.costText.text = NumberDigitsController.GainShowNumbers(skillModel.Cost);
         IReadOnlyReactiveProperty<BigInteger> tapDamage = this.GameModel.TapDamageService.TapDamage;
         this.GameModel.AbilityLogicService.TapAbilityAsObservableToMerge().Subscribe(_ =>
@@ -262,11 +261,11 @@ public class PlayerScreen : ScreenModelBase
         }).AddTo(item);
         item.clickButton.OnClickAsObservable().Subscribe(_ =>
         {
-            // The false flag commits the purchase; a true flag or no flag is the dry-run check
-            // used to enable the button.
+            // The false flag commits the purchase; the true flag is the dry-run check used to
+            // enable the button.
             skillModel.LevelUpAsBuyable().Buy(goldWallet, false);
             item.costText.text = NumberDigitsController.GainShowNumbers(skillModel.Cost);
-            item.clickButton.interactable = skillModel.LevelUpAsBuyable().Buy(goldWallet).IsSuccessful;
+            item.clickButton.interactable = skillModel.LevelUpAsBuyable().Buy(goldWallet, true).IsSuccessful;
             tapDamageData.text = NumberDigitsController.GainShowNumbers(this.GameModel.MainTapAttacker.TapDamage);
             item.dps.text = "DMG:" + NumberDigitsController.GainShowNumbers(this.GameModel.MainTapAttacker.TapDamage);
             SoundContainer.Instance.GetEventEffect("button_purchase");
@@ -289,7 +288,7 @@ public class PlayerScreen : ScreenModelBase
             item.dps.text = skillModel.Skill.GetActivateDescription(true);
         }
         item.costText.text = NumberDigitsController.GainShowNumbers(skillModel.Cost);
-        item.clickButton.interactable = skillModel.LevelUpAsBuyable().Buy(goldWallet).IsSuccessful;
+        item.clickButton.interactable = skillModel.LevelUpAsBuyable().Buy(goldWallet, true).IsSuccessful;
         item.clickButton.OnClickAsObservable().Subscribe(_ =>
         {
             skillModel.LevelUpAsBuyable().Buy(goldWallet, false);
@@ -302,7 +301,7 @@ public class PlayerScreen : ScreenModelBase
                 item.dps.text = skillModel.Skill.GetActivateDescription(true);
             }
             item.costText.text = NumberDigitsController.GainShowNumbers(skillModel.Cost);
-            item.clickButton.interactable = skillModel.LevelUpAsBuyable().Buy(goldWallet).IsSuccessful;
+            item.clickButton.interactable = skillModel.LevelUpAsBuyable().Buy(goldWallet, true).IsSuccessful;
             SoundContainer.Instance.GetEventEffect("button_purchase");
         }).AddTo(item);
     }

@@ -17,16 +17,17 @@ public class RebirthRewardMana : MonoBehaviour
 	{
 		var mana = gameModel.Statistics.ManaCount.Value;
 
+		// The rebirth overlay fades out even when there is no mana to show.
+		if(RebirthControl.Current != null)
+		{
+			RebirthControl.Current.FadeOutMove();
+		}
+
 		// Nothing saved means nothing to show.
 		if(mana == 0)
 		{
 			Destroy(gameObject);
 			return;
-		}
-
-		if(RebirthControl.Current != null)
-		{
-			RebirthControl.Current.FadeOutMove();
 		}
 
 		// The two-second wait runs while the rebirth screen fades out; the count is cleared only

@@ -28,5 +28,8 @@ public static class Reward
         {
             apply ();
         }
+
+        // An action cannot be written to a save.
+        public object Serialize (object context) { throw new NotSupportedException (); }
     }
 }

@@ -50,7 +50,7 @@ public class ScreenModelBase : HideModelBase, IUI
         base.HideObject(hide);
     }
 
-    public override void HideModel(bool hide, bool sound = true)
+    public override void HideModel(bool hide = true, bool sound = true)
     {
         if (hide)
         {

@@ -332,8 +332,9 @@ public class Tutorial : AttributeLoaderBaseBehaviour
   // はじめから
   private void FirstDialog()
     {
-      // Waits for the story; the story's finish handler calls back here.
-      if(!tutorialInventory.story.Value)
+      // Waits for the story and for Start's UI lookups; the story's finish handler calls back
+      // here before those lookups, and Start calls it again after them.
+      if(!tutorialInventory.story.Value || blocker == null)
       {
         return; 
       }

@@ -41,6 +41,7 @@ public class TwitterSocialServiceAndroid : ISocialService, ISocialServiceWithIma
             Debug.Log("Post in progress!");
             return;
         }
+        onFinish = ok => callback(new ISN_Result(ok));
 
         if (image == null) {
             // The lambdas capture text and image, so the post uses the values given here even

@@ -21,6 +21,7 @@ public class VideoAd : AttributeLoaderBaseBehaviour
 		Chartboost,
 		Vungle,
 		UnityAds,
+		End,
 	}
 
 	[SerializeField]

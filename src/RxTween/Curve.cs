@@ -21,6 +21,12 @@ namespace RxTween
             return Create<TR>(t => converter(curve.Evaluate(t)));
         }
 
+        /// <summary>指定した処理で ICurve&lt;Vector3&gt; のタイプを変更したインスタンスを作成します。</summary>
+        public static ICurve<TR> ToCurve<TR>(this ICurve<Vector3> curve, Func<Vector3, TR> converter)
+        {
+            return curve.ToCurve<Vector3, TR>(converter);
+        }
+
         /// <summary>指定した処理で ICurve のタイプを変更したインスタンスを作成します。</summary>
         public static ICurve<TR> ToCurve<T, TR>(this ICurve<T> curve, Func<T, float, TR> converter)
         {

@@ -1,3 +1,4 @@
+using System;
 using UniRx;
 using UnityEngine;
 
@@ -11,6 +12,19 @@ namespace RxTween
     {
         private T from;
         private T to;
+
+        /// <summary>From と To を再生中に読み、lerp(From, To, t) を対象に書き込みます。</summary>
+        public LerpTween(IReadableTweenable<T> target, Func<T, T, float, T> lerp)
+            : this(target, lerp, new LerpTween<T>[1])
+        {
+        }
+
+        // The base curve cannot name this, so it reads From and To through a one-slot holder.
+        private LerpTween(IReadableTweenable<T> target, Func<T, T, float, T> lerp, LerpTween<T>[] self)
+            : base(target, t => lerp(self[0].from, self[0].to, t))
+        {
+            self[0] = this;
+        }
 
         /// <summary>
         /// Hides the base Target with a readable one; the cast throws if the tween was built on a

@@ -335,6 +335,11 @@ namespace UnityEngine.Audio
         public bool SetFloat(string name, float value) { floats[name] = value; return true; }
         public bool GetFloat(string name, out float value) { return floats.TryGetValue(name, out value); }
         public AudioMixerGroup[] FindMatchingGroups(string subPath) { return new[] { new AudioMixerGroup { name = subPath } }; }
+        public AudioMixerSnapshot FindSnapshot(string name) { return new AudioMixerSnapshot { name = name }; }
     }
     public class AudioMixerGroup : Object { }
+    public class AudioMixerSnapshot : Object
+    {
+        public void TransitionTo(float timeToReach) { }
+    }
 }

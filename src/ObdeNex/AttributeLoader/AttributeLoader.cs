@@ -30,7 +30,7 @@ namespace ObdeNex.AttributeLoader {
 		/// </summary>
 		/// <param name="mono">属性情報が設定されているGameObject</param>
 		/// <param name="checkRegisterd">すでに初期化したかのチェックを行うか</param>
-		public static void Load (MonoBehaviour mono, bool checkRegisterd) {
+		public static void Load (MonoBehaviour mono, bool checkRegisterd = false) {
 			if (checkRegisterd && IsRegisterd(mono)) {
 				return;
 			}

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using ObdeNex.AttributeLoader.Private.Child;
 
@@ -13,8 +14,24 @@ namespace ObdeNex.AttributeLoader {
 			InitializeMember (string.Empty, includeInactive);
 		}
 
-		public ChildComponent (string gameObjectName, bool includeInactive = false) {
+		public ChildComponent (string gameObjectName, bool includeInactive = false, bool isRequire = false) {
 			InitializeMember (gameObjectName, includeInactive);
+			this.isRequire = isRequire;
+		}
+
+		bool isRequire;
+
+		/// <summary>探すゲームオブジェクトの名前</summary>
+		public string Name { get { return name; } set { name = value; } }
+
+		/// <summary>false なら直下の子だけを探す</summary>
+		public bool IsRecursive { get; set; } = true;
+
+		protected override void Load () {
+			base.Load ();
+			if (isRequire && !(info.GetValue (mono) as UnityEngine.Object)) {
+				Debug.LogError ("Required child not found. GameObject Name: " + mono.name + " Child Name: " + name + " Field: " + info.Name);
+			}
 		}
 
 		protected override UnityEngine.Object LoadObject (System.Type type) {
@@ -24,10 +41,20 @@ namespace ObdeNex.AttributeLoader {
 				}
 				return mono.transform.GetChild(0).gameObject;
 			}
+			if (!IsRecursive) {
+				return LoadObjects (type).FirstOrDefault ();
+			}
 			return mono.GetComponentInChildren (type);
 		}
 
 		protected override UnityEngine.Object[] LoadObjects (Type type) {
+			if (!IsRecursive) {
+				// 直下の子のコンポーネントだけ
+				return Enumerable.Range (0, mono.transform.childCount).Select (i => mono.transform.GetChild (i))
+					.Where (t => includeInactive || t.gameObject.activeInHierarchy)
+					.Select (t => type == typeof(GameObject) ? t.gameObject : (UnityEngine.Object)t.GetComponent (type))
+					.Where (o => o != null).ToArray ();
+			}
 			return this.LoadObjects (mono, includeInactive, type);
 		}
 	}

@@ -1,3 +1,5 @@
+// Part of the stand-in for Stan's Android Native plug-in: the plug-in's AndroidDialogResult enum as the
+// game held it (moved from src/, since the stand-in's members are typed with it).
 /*
  * Dialog outcomes on Android, coded 0 to 5, with YES as 0.
  */

@@ -1,0 +1,66 @@
+using System;
+using ScottGarland;
+using UniRx;
+
+public static class AbilityTapDamage
+{
+    /// <summary>
+    /// The damage and the change stream are read through their delegates on every access.
+    /// </summary>
+    public static IAbilityTapDamage Create(Func<BigInteger> tapDamage, Func<IObservable<Unit>> abilityChanged)
+    {
+        return new AnonymousAbilityTapDamage(tapDamage, abilityChanged);
+    }
+
+    /// <summary>
+    /// Sums the tap damage of every tap-damage ability; 0 when there is none.
+    /// </summary>
+    public static BigInteger GetTapDamage(this IAbilityOwner abilityOwner)
+    {
+        BigInteger total = 0;
+        foreach (var ability in abilityOwner.Abilities)
+        {
+            var value = ability as IAbilityTapDamage;
+            if (value != null)
+            {
+                total += value.TapDamage;
+            }
+        }
+        return total;
+    }
+
+    private class AnonymousAbilityTapDamage : IAbilityTapDamage
+    {
+        private readonly Func<BigInteger> tapDamage;
+        private readonly Func<IObservable<Unit>> abilityChanged;
+
+        public AnonymousAbilityTapDamage(Func<BigInteger> tapDamage, Func<IObservable<Unit>> abilityChanged)
+        {
+            if (tapDamage == null)
+            {
+                throw new ArgumentNullException("tapDamage");
+            }
+            if (abilityChanged == null)
+            {
+                throw new ArgumentNullException("abilityChanged");
+            }
+            this.tapDamage = tapDamage;
+            this.abilityChanged = abilityChanged;
+        }
+
+        public BigInteger TapDamage
+        {
+            get { return tapDamage(); }
+        }
+
+        public IObservable<Unit> AbilityChanged()
+        {
+            return abilityChanged();
+        }
+
+        public override string ToString()
+        {
+            return string.Format("TapDamage {0}", TapDamage);
+        }
+    }
+}

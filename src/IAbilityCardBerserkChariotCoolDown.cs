@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker for the abilities that AbilityCardBerserkChariotCoolDown.GetCardBerserkChariotCoolDown sums.
+/// </summary>
+public interface IAbilityCardBerserkChariotCoolDown : IPercentAbility
+{
+}

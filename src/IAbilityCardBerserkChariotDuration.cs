@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker for the abilities that AbilityCardBerserkChariotDuration.GetCardBerserkChariotDuration sums.
+/// </summary>
+public interface IAbilityCardBerserkChariotDuration : IPercentAbility
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker for the abilities that AbilityCardDurationIncrease.GetCardDurationMultiplier sums.
+/// </summary>
+public interface IAbilityCardDurationIncrease : IPercentAbility
+{
+}

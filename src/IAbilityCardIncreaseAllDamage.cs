@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker for the abilities that AbilityCardIncreaseAllDamage.GetCardAllDamageMultiplier sums.
+/// </summary>
+public interface IAbilityCardIncreaseAllDamage : IPercentAbility
+{
+}

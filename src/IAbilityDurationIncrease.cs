@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker for the abilities that AbilityDurationIncrease.GetDurationMultiplier sums.
+/// </summary>
+public interface IAbilityDurationIncrease : IPercentAbility
+{
+}

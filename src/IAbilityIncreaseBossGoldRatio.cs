@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker for the abilities that AbilityIncreaseBossGoldRatio.GetBossGoldRatioMultiplier sums.
+/// </summary>
+public interface IAbilityIncreaseBossGoldRatio : IPercentAbility
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker for the abilities that AbilityIncreaseBossHpReduction.GetHpReductionMultiplier sums.
+/// </summary>
+public interface IAbilityIncreaseBossHpReduction : IPercentAbility
+{
+}

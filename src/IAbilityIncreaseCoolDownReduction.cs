@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker for the abilities that AbilityIncreaseCoolDownReduction.GetCoolDownReductionMultiplier sums.
+/// </summary>
+public interface IAbilityIncreaseCoolDownReduction : IPercentAbility
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker for the abilities that AbilityIncreaseCriticalChance.GetCriticalChance sums.
+/// </summary>
+public interface IAbilityIncreaseCriticalChance : IPercentAbility
+{
+}

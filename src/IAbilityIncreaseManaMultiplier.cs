@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker for the abilities that AbilityIncreaseManaMultiplier.GetManaMultiplier sums.
+/// </summary>
+public interface IAbilityIncreaseManaMultiplier : IPercentAbility
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker for the abilities that AbilityIncreaseTapDamage.GetTapDamageMultiplier sums.
+/// </summary>
+public interface IAbilityIncreaseTapDamage : IPercentAbility
+{
+}

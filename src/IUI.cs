@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a UI screen.
+/// </summary>
+public interface IUI
+{
+}

@@ -1,0 +1,84 @@
+// Stand-in for the nend SDK (NendUnityPlugin): banner and icon components that log Show/Hide, and
+// the interstitial singleton: Load answers "loaded" half a second later on the frame loop; Show of
+// a loaded spot answers "shown" at once and a close click a second later, else "not loaded yet".
+// Nothing reaches a network.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace NendUnityPlugin.Common
+{
+    public enum NendErrorCode { FAILED_AD_REQUEST, FAILED_AD_DOWNLOAD, INVALID_RESPONSE_TYPE, FAILED_AD_INCOMPLETE }
+}
+
+namespace NendUnityPlugin.AD
+{
+    public enum NendAdInterstitialStatusCode { SUCCESS, INVALID_RESPONSE_TYPE, FAILED_AD_REQUEST, FAILED_AD_INCOMPLETE, FAILED_AD_DOWNLOAD }
+
+    public enum NendAdInterstitialShowResult
+    {
+        AD_SHOW_SUCCESS, AD_LOAD_INCOMPLETE, AD_REQUEST_INCOMPLETE, AD_DOWNLOAD_INCOMPLETE, AD_FREQUENCY_NOT_REACHABLE, AD_SHOW_ALREADY,
+    }
+
+    // The older name of a successful show, still used by the game.
+    public static class InterstitialShowResult
+    {
+        public const NendAdInterstitialShowResult SUCCESS_DID_SHOW = NendAdInterstitialShowResult.AD_SHOW_SUCCESS;
+    }
+
+    public enum NendAdInterstitialClickType { DOWNLOAD, CLOSE, INFORMATION }
+
+    public abstract class NendAd : MonoBehaviour
+    {
+        public virtual void Show() { Debug.Log(GetType().Name + " Show " + name); }
+        public virtual void Hide() { Debug.Log(GetType().Name + " Hide " + name); }
+    }
+
+    public class NendAdBanner : NendAd { }
+
+    public class NendAdIcon : NendAd
+    {
+        [Serializable]
+        public class Margin { public float left, top, right, bottom; }
+
+        [Serializable]
+        public class Icon { public int size = 75; }
+
+        public Margin margin = new Margin();
+        public Icon[] icon = { new Icon() };
+    }
+
+    public class NendAdInterstitial
+    {
+        public static readonly NendAdInterstitial Instance = new NendAdInterstitial();
+
+        readonly HashSet<string> loaded = new HashSet<string>();
+
+        public event EventHandler<NendAdInterstitialLoadEventArgs> AdLoaded;
+        public event EventHandler<NendAdInterstitialShowEventArgs> AdShown;
+        public event EventHandler<NendAdInterstitialClickEventArgs> AdClicked;
+
+        NendAdInterstitial() { FrameLoop.Resetting += () => loaded.Clear(); }
+
+        public void Load(string apiKey, string spotId)
+        {
+            Debug.Log("NendAdInterstitial Load " + spotId);
+            FrameLoop.Delay(0.5f, () =>
+            {
+                loaded.Add(spotId);
+                AdLoaded?.Invoke(this, new NendAdInterstitialLoadEventArgs { StatusCode = NendAdInterstitialStatusCode.SUCCESS, SpotId = spotId });
+            });
+        }
+
+        public void Show(string spotId)
+        {
+            Debug.Log("NendAdInterstitial Show " + spotId);
+            var result = loaded.Contains(spotId) ? NendAdInterstitialShowResult.AD_SHOW_SUCCESS : NendAdInterstitialShowResult.AD_LOAD_INCOMPLETE;
+            AdShown?.Invoke(this, new NendAdInterstitialShowEventArgs { ShowResult = result, SpotId = spotId });
+            if (result == NendAdInterstitialShowResult.AD_SHOW_SUCCESS)
+            {
+                FrameLoop.Delay(1f, () => AdClicked?.Invoke(this, new NendAdInterstitialClickEventArgs { ClickType = NendAdInterstitialClickType.CLOSE, SpotId = spotId }));
+            }
+        }
+    }
+}
