@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: what Instantiate does. The whole hierarchy is copied; the
 // serialized fields of each component (public, or [SerializeField], and all of an engine
 // component's own state) are copied, references into the
-// copied hierarchy are pointed at the copies, and serializable lists/arrays start empty, not null.
+// copied hierarchy are pointed at the copies, and serializable lists/arrays and strings start empty, not null.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,8 +34,7 @@ namespace UnityEngine
         {
             foreach (var f in SerializedFields(target.GetType()))
             {
-                if (!IsCollection(f.FieldType) || f.GetValue(target) != null) continue;
-                f.SetValue(target, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+                if (f.GetValue(target) == null) f.SetValue(target, CopyValue(null, f.FieldType, null));
             }
         }
 
@@ -108,7 +107,7 @@ namespace UnityEngine
             {
                 if (IsCollection(declared))
                     return declared.IsArray ? Array.CreateInstance(declared.GetElementType(), 0) : Activator.CreateInstance(declared);
-                return null;
+                return declared == typeof(string) ? "" : null;
             }
             var type = value.GetType();
             if (value is Object obj) { object mapped; return map.TryGetValue(obj, out mapped) ? mapped : obj; }
