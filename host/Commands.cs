@@ -18,6 +18,7 @@ public static class Commands
     public static void Start()
     {
         FrameLoop.Reset();
+        MainScene.RegisterAssets();
         SceneManager.Register("Main", MainScene.Build);
         SceneManager.Load("Main");
         FrameLoop.Step();

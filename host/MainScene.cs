@@ -13,6 +13,14 @@ public static class MainScene
         typeof(CardTypeContainer), typeof(ShopTypeGameContainer), typeof(ShopTypeStoreContainer), typeof(AchievementTypeContainer),
         typeof(StoryTypeContainer), typeof(CardPool), typeof(StageTypeContainer), typeof(DialogButtonTypes) };
 
+    // The prefabs, sprite sets and other assets that Resources.Load finds, made once per start.
+    public static void RegisterAssets()
+    {
+        UiScene.RegisterAssets();
+        BattleScene.RegisterAssets();
+        EventScene.RegisterAssets();
+    }
+
     public static void Build()
     {
         // Scene order is Awake order: the texts first (card abilities read them while their
@@ -34,10 +42,33 @@ public static class MainScene
             m.defaultSkillInventoryJson = Data("DefaultSkillInventory");
             m.gameObject.AddComponent<Autosave>();
         });
+        UiScene.Build();
+        BattleScene.Build();
+        EventScene.Build();
+    }
+
+    // An object with a RectTransform under the parent (a root when null), then the components,
+    // which awake at once when the parent is active.
+    public static GameObject Node(string name, Transform parent, params Type[] components)
+    {
+        var go = new GameObject(name, typeof(RectTransform));
+        if (parent != null) go.transform.SetParent(parent, false);
+        foreach (var type in components) go.AddComponent(type);
+        return go;
+    }
+
+    // A prefab registered under its Resources path, built inactive so that nothing in it awakes.
+    public static GameObject Prefab(string path, Action<GameObject> build)
+    {
+        var root = new GameObject(Path.GetFileName(path), typeof(RectTransform));
+        root.SetActive(false);
+        build(root);
+        Resources.Register(path, root);
+        return root;
     }
 
     // A new object with the component, its fields set as the scene file holds them before Awake.
-    static T Make<T>(string name, Action<T> set) where T : Component
+    public static T Make<T>(string name, Action<T> set) where T : Component
     {
         var go = new GameObject(name);
         go.SetActive(false);
@@ -47,7 +78,7 @@ public static class MainScene
         return component;
     }
 
-    static TextAsset Data(string name)
+    public static TextAsset Data(string name)
     {
         return new TextAsset(File.ReadAllText(Path.Combine(Application.dataPath, "Data", name + ".json")));
     }

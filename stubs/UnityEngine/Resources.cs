@@ -15,8 +15,26 @@ namespace UnityEngine
 
         public static string Root = Path.Combine(Application.dataPath, "Resources");
 
-        // The host: Resources.Load(path) gives this object.
-        public static void Register(string path, Object asset) { registered[path] = asset; }
+        static Resources() { FrameLoop.Resetting += () => { registered.Clear(); loaded.Clear(); }; }
+
+        // The host: Resources.Load(path) gives this asset (a prefab is made one with Prefab first; a
+        // ScriptableObject is enabled, as on loading).
+        public static void Register(string path, Object asset)
+        {
+            if (asset is GameObject go) Prefab(go);
+            if (asset is ScriptableObject) Lifecycle.Call(asset, "OnEnable");
+            registered[path] = asset;
+        }
+
+        // The host: the object built in code becomes a prefab asset, as a .prefab file would hold it:
+        // it leaves the scene (not found, updated or awakened; build it inactive so that nothing
+        // awakes), and its root is active, so that its copies are.
+        public static GameObject Prefab(GameObject root)
+        {
+            foreach (var g in root.Hierarchy()) FrameLoop.Unregister(g);
+            root.SetActiveSilently(true);
+            return root;
+        }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
