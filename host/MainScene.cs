@@ -42,9 +42,11 @@ public static class MainScene
             m.defaultSkillInventoryJson = Data("DefaultSkillInventory");
             m.gameObject.AddComponent<Autosave>();
         });
+        // GameModel has loaded in its Awake: each presenter builds its part at once, and the UI's
+        // needs the event presenter.
+        EventScene.Build();
         UiScene.Build();
         BattleScene.Build();
-        EventScene.Build();
     }
 
     // An object with a RectTransform under the parent (a root when null), then the components,

@@ -55,9 +55,9 @@ public class BattleCameraPresenter : GameModelPresenterBase
             }
         }).AddTo(this);
 
-        // Zip pairs the n-th IsLoad value with the n-th ReadyStory value, so the loading animation
-        // is released only when both streams have produced a matching true.
-        IsLoad.Zip(tutorial.ReadyStory, (left, right) => left & right)
+        // The loading animation is released once both IsLoad and ReadyStory are true, whichever
+        // comes first.
+        IsLoad.CombineLatest(tutorial.ReadyStory, (left, right) => left & right)
         .Subscribe(isload => 
         {
             if (isload && LoadingAnimation.Current != null)
