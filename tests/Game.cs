@@ -22,5 +22,24 @@ static class Game
         return dataDirectory;
     }
 
+    // A save whose tutorial is over, so that the game comes straight to the battle.
+    public static string StartPastTheTutorial(string money = "\"gold\":\"0\",\"diamond\":\"10\",\"kakera\":\"0\"")
+    {
+        var dir = NewDataDirectory();
+        File.WriteAllText(Path.Combine(dir, "data.json"), "{\"tutorial_inventory\":{\"story\":true,\"first_dialog\":true,\"tap_damage\":true,"
+            + "\"megu\":true,\"mana\":true,\"boss_failed_dialog\":true,\"boss_failed_add_diamond\":true},\"money_inventory\":{" + money + "}}");
+        return Start(dir);
+    }
+
+    // What the screen shows under the object of that name (the whole scene when null).
+    public static string Show(string name = null) { return Run("show" + (name == null ? "" : " " + name)); }
+
+    public static string Run(string command)
+    {
+        var output = new StringWriter();
+        Commands.Run(command, output);
+        return output.ToString();
+    }
+
     public static string SaveText(string dataDirectory) { return File.ReadAllText(Path.Combine(dataDirectory, "data.json")); }
 }
