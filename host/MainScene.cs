@@ -19,6 +19,9 @@ public static class MainScene
         UiScene.RegisterAssets();
         BattleScene.RegisterAssets();
         EventScene.RegisterAssets();
+        StoryScene.RegisterAssets();
+        AdScene.RegisterAssets();
+        DebugScene.RegisterAssets();
     }
 
     public static void Build()
@@ -47,6 +50,9 @@ public static class MainScene
         EventScene.Build();
         UiScene.Build();
         BattleScene.Build();
+        StoryScene.Build();
+        AdScene.Build();
+        DebugScene.Build();
     }
 
     // An object with a RectTransform under the parent (a root when null), then the components,
