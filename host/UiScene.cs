@@ -79,6 +79,9 @@ public static class UiScene
         // unless the event part made one.
         if (GameObject.Find("EventScreenCanvas") == null) Root("EventScreenCanvas", typeof(Canvas)).SetActive(true);
 
+        // Notes the income while away each time Autosave saves on leaving (UnplayingIncomeInbox).
+        Root("UnplayingIncomeInboxPresenter", typeof(UnplayingIncomeInboxPresenter)).SetActive(true);
+
         var camera = Root("UI Camera", typeof(Camera));
         var presenterObject = MainScene.Node("UICameraPresenter", camera.transform, typeof(Canvas));
         var presenter = presenterObject.AddComponent<UICameraPresenter>();

@@ -135,6 +135,7 @@ public class AchievementModel : ChangeObservableModelBase, ICustomSerializable
             return;
         }
 
+        canComplete = subject.ToReadOnlyReactiveProperty();
         AchievementType.Condition.Fulfilled().Subscribe(_ =>
         {
             subject.OnNext(true);
@@ -147,6 +148,5 @@ public class AchievementModel : ChangeObservableModelBase, ICustomSerializable
             .Take(1)
             .Subscribe(_ => subject.OnNext(false))
             .AddTo(Disposables);
-        canComplete = subject.ToReadOnlyReactiveProperty();
     }
 }

@@ -46,6 +46,7 @@ public class CardGacha : DisposableBase
             {
                 var cardType = cardTypeContainer.Get(remaining[UnityEngine.Random.Range(0, remaining.Length)]);
                 cardInventory.Add(new CardModel(cardType, 1));
+                GameModel.Current.Statistics.CardCount.Value++;
             }
             return BuyingResult.Success();
         });

@@ -20,6 +20,12 @@ public class DialogViewContainer : MonoBehaviour
         dialogPrefab = new Dictionary<string, GameObject>();
     }
 
+    // The device back key asks whether to quit.
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape)) CreateInputBackDialog();
+    }
+
     /// <summary>
     /// Each Create method instantiates a fresh prefab copy. Components are looked up by type, so
     /// the prefab must carry that component.

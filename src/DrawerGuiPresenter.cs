@@ -19,6 +19,7 @@ public class DrawerGuiPresenter : GameModelPresenterBase {
         // CreateDrawers
         RxGui.GuiPanel panel_members = new RxGui.GuiPanel();
         RxGui.GuiDrawable.AddGuiTo(this.gameModel.NervMemberInventory.ToGui(this.gameModel.MoneyInventory.GoldWallet), panel_members);
+        RxGui.GuiDrawable.AddGuiTo(this.gameModel.HeroInventory.ToGui(this.gameModel.MoneyInventory.GoldWallet), panel_members);
 
         RxGui.GuiPanel panel_cards = new RxGui.GuiPanel();
         RxGui.GuiDrawable.AddGuiTo(this.gameModel.CardGacha.ToGui(this.gameModel.MoneyInventory.KakeraWallet), panel_cards);

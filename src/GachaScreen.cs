@@ -142,7 +142,7 @@ public class GachaScreen : ScreenModelBase {
             cardModel.Level.Subscribe(lv => {
                 // The model stores the price of the next level. For example, at LV.3 it holds the
                 // price for level 4, derived from the type's two cost factors.
-                cardModel.Cost = CalculatorContainer.CardToNextOneLevelManaCost(lv + 1, currentCardType.Cost1, currentCardType.Cost2);
+                cardModel.Cost = CalculatorContainer.CardToNextOneLevelManaCost(lv + 1, cardModel.CardType.Cost1, cardModel.CardType.Cost2);
                 artifactItem.costText.text = NumberDigitsController.GainShowNumbers(cardModel.Cost);
                 artifactItem.level.text = "LV." + lv.ToString();
                 // AbilityTypes needs at least two entries: the first text is filled with

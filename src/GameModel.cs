@@ -223,6 +223,9 @@ public class GameModel : SaveGameBase, IAbilityOwner
                     ref isChanged))
                     .AddTo(this);
                 ObserveChanges(MoneyInventory);
+                // Every rise of the gold balance is gold earned (Statistics.GoldTotalCount).
+                var gold = MoneyInventory.GoldWallet.Value;
+                MoneyInventory.GoldWallet.Subscribe(x => { if (x > gold) Statistics.GoldTotalCount.Value += x - gold; gold = x; }).AddTo(this);
 
                 NervMemberInventory = new NervMemberInventory(
                     root.SetDefaultDictionary("nerv_member_inventory", () => (IDictionary<string, object>)Json.Deserialize(defaultNervMemberInventoryJson.text),

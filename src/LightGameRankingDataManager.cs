@@ -53,6 +53,7 @@ public class LightGameRankingDataManager : MonoBehaviour {
         }
 
         hiScoreData.Add(new HiScoreInfo(localUser.name, localUser.score));
+        SaveLocalUserData();
     }
 
     void SortHiScores() {

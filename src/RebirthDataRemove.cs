@@ -137,6 +137,7 @@ public class RebirthDataRemove : DisposableBase
         // The rebirth flag is set before the statistics are disposed, so the save at the end still
         // records it.
         statistics.RebirthCheck.Value = true;
+        statistics.RebirthCount.Value++;
         statistics.Dispose();
     }
 

@@ -69,8 +69,9 @@ namespace Ad
 			}
 		}
 
-		void Awake()
+		protected override void Awake()
 		{
+			base.Awake();
 			// MinValue makes the first Show pass the two-minute check.
 			lastTime = DateTime.MinValue;
 		}

@@ -1,7 +1,7 @@
-// Stand-in for the nend SDK (NendUnityPlugin): banner and icon components that log Show/Hide, and
-// the interstitial singleton: Load answers "loaded" half a second later on the frame loop; Show of
-// a loaded spot answers "shown" at once and a close click a second later, else "not loaded yet".
-// Nothing reaches a network.
+// Stand-in for the nend SDK (NendUnityPlugin): banner and icon components that log Show/Hide (a banner
+// shows itself on Start), and the interstitial singleton: Load answers "loaded" half a second later
+// on the frame loop; Show of a loaded spot answers "shown" at once and a close click a second later,
+// else "not loaded yet". Nothing reaches a network.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -34,7 +34,8 @@ namespace NendUnityPlugin.AD
         public virtual void Hide() { Debug.Log(GetType().Name + " Hide " + name); }
     }
 
-    public class NendAdBanner : NendAd { }
+    // A banner loads and shows by itself once its object starts, as the SDK's automatic display does.
+    public class NendAdBanner : NendAd { void Start() { Show(); } }
 
     public class NendAdIcon : NendAd
     {

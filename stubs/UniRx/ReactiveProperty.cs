@@ -42,8 +42,11 @@ namespace UniRx
         public IDisposable Subscribe(IObserver<T> observer)
         {
             if (disposed) { observer.OnCompleted(); return Disposable.Empty; }
+            // Subscribed before the current value is sent, as UniRx 4 does: a change made while
+            // that value is handled reaches the observer too.
+            var subscription = changes.Subscribe(observer);
             observer.OnNext(value);
-            return changes.Subscribe(observer);
+            return subscription;
         }
 
         public void Dispose()

@@ -1,6 +1,6 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements, the 1.x asset API): ready as soon as it is
-// initialized; a shown ad finishes (watched to the end) a second later on the frame loop. Calls
-// are logged; nothing reaches a network.
+// initialized; a shown ad finishes (watched to the end, unless a test sets another result) a second
+// later on the frame loop. Calls are logged; nothing reaches a network.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -16,6 +16,7 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         static bool initialized;
+        public static ShowResult TestResult = ShowResult.Finished;
 
         static Advertisement() { FrameLoop.Resetting += () => initialized = false; }
 
@@ -35,7 +36,7 @@ namespace UnityEngine.Advertisements
             Debug.Log("UnityAds Show " + zoneId);
             FrameLoop.Delay(1f, () =>
             {
-                if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
+                if (options != null && options.resultCallback != null) options.resultCallback(TestResult);
             });
         }
     }

@@ -14,6 +14,8 @@ namespace UnityEngine
 
     public static class Application
     {
+        // A new start is a new app: it is not quitting.
+        static Application() { FrameLoop.Resetting += () => isQuitting = false; }
         public static string persistentDataPath
         {
             get

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the device's Java bridge (AndroidJavaClass/Object) and the
 // platform's Social API. There is no device and no sign-in service: Java calls log and give
-// defaults; the local user never signs in, and reports fail.
+// defaults (a static object field gives an object, and the activity's package name is
+// Application.identifier); the local user never signs in, and reports fail.
 using System;
 
 namespace UnityEngine
@@ -10,11 +11,15 @@ namespace UnityEngine
         protected readonly string className;
         public AndroidJavaObject(string className, params object[] args) { this.className = className; Debug.Log("AndroidJavaObject " + className); }
         public void Call(string methodName, params object[] args) { Debug.Log(className + "." + methodName); }
-        public T Call<T>(string methodName, params object[] args) { Debug.Log(className + "." + methodName); return default(T); }
+        public T Call<T>(string methodName, params object[] args)
+        {
+            Debug.Log(className + "." + methodName);
+            return methodName == "getPackageName" && typeof(T) == typeof(string) ? (T)(object)Application.identifier : default(T);
+        }
         public void CallStatic(string methodName, params object[] args) { Debug.Log(className + "." + methodName); }
         public T CallStatic<T>(string methodName, params object[] args) { Debug.Log(className + "." + methodName); return default(T); }
         public T Get<T>(string fieldName) { return default(T); }
-        public T GetStatic<T>(string fieldName) { return default(T); }
+        public T GetStatic<T>(string fieldName) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + fieldName) : default(T); }
         public void Dispose() { }
     }
 

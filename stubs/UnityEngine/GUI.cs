@@ -18,9 +18,8 @@ namespace UnityEngine
 
     public static class GUI
     {
-        static string pressed;
+        static string pressed, pressing;
         static readonly List<string> drawn = new List<string>();
-        static readonly List<string> last = new List<string>();
 
         static GUI() { FrameLoop.GuiPassStarting += NewPass; }
 
@@ -30,16 +29,17 @@ namespace UnityEngine
         public static Color color { get; set; } = Color.white;
 
         // What the last OnGUI pass drew: "label: text", "button: text" (disabled ones marked).
-        public static IReadOnlyList<string> Drawn { get { return last; } }
+        public static IReadOnlyList<string> Drawn { get { return drawn; } }
 
         // The host: the button with this text is pressed on the next pass.
         public static void Press(string text) { pressed = text; }
 
+        // A press counts on the next pass only, drawn there or not.
         static void NewPass()
         {
-            last.Clear();
-            last.AddRange(drawn);
             drawn.Clear();
+            pressing = pressed;
+            pressed = null;
         }
 
         internal static void Record(string kind, string text) { drawn.Add(kind + ": " + text + (enabled ? "" : " (disabled)")); }
@@ -47,8 +47,8 @@ namespace UnityEngine
         internal static bool Clicked(string text)
         {
             Record("button", text);
-            if (!enabled || pressed == null || pressed != text) return false;
-            pressed = null;
+            if (!enabled || pressing == null || pressing != text) return false;
+            pressing = null;
             return true;
         }
 

@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using RxGui;
+using UnityEngine;
+using Xunit;
+
+// The debug overlay (clicked through the host's IMGUI input), the debug button, the unplaced ToGui
+// helpers, the LightGame framework components and the logger.
+public class DebugTests
+{
+    // Clicks the overlay's buttons one after another, lets it draw once more and shows the screen.
+    static string Click(params string[] labels)
+    {
+        foreach (var label in labels) Game.Run("click " + label);
+        FrameLoop.Step();
+        return Game.Show();
+    }
+
+    static List<string> Logs(Action action)
+    {
+        var lines = new List<string>();
+        Action<string> add = lines.Add;
+        Debug.Logged += add;
+        try { action(); } finally { Debug.Logged -= add; }
+        return lines;
+    }
+
+    // A serialized field, set as the scene file would.
+    static void Set(object component, string field, object value)
+    {
+        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
+    }
+
+    static T Place<T>(Action<T> set = null) where T : Component
+    {
+        var go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        var component = go.AddComponent<T>();
+        set?.Invoke(component);
+        go.SetActive(true);
+        return component;
+    }
+
+    [Fact]
+    public void TheOverlayAddsGoldAndItsPauseButtonStopsAndRestartsTheAutoAttackTimers()
+    {
+        Game.StartPastTheTutorial();
+        Assert.Contains("gui label: Gold: 0", Game.Show());
+        Assert.Contains("gui label: Gold: 100", Click("+100"));
+        GameModel.Current.SkillInventory.Items.First(s => s.SkillType.Id == "SkillLightningBind").ActivateSkillAsDryRunnable().Run();
+        var attacker = GameModel.Current.AutoAttackerContainer.AutoAttackers.Single();
+        Click("Pause/Resume");
+        var remaining = attacker.RemainingCooldown;
+        FrameLoop.Run(0.5f);
+        Assert.Equal(remaining, attacker.RemainingCooldown);
+        Click("Pause/Resume");
+        Assert.True(attacker.RemainingCooldown < remaining);
+        Assert.Equal(0, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void TheDrawerTabsShowMembersAndHeroCardsMissionsStatsAndAbilities()
+    {
+        Game.StartPastTheTutorial("\"gold\":\"100\",\"diamond\":\"0\",\"kakera\":\"0\"");
+        Assert.Contains("gui label: Hero Lv.1", Game.Show());
+        Assert.Contains("gui label: Aoi Lv.2", Click("+1 (G50)"));
+        Assert.Contains("gui label: Cards: 0/18", Click("Cards"));
+        Assert.Contains("Tap 10 times] (disabled)", Click("Menu"));
+        Assert.Contains("gui label: Play time: 00:00:01", Click("Stats"));
+        Assert.Contains("gui label: Skill Lightning Bind", Click("Activity", "Abilities"));
+        Assert.Equal(0, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void CompletableMissionsCountTheOnesMetAtLoadAndDropWhenCompleted()
+    {
+        Game.StartPastTheTutorial();
+        Assert.Contains("gui label: Completable Achievements: 2", Game.Show());
+        var shown = Click("Menu", "Complete");
+        Assert.Contains("gui label: Completable Achievements: 1", shown);
+        Assert.Contains("gui label: Diamond: 15", shown);
+    }
+
+    [Fact]
+    public void TheRewardInboxCollectsAndTheLoggerPrintsEachRewardApplied()
+    {
+        Game.StartPastTheTutorial();
+        GameModel.Current.RewardInbox.Add(new RewardModel(new RewardGold(new Gold(500))));
+        Assert.Contains("gui label: 500 Gold", Click());
+        var logs = Logs(() => Assert.Contains("gui label: Gold: 500", Click("Collect")));
+        Assert.Matches(@"^\(\d\d:\d\d:\d\d\.\d\d\) @RewardBase : reward 500 Gold is applied$", Assert.Single(logs));
+    }
+
+    [Fact]
+    public void TheDebugButtonHidesAndShowsTheOverlay()
+    {
+        Game.StartPastTheTutorial();
+        Assert.Contains("gui button: Pause/Resume", Game.Show());
+        Game.Run("click DebugButton");
+        Assert.DoesNotContain("gui button: Pause/Resume", Game.Show());
+        Game.Run("click DebugButton");
+        Assert.Contains("gui button: Pause/Resume", Game.Show());
+    }
+
+    [Fact]
+    public void BattlefieldGuiSwitchesToTheDailyQuestWithItsFixedTapDamageAndBack()
+    {
+        Game.StartPastTheTutorial();
+        GameModel.Current.Battlefield.ToGui().AddGuiTo(UnityEngine.Object.FindObjectOfType<DebugGuiDrawer>());
+        Assert.Contains("gui label: Round 1, Wave 1/11", Click());
+        Click("Daily Quest");
+        FrameLoop.Run(1.5f);
+        Assert.Contains("gui label: Enemy HP: |||||||||| 1000/1000", Game.Show());
+        Assert.Contains("gui label: Enemy HP: ||||||||| 900/1000", Click("Tap"));
+        Assert.Contains("gui label: Round 1, Wave 1/11", Click("Main"));
+        Assert.True(GameModel.Current.MainBattleCamp.IsActive.Value);
+        Assert.Equal(0, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void LightGameAchievementsTestPassesItsChecksWhenPlaced()
+    {
+        Game.StartPastTheTutorial();
+        var logs = Logs(() => Place<LightGameAchievementsTest>());
+        Assert.Equal("SUCCESS: All tests passed.", logs.Last());
+        Assert.DoesNotContain(logs, l => l.StartsWith("Error"));
+    }
+
+    [Fact]
+    public void AnUnlockableButtonShowsTheLockedPrefabUntilItsItemIsUnlocked()
+    {
+        Game.StartPastTheTutorial();
+        var button = Place<LightGameUnlockableButton>(b =>
+        {
+            Set(b, "lockedButton", new GameObject("Locked"));
+            Set(b, "unlockedButton", new GameObject("Unlocked"));
+        });
+        Assert.Equal("Locked(Clone)", button.transform.GetChild(0).name);
+        LightGameUnlockableItemController.SharedInstance.UnlockItem("someItem");
+        button.gameObject.SetActive(false);
+        button.gameObject.SetActive(true);
+        FrameLoop.Step();
+        Assert.Equal("Unlocked(Clone)", button.transform.Cast<Transform>().Single().name);
+    }
+
+    [Fact]
+    public void TheRankingKeepsTheBestScoreOverARestart()
+    {
+        Game.StartPastTheTutorial();
+        var ranking = Place<LightGameRankingDataManager>();
+        ranking.SubmitScore(120);
+        ranking.SubmitScore(80);
+        Assert.False(ranking.IsNewRecord(100));
+        Assert.False(Place<LightGameRankingDataManager>().IsNewRecord(100));
+    }
+
+    [Fact]
+    public void TheNotificationSchedulerSchedulesOnPauseAndCancelsOnResume()
+    {
+        Game.StartPastTheTutorial();
+        var type = typeof(LightGameNotificationScheduler).GetNestedType("Notification", BindingFlags.NonPublic);
+        var notifications = Array.CreateInstance(type, 1);
+        notifications.SetValue(Activator.CreateInstance(type, 3600, "Come back", false, false), 0);
+        Place<LightGameNotificationScheduler>(s =>
+        {
+            Set(s, "sendNotificationsInDebugBuilds", true);
+            Set(s, "optimizeTimes", false);
+            Set(s, "simpleNotifications", notifications);
+        });
+        FrameLoop.Step();
+        var paused = Logs(() => Game.Run("pause"));
+        Assert.Contains(paused, l => l.StartsWith("Notification scheduled: [Notification]\ndelayInSeconds: 3,600") && l.EndsWith("LocalizedMessage: Come back"));
+        Assert.Contains("All notifications cancelled", Logs(() => Game.Run("resume")));
+    }
+}

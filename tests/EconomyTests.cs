@@ -1,0 +1,222 @@
+using System;
+using System.Linq;
+using ScottGarland;
+using UnityEngine;
+using Xunit;
+
+// The economy and meta jobs: card gacha, shop, missions, rebirth, gold while away, back key.
+public class EconomyTests
+{
+    static GameModel Model { get { return GameModel.Current; } }
+
+    // A save past the tutorial with that money and, when given, more sections ("key":{...}).
+    static string Start(string money, string sections = null)
+    {
+        return Game.StartPastTheTutorial(sections == null ? money : money + "}," + sections.Substring(0, sections.Length - 1));
+    }
+
+    const string Member = "\"nerv_member_inventory\":{\"nerv_members\":[{\"id\":\"member_01\",\"level\":10,\"is_completed\":true}]}";
+
+    [Fact]
+    public void ADrawSpendsTheShownManaAddsACardRowAndItsDialogAndTheCardLevelsUpForMana()
+    {
+        var dir = Start("\"kakera\":\"100\"");
+        Game.Run("click Tab(Clone)#3");
+        Assert.Contains("GachaBox/Button/Cost: \"1\"", Game.Show("gachaScreen(Clone)"));
+        Game.Run("click Button");
+
+        var card = Assert.Single(Model.CardInventory.Items);
+        Assert.Equal(new BigInteger(99), Model.MoneyInventory.KakeraWallet.Value);
+        Assert.Contains("dialog_gacha_animation(Clone)/Name: \"" + card.CardType.GetName() + "\"", Game.Show());
+        Assert.Contains("CardItem(Clone)/Level: \"LV.1\"", Game.Show("gachaScreen(Clone)"));
+        Assert.Contains("AllDamage: \"+10.00%\"", Game.Show("gachaScreen(Clone)"));
+        Assert.Equal(1, Model.Statistics.CardCount.Value);
+
+        Game.Run("click LevelUpButton");
+        Assert.Equal(2, card.Level.Value);
+        Assert.Equal(new BigInteger(99) - CalculatorContainer.CardToNextOneLevelManaCost(2, card.CardType.Cost1, card.CardType.Cost2), Model.MoneyInventory.KakeraWallet.Value);
+        Game.Run("click Button");
+        Assert.Contains("dialog_card(Clone)/TextBox1/Title: \"2\"", Game.Show());
+        FrameLoop.Run(2);
+        Assert.Contains("\"card_count\":1", Game.SaveText(dir));
+        Assert.Equal(0, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void EachCardRowIsPricedByItsOwnCardAfterALevelUp()
+    {
+        Start("\"kakera\":\"100\"", "\"card_inventory\":{\"cards\":[{\"id\":\"card_01\",\"level\":1},{\"id\":\"card_02\",\"level\":1}]}");
+        Game.Run("click Tab(Clone)#3");
+        Game.Run("click LevelUpButton");
+        Game.Run("click LevelUpButton");
+        // card_01 (cost1 1.0) at level 3 costs 5 to reach level 4, not card_02's 9.
+        Assert.Equal(new BigInteger(100 - 2 - 5), Model.MoneyInventory.KakeraWallet.Value);
+    }
+
+    [Fact]
+    public void OwnedCardsApplyToTheServicesTheyName()
+    {
+        Start("\"kakera\":\"0\"", "\"card_inventory\":{\"cards\":[{\"id\":\"card_01\",\"level\":2},{\"id\":\"card_02\",\"level\":2},"
+            + "{\"id\":\"card_04\",\"level\":2},{\"id\":\"card_07\",\"level\":2},{\"id\":\"card_08\",\"level\":2}]}");
+        Assert.Equal(0.75, Model.GetCardAllDamageMultiplier(), 3);
+        Assert.True(Model.GetCardTapDamageMultiplier() > 0);
+        Assert.True(Model.GetCardCriticalChance() > 0);
+        Assert.True(Model.GetCardMonsterGoldRatioMultiplier() > 0);
+        Assert.True(Model.GetCardBattleTimeMultiplier() > 0);
+        Assert.Equal(10, Model.SkillCooldownService.thunderboltCooldown.Value);
+    }
+
+    [Fact]
+    public void WithoutEnoughManaTheDrawAndTheLevelUpAreRefusedAndNothingIsSpent()
+    {
+        Start("\"kakera\":\"0\"", "\"card_inventory\":{\"cards\":[{\"id\":\"card_01\",\"level\":1}]}");
+        Game.Run("click Tab(Clone)#3");
+        var screen = Game.Show("gachaScreen(Clone)");
+        Assert.Contains("GachaBox/Description: \"Not enough mana\"", screen);
+        Assert.Contains("GachaBox/Button [click] (disabled)", screen);
+        Assert.Contains("LevelUpButton [click] (disabled)", screen);
+        Game.Run("click Button#2");
+        Game.Run("click LevelUpButton");
+        Assert.Single(Model.CardInventory.Items);
+        Assert.Equal(1, Model.CardInventory.Items.Single().Level.Value);
+        Assert.Equal("NOT_ENOUGH_KAKERA", Model.CardGacha.DrawCardAsBuyable(3).Buy(Model.MoneyInventory.KakeraWallet).FailureReason);
+        Assert.Equal(new BigInteger(0), Model.MoneyInventory.KakeraWallet.Value);
+    }
+
+    [Fact]
+    public void TheGoldenShowerPaysGoldForDiamondsAndTheRefreshClearsEveryCooldown()
+    {
+        Start("\"diamond\":\"200\"", "\"main_battle\":{\"progress\":{\"round\":3,\"wave\":1,\"boss\":false}},"
+            + "\"skill_inventory\":{\"skills\":[{\"id\":\"skill_00\",\"level\":1,\"isBuyCompleted\":true},{\"id\":\"SkillThunderbolt\",\"level\":1,\"isBuyCompleted\":true}]}");
+        var thunderbolt = Model.SkillInventory.Items.First(s => s.SkillType.Id == "SkillThunderbolt");
+        Game.Run("click SkillButton");
+        FrameLoop.Run(6);
+        Assert.False(thunderbolt.SkillCanActive.Value);
+
+        Game.Run("click Tab(Clone)#4");
+        Game.Run("click Button");
+        Assert.Equal(new BigInteger(150), Model.MoneyInventory.DiamondWallet.Value);
+        Assert.Equal(new BigInteger(5000), Model.MoneyInventory.GoldWallet.Value);
+        Game.Run("click Button#2");
+        FrameLoop.Run(1);
+        Assert.Equal(new BigInteger(50), Model.MoneyInventory.DiamondWallet.Value);
+        Assert.True(thunderbolt.SkillCanActive.Value);
+        Assert.Equal(new BigInteger(5000), Model.Statistics.GoldTotalCount.Value);
+        Assert.Equal(0, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void WithoutEnoughDiamondsOrBeforeTheBossFailedDialogTheShopRefuses()
+    {
+        Start("\"diamond\":\"60\"");
+        Game.Run("click Tab(Clone)#4");
+        Assert.Contains("ShopItem(Clone)/Button [click] (disabled)", Game.Show("shopScreen(Clone)"));
+        Game.Run("click Button#2");
+        Assert.Equal(new BigInteger(60), Model.MoneyInventory.DiamondWallet.Value);
+
+        Model.TutorialInventory.bossFailedDialog.Value = false;
+        Model.MoneyInventory.DiamondWallet.Add(100);
+        Game.Run("click Button#2");
+        Game.Run("click Button");
+        Assert.Equal(new BigInteger(110), Model.MoneyInventory.DiamondWallet.Value);
+    }
+
+    [Fact]
+    public void AStoreItemGoesToBillingWhichAnswersUnpaidUnlessATestSetsItPaid()
+    {
+        Start("\"diamond\":\"10\"");
+        Game.Run("click Tab(Clone)#4");
+        Game.Run("click Button#3");
+        Assert.Equal(new BigInteger(10), Model.MoneyInventory.DiamondWallet.Value);
+        AndroidInAppPurchaseManager.TestPurchasesPaid = true;
+        try { Game.Run("click Button#3"); }
+        finally { AndroidInAppPurchaseManager.TestPurchasesPaid = false; }
+        Assert.Equal(new BigInteger(110), Model.MoneyInventory.DiamondWallet.Value);
+    }
+
+    [Fact]
+    public void AFulfilledMissionPaysItsDiamondsOnceAndIsSavedCompleted()
+    {
+        var dir = Start("\"diamond\":\"10\"", "\"statistics\":{\"rebirth_count\":1}");
+        Game.Run("click Tab(Clone)#5");
+        var screen = Game.Show("achievementScreen(Clone)");
+        foreach (var row in new[] { "Defeat 10 monsters\"", "Description: \"0 / 10\"", "Clear 5 stages\"", "Rebirth 1 times\"", "Description: \"1 / 1\"",
+            "Collect 1 cards\"", "Open 1 supplies\"" })
+            Assert.Contains(row, screen);
+        var rebirth = Model.AchievementInventory.Items.First(a => a.AchievementType.Id == "mission_reincarnation_1");
+        Assert.True(rebirth.CompleteAsDryRunnable().Run(true).IsSuccessful);
+
+        Game.Run("click Button#4");
+        Assert.True(rebirth.IsCompleted.Value);
+        Assert.Equal(new BigInteger(15), Model.MoneyInventory.DiamondWallet.Value);
+        Assert.Contains("Rebirth 5 times\"", Game.Show("achievementScreen(Clone)"));
+        Assert.Equal("COMPLETED", rebirth.CompleteAsDryRunnable().Run(false).FailureReason);
+        Assert.Equal(new BigInteger(15), Model.MoneyInventory.DiamondWallet.Value);
+        FrameLoop.Run(2);
+        Assert.Contains("{\"is_completed\":true,\"id\":\"mission_reincarnation_1\"}", Game.SaveText(dir));
+    }
+
+    [Fact]
+    public void RebirthResetsProgressKeepsDiamondsCardsAndMissionsPaysManaAndCountsIt()
+    {
+        var dir = Start("\"gold\":\"1000\",\"diamond\":\"10\",\"kakera\":\"0\"", "\"main_battle\":{\"progress\":{\"round\":50,\"wave\":1,\"boss\":false}},"
+            + "\"card_inventory\":{\"cards\":[{\"id\":\"card_01\",\"level\":3}]}");
+        FrameLoop.Run(4); // the round-50 mana box pays 1
+        var mana = Model.RebirthRewardService.GetRebirthRewardManaCount;
+        Game.Run("click Tab(Clone)#1");
+        Game.Run("click Button#8");
+        Assert.Contains("dialog_release(Clone)/TextBox1/Description: \"Stage 1", Game.Show());
+        var before = Model;
+        Game.Run("click DialogOk");
+        Assert.NotNull(RebirthControl.Current);
+        FrameLoop.Run(12);
+
+        Assert.NotSame(before, Model);
+        Assert.True(RebirthControl.Current == null); // faded out and destroyed
+        Assert.Equal(1, Model.MainBattleCamp.Progress.Round.Value);
+        Assert.Equal(new BigInteger(0), Model.MoneyInventory.GoldWallet.Value);
+        Assert.Equal(new BigInteger(10), Model.MoneyInventory.DiamondWallet.Value);
+        Assert.Equal(new BigInteger(1 + mana), Model.MoneyInventory.KakeraWallet.Value);
+        Assert.Equal(3, Model.CardInventory.Items.Single().Level.Value);
+        Assert.Equal(1, Model.Statistics.RebirthCount.Value);
+        Assert.Equal(50, Model.Statistics.StageTotalCount.Value);
+        Assert.Contains("\"rebirth_count\":1", Game.SaveText(dir));
+        Assert.Equal(0, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void GoldEarnedWhileAwayIsShownOnResumeAndPaidOnClaim()
+    {
+        var dir = Start("\"gold\":\"0\"", Member);
+        Game.Run("pause");
+        Assert.NotNull(Model.Statistics.ComeBackTime.Value);
+        Assert.Contains("\"log_out_time\":", Game.SaveText(dir));
+        Model.Statistics.ComeBackTime.Value = DateTime.UtcNow.AddHours(-1); // an hour away
+        Game.Run("resume");
+
+        var gold = Model.Statistics.GoldWhenResumeCount.Value;
+        Assert.True(gold > 100);
+        Assert.Contains("dialog_gold_when(Clone)/Gold: \"" + NumberDigitsController.GainShowNumbers(gold) + "\"", Game.Show());
+        var held = Model.MoneyInventory.GoldWallet.Value;
+        Game.Run("click DialogOk");
+        Assert.Equal(held + gold, Model.MoneyInventory.GoldWallet.Value);
+        Assert.Equal(new BigInteger(0), Model.Statistics.GoldWhenResumeCount.Value);
+        Assert.DoesNotContain("dialog_gold_when", Game.Show());
+    }
+
+    [Fact]
+    public void TheBackKeyAsksToQuitCancelClosesAndOkQuits()
+    {
+        Start("\"gold\":\"0\"");
+        Game.Run("back");
+        Assert.Contains("dialog_input_back(Clone)/Background/Description: \"Quit the game?\"", Game.Show());
+        Game.Run("click Cancel");
+        FrameLoop.Run(1);
+        Assert.DoesNotContain("dialog_input_back", Game.Show());
+        Assert.False(Application.isQuitting);
+        Game.Run("back");
+        Game.Run("click Ok");
+        FrameLoop.Run(1);
+        Assert.True(Application.isQuitting);
+    }
+}
