@@ -1,5 +1,6 @@
 // The start: the part of the Main scene that holds the ad, supply, store, review, sharing and notification objects, and its prefabs.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using LightGameFramework.IMobileAds;
@@ -31,8 +32,9 @@ public static class AdScene
             s.iconAdIDs = new[] { new IMobileAdsSettings.IconAdID { androidID = "imobile-icon" } };
             s.wallAdIDs = new[] { new IMobileAdsSettings.PlatformID { androidID = "imobile-wall" } };
         });
-        Settings<AndroidNativeSettings>(s => s.InAppProducts.AddRange(((System.Collections.Generic.List<object>)MiniJSON.Json.Deserialize(
-            MainScene.Data("ShopTypeStoreContainer").text)).Select(p => (string)((System.Collections.Generic.Dictionary<string, object>)p)["store_id"])));
+        // The store's products: the SKUs of the shop's store items.
+        var products = (List<object>)MiniJSON.Json.Deserialize(MainScene.Data("ShopTypeStoreContainer").text);
+        Settings<AndroidNativeSettings>(s => s.InAppProducts.AddRange(products.Select(p => (string)((Dictionary<string, object>)p)["store_id"])));
 
         // The interstitial: one network child of four, switched on by PercentageAdInterstitial.
         var root = new GameObject("AutoDestroyInterstitial", typeof(RectTransform));
@@ -83,7 +85,7 @@ public static class AdScene
             MainScene.Node(service.Name, null, service);
         MainScene.Make<GoogleAnalytics>("GoogleAnalytics", g => { g.appname = "tapbattle"; g.profileId = "UA-0000000-1"; })
             .gameObject.AddComponent<GoogleAnalyticsTrackScene>();
-        MainScene.Make<AppList>("AppList", a => Set(Set(a, "key", "tapbattle").gameObject.AddComponent<AppListTestGUI>(), "appList", a));
+        MainScene.Make<AppList>("AppList", a => Set(a, "key", "tapbattle"));
     }
 
     // The banner (tag "Banner"): Google, nend or i-mobile, as PercentageAd picks by the remote shares.

@@ -48,8 +48,6 @@ public static class BattleScene
 
     public static void Build()
     {
-        // Found by tag when BattleCameraPresenter awakes.
-        MainScene.Make<Tutorial>("Tutorial", t => t.gameObject.tag = "Tutorial");
         foreach (var name in new[] { "Enemy", "AttackDead" })
             MainScene.Make<SpawnPool>(name, pool =>
             {

@@ -49,6 +49,9 @@ public static class Commands
     {
         var target = GameObject.Find(TapTarget);
         var position = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        // A story playing covers the field: the finger lands on its full-screen Click button.
+        var story = GameObject.Find("StoryPlayer(Clone)");
+        if (story != null) { ExecuteEvents.Press(story.transform.Find("Click").gameObject, position); FrameLoop.Step(); return; }
         var data = new PointerEventData(EventSystem.current) { position = position };
         if (target != null) ExecuteEvents.Send<IPointerEnterHandler>(target, h => h.OnPointerEnter(data));
         Input.Tap(position);
@@ -69,7 +72,7 @@ public static class Commands
         if (target == null)
         {
             if (!GUI.Drawn.Any(d => d.EndsWith(": " + name))) { output.WriteLine("nothing to click: " + argument); return; }
-            GUI.Press(name);
+            GUI.Press(name, k);
             FrameLoop.Step();
             return;
         }
@@ -88,8 +91,10 @@ public static class Commands
 
     static bool HasOnPress(Type type)
     {
-        return type.GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
-            .Any(m => (m.Name == "OnPress" || m.Name == "OnClick") && m.DeclaringType.Assembly != typeof(MonoBehaviour).Assembly);
+        for (; type.Assembly != typeof(MonoBehaviour).Assembly; type = type.BaseType)
+            if (type.GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic
+                | System.Reflection.BindingFlags.DeclaredOnly).Any(m => m.Name == "OnPress" || m.Name == "OnClick")) return true;
+        return false;
     }
 
     static IEnumerable<GameObject> Clickables(IEnumerable<GameObject> roots)

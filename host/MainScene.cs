@@ -45,14 +45,15 @@ public static class MainScene
             m.defaultSkillInventoryJson = Data("DefaultSkillInventory");
             m.gameObject.AddComponent<Autosave>();
         });
-        // GameModel has loaded in its Awake: each presenter builds its part at once, and the UI's
-        // needs the event presenter.
+        // GameModel has loaded in its Awake: each presenter builds its part at once, so what it looks
+        // up comes first: the UI needs the event presenter and the story objects (the tutorial too),
+        // and hides the debug overlay, which looks up the ad objects.
         EventScene.Build();
-        UiScene.Build();
-        BattleScene.Build();
         StoryScene.Build();
         AdScene.Build();
         DebugScene.Build();
+        UiScene.Build();
+        BattleScene.Build();
     }
 
     // An object with a RectTransform under the parent (a root when null), then the components,

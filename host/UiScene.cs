@@ -137,7 +137,8 @@ public static class UiScene
         normal.skillContent = MainScene.Node("SkillBar", normal.transform);
         var skill = MainScene.Node("SkillItem", normal.skillContent.transform).AddComponent<UISkillItem>();
         skill.clickButton = Button("SkillButton", skill.transform);
-        skill.itemImage = Image("SkillIcon", skill.clickButton.transform);
+        // The icon is the button: hidden (RefreshSkillBar) until the skill is bought.
+        skill.itemImage = skill.clickButton.GetComponent<Image>();
         skill.coolDownTimer = Image("CoolDownGauge", skill.transform);
         skill.coolDownTimerFlag = MainScene.Node("CoolDown", skill.transform);
         skill.timerText = Text("Timer", skill.coolDownTimerFlag.transform);

@@ -325,7 +325,6 @@ public class SkillModel : ChangeObservableModelBase, IAbilityOwner, ICustomSeria
                             
                             coold.ResetTimeRemaining = 0f;
                             SkillCooldownTimer.ResetTimeRemaining = 0f;
-                            SkillCooldownTimer = null;
                             SkillApplytimer.Value = DateTime.UtcNow;//時間Reset
                         }
                     }).AddTo(disposableList);

@@ -10,6 +10,14 @@ using Xunit;
 // helpers, the LightGame framework components and the logger.
 public class DebugTests
 {
+    // The Main interface hides the overlay when it has loaded; the debug button shows it.
+    static void StartWithTheOverlay(string money = "\"gold\":\"0\",\"diamond\":\"10\",\"kakera\":\"0\"")
+    {
+        Game.StartPastTheTutorial(money);
+        Game.Run("click DebugButton");
+        FrameLoop.Step();
+    }
+
     // Clicks the overlay's buttons one after another, lets it draw once more and shows the screen.
     static string Click(params string[] labels)
     {
@@ -46,7 +54,7 @@ public class DebugTests
     [Fact]
     public void TheOverlayAddsGoldAndItsPauseButtonStopsAndRestartsTheAutoAttackTimers()
     {
-        Game.StartPastTheTutorial();
+        StartWithTheOverlay();
         Assert.Contains("gui label: Gold: 0", Game.Show());
         Assert.Contains("gui label: Gold: 100", Click("+100"));
         GameModel.Current.SkillInventory.Items.First(s => s.SkillType.Id == "SkillLightningBind").ActivateSkillAsDryRunnable().Run();
@@ -63,7 +71,7 @@ public class DebugTests
     [Fact]
     public void TheDrawerTabsShowMembersAndHeroCardsMissionsStatsAndAbilities()
     {
-        Game.StartPastTheTutorial("\"gold\":\"100\",\"diamond\":\"0\",\"kakera\":\"0\"");
+        StartWithTheOverlay("\"gold\":\"100\",\"diamond\":\"0\",\"kakera\":\"0\"");
         Assert.Contains("gui label: Hero Lv.1", Game.Show());
         Assert.Contains("gui label: Aoi Lv.2", Click("+1 (G50)"));
         Assert.Contains("gui label: Cards: 0/18", Click("Cards"));
@@ -76,7 +84,7 @@ public class DebugTests
     [Fact]
     public void CompletableMissionsCountTheOnesMetAtLoadAndDropWhenCompleted()
     {
-        Game.StartPastTheTutorial();
+        StartWithTheOverlay();
         Assert.Contains("gui label: Completable Achievements: 2", Game.Show());
         var shown = Click("Menu", "Complete");
         Assert.Contains("gui label: Completable Achievements: 1", shown);
@@ -86,7 +94,7 @@ public class DebugTests
     [Fact]
     public void TheRewardInboxCollectsAndTheLoggerPrintsEachRewardApplied()
     {
-        Game.StartPastTheTutorial();
+        StartWithTheOverlay();
         GameModel.Current.RewardInbox.Add(new RewardModel(new RewardGold(new Gold(500))));
         Assert.Contains("gui label: 500 Gold", Click());
         var logs = Logs(() => Assert.Contains("gui label: Gold: 500", Click("Collect")));
@@ -97,17 +105,17 @@ public class DebugTests
     public void TheDebugButtonHidesAndShowsTheOverlay()
     {
         Game.StartPastTheTutorial();
-        Assert.Contains("gui button: Pause/Resume", Game.Show());
-        Game.Run("click DebugButton");
         Assert.DoesNotContain("gui button: Pause/Resume", Game.Show());
         Game.Run("click DebugButton");
         Assert.Contains("gui button: Pause/Resume", Game.Show());
+        Game.Run("click DebugButton");
+        Assert.DoesNotContain("gui button: Pause/Resume", Game.Show());
     }
 
     [Fact]
     public void BattlefieldGuiSwitchesToTheDailyQuestWithItsFixedTapDamageAndBack()
     {
-        Game.StartPastTheTutorial();
+        StartWithTheOverlay();
         GameModel.Current.Battlefield.ToGui().AddGuiTo(UnityEngine.Object.FindObjectOfType<DebugGuiDrawer>());
         Assert.Contains("gui label: Round 1, Wave 1/11", Click());
         Click("Daily Quest");
@@ -122,7 +130,7 @@ public class DebugTests
     [Fact]
     public void LightGameAchievementsTestPassesItsChecksWhenPlaced()
     {
-        Game.StartPastTheTutorial();
+        StartWithTheOverlay();
         var logs = Logs(() => Place<LightGameAchievementsTest>());
         Assert.Equal("SUCCESS: All tests passed.", logs.Last());
         Assert.DoesNotContain(logs, l => l.StartsWith("Error"));
@@ -131,7 +139,7 @@ public class DebugTests
     [Fact]
     public void AnUnlockableButtonShowsTheLockedPrefabUntilItsItemIsUnlocked()
     {
-        Game.StartPastTheTutorial();
+        StartWithTheOverlay();
         var button = Place<LightGameUnlockableButton>(b =>
         {
             Set(b, "lockedButton", new GameObject("Locked"));
@@ -148,7 +156,7 @@ public class DebugTests
     [Fact]
     public void TheRankingKeepsTheBestScoreOverARestart()
     {
-        Game.StartPastTheTutorial();
+        StartWithTheOverlay();
         var ranking = Place<LightGameRankingDataManager>();
         ranking.SubmitScore(120);
         ranking.SubmitScore(80);
@@ -159,7 +167,7 @@ public class DebugTests
     [Fact]
     public void TheNotificationSchedulerSchedulesOnPauseAndCancelsOnResume()
     {
-        Game.StartPastTheTutorial();
+        StartWithTheOverlay();
         var type = typeof(LightGameNotificationScheduler).GetNestedType("Notification", BindingFlags.NonPublic);
         var notifications = Array.CreateInstance(type, 1);
         notifications.SetValue(Activator.CreateInstance(type, 3600, "Come back", false, false), 0);

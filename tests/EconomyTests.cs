@@ -49,7 +49,7 @@ public class EconomyTests
         Game.Run("click Tab(Clone)#3");
         Game.Run("click LevelUpButton");
         Game.Run("click LevelUpButton");
-        // card_01 (cost1 1.0) at level 3 costs 5 to reach level 4, not card_02's 9.
+        // card_01 (cost1 1.0) pays 2, then 5 for its third level (card_02's price would be 9).
         Assert.Equal(new BigInteger(100 - 2 - 5), Model.MoneyInventory.KakeraWallet.Value);
     }
 
@@ -157,7 +157,7 @@ public class EconomyTests
     }
 
     [Fact]
-    public void RebirthResetsProgressKeepsDiamondsCardsAndMissionsPaysManaAndCountsIt()
+    public void RebirthResetsProgressKeepsDiamondsAndCardsPaysManaAndCountsIt()
     {
         var dir = Start("\"gold\":\"1000\",\"diamond\":\"10\",\"kakera\":\"0\"", "\"main_battle\":{\"progress\":{\"round\":50,\"wave\":1,\"boss\":false}},"
             + "\"card_inventory\":{\"cards\":[{\"id\":\"card_01\",\"level\":3}]}");

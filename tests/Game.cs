@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 // Starts the game as the host does, on a save folder of its own.
@@ -17,6 +18,8 @@ static class Game
         dataDirectory = dataDirectory ?? NewDataDirectory();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDirectory);
         Environment.SetEnvironmentVariable("GAME_SEED", "1");
+        // A start is a new process: the one-open-dialog counter of the resume gold starts over.
+        typeof(GoldWhenResumeDialog).GetField("countNum", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
         Commands.Start();
         FrameLoop.Run(1);
         return dataDirectory;

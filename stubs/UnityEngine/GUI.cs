@@ -19,6 +19,7 @@ namespace UnityEngine
     public static class GUI
     {
         static string pressed, pressing;
+        static int pressedIndex, pressingIndex;
         static readonly List<string> drawn = new List<string>();
 
         static GUI() { FrameLoop.GuiPassStarting += NewPass; }
@@ -31,14 +32,15 @@ namespace UnityEngine
         // What the last OnGUI pass drew: "label: text", "button: text" (disabled ones marked).
         public static IReadOnlyList<string> Drawn { get { return drawn; } }
 
-        // The host: the button with this text is pressed on the next pass.
-        public static void Press(string text) { pressed = text; }
+        // The host: the k-th button with this text is pressed on the next pass.
+        public static void Press(string text, int k = 1) { pressed = text; pressedIndex = k; }
 
         // A press counts on the next pass only, drawn there or not.
         static void NewPass()
         {
             drawn.Clear();
             pressing = pressed;
+            pressingIndex = pressedIndex;
             pressed = null;
         }
 
@@ -47,9 +49,9 @@ namespace UnityEngine
         internal static bool Clicked(string text)
         {
             Record("button", text);
-            if (!enabled || pressing == null || pressing != text) return false;
+            if (pressing == null || pressing != text || --pressingIndex > 0) return false;
             pressing = null;
-            return true;
+            return enabled;
         }
 
         public static void Box(Rect position, string text) { if (!string.IsNullOrEmpty(text)) Record("box", text); }
