@@ -85,12 +85,15 @@ public static class StoryScene
         });
 
         // Found by tag when BattleCameraPresenter awakes.
-        var tutorial = UnityEngine.Object.FindObjectOfType<Tutorial>() ?? MainScene.Make<Tutorial>("Tutorial", t => t.gameObject.tag = "Tutorial");
-        tutorial.storyLoader = loader;
-        tutorial.downloadJson = catalogue;
-        tutorial.storyPlayerPrefab = Resources.Load<Story.StoryPlayer>("Prefabs/Story/StoryPlayer");
-        tutorial.downloadFailedDialogPrefab = Resources.Load<StoryDownloadFailedDialog>("Prefabs/Dialog/StoryDownloadFailedDialog");
-        tutorial.dialogPrefab = tutorialDialog;
+        MainScene.Make<Tutorial>("Tutorial", tutorial =>
+        {
+            tutorial.gameObject.tag = "Tutorial";
+            tutorial.storyLoader = loader;
+            tutorial.downloadJson = catalogue;
+            tutorial.storyPlayerPrefab = Resources.Load<Story.StoryPlayer>("Prefabs/Story/StoryPlayer");
+            tutorial.downloadFailedDialogPrefab = Resources.Load<StoryDownloadFailedDialog>("Prefabs/Dialog/StoryDownloadFailedDialog");
+            tutorial.dialogPrefab = tutorialDialog;
+        });
     }
 
     // The player: its parts are found by child name when it awakes; the fades need a sprite to run.
