@@ -48,6 +48,8 @@ public static class Commands
     static void Tap()
     {
         var target = GameObject.Find(TapTarget);
+        // A disabled Image takes no raycast: under the tutorial's blocker the finger hits nothing.
+        if (target != null && !target.GetComponent<UnityEngine.UI.Image>().enabled) target = null;
         var position = new Vector2(Screen.width / 2f, Screen.height / 2f);
         // A story playing covers the field: the finger lands on its full-screen Click button.
         var story = GameObject.Find("StoryPlayer(Clone)");

@@ -96,12 +96,6 @@ public class BattleCameraPresenter : GameModelPresenterBase
         .AddTo(this);
     }
 
-    // Coming back to the app pays the gold earned while away, as a new start does.
-    void OnApplicationPause(bool pause)
-    {
-        if (!pause && IsLoad.Value) CreateGoldWhenResume();
-    }
-
     private void CreateRebirthRewardMana()
     {
         var prefab = Resources.Load("Prefabs/BattleScreen/RebirthRewardMana") as GameObject;

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using ScottGarland;
 using UnityEngine;
@@ -185,29 +186,9 @@ public class EconomyTests
     }
 
     [Fact]
-    public void GoldEarnedWhileAwayIsShownOnResumeAndPaidOnClaim()
+    public void TheBackKeyAsksToQuitOkQuitsWithTheLeaveTimeSavedAndTheNextStartPaysTheGoldEarnedWhileAway()
     {
         var dir = Start("\"gold\":\"0\"", Member);
-        Game.Run("pause");
-        Assert.NotNull(Model.Statistics.ComeBackTime.Value);
-        Assert.Contains("\"log_out_time\":", Game.SaveText(dir));
-        Model.Statistics.ComeBackTime.Value = DateTime.UtcNow.AddHours(-1); // an hour away
-        Game.Run("resume");
-
-        var gold = Model.Statistics.GoldWhenResumeCount.Value;
-        Assert.True(gold > 100);
-        Assert.Contains("dialog_gold_when(Clone)/Gold: \"" + NumberDigitsController.GainShowNumbers(gold) + "\"", Game.Show());
-        var held = Model.MoneyInventory.GoldWallet.Value;
-        Game.Run("click DialogOk");
-        Assert.Equal(held + gold, Model.MoneyInventory.GoldWallet.Value);
-        Assert.Equal(new BigInteger(0), Model.Statistics.GoldWhenResumeCount.Value);
-        Assert.DoesNotContain("dialog_gold_when", Game.Show());
-    }
-
-    [Fact]
-    public void TheBackKeyAsksToQuitCancelClosesAndOkQuits()
-    {
-        Start("\"gold\":\"0\"");
         Game.Run("back");
         Assert.Contains("dialog_input_back(Clone)/Background/Description: \"Quit the game?\"", Game.Show());
         Game.Run("click Cancel");
@@ -218,5 +199,20 @@ public class EconomyTests
         Game.Run("click Ok");
         FrameLoop.Run(1);
         Assert.True(Application.isQuitting);
+        var save = Game.SaveText(dir);
+        var left = System.Text.RegularExpressions.Regex.Match(save, "\"come_back_time\":(-?\\d+)").Groups[1].Value;
+        Assert.InRange((DateTime.UtcNow - DateTime.FromBinary(long.Parse(left))).TotalSeconds, 0, 60);
+        // An hour passes before the next start.
+        File.WriteAllText(Path.Combine(dir, "data.json"), save.Replace(left, DateTime.UtcNow.AddHours(-1).ToBinary().ToString()));
+
+        Game.Start(dir);
+        FrameLoop.Run(1);
+        var gold = Model.Statistics.GoldWhenResumeCount.Value;
+        Assert.True(gold > 100);
+        Assert.Contains("dialog_gold_when(Clone)/Gold: \"" + NumberDigitsController.GainShowNumbers(gold) + "\"", Game.Show());
+        Game.Run("click DialogOk");
+        Assert.Equal(gold, Model.MoneyInventory.GoldWallet.Value);
+        Assert.Equal(new BigInteger(0), Model.Statistics.GoldWhenResumeCount.Value);
+        Assert.DoesNotContain("dialog_gold_when", Game.Show());
     }
 }

@@ -99,6 +99,8 @@ public class PlatformTests : IDisposable
     public void ComingBackShowsAnInterstitialOnceTheResumeGoldDialogIsClosed()
     {
         StartWithAMemberAwayAnHour();
+        // The start's own OnApplicationPause(false) is the one skipped.
+        Assert.Equal(1, Count("@@@ OnApplicationPause First Skip"));
         Game.Run("pause");
         Game.Run("resume");
         Assert.Equal(1, Count("@@@ OnApplicationPause Found GoldWhenResumeDialog"));
@@ -240,7 +242,9 @@ public class PlatformTests : IDisposable
     public void AnalyticsTracksTheSessionAndTheScreens()
     {
         Game.StartPastTheTutorial();
-        Game.Run("quit");
+        Game.Run("back");
+        Game.Run("click Ok");
+        FrameLoop.Run(1);
         Assert.Equal(new[] { "tapbattle 0.0.1", "session start", "appview Main", "appview Lauch", "session end" },
             log.Where(l => l.StartsWith("GoogleAnalytics UA-")).Select(l => l.Substring(l.IndexOf(' ', 16) + 1)));
     }

@@ -105,7 +105,7 @@ public class StoryTests : IDisposable
     }
 
     [Fact]
-    public void AFirstStartPlaysTheBundledStoryThenTheFirstDialogAndARestartResumesAfterIt()
+    public void AFirstStartPlaysTheBundledStoryThenTheFirstDialogThatBlocksTapsAndARestartResumesAfterIt()
     {
         var dir = Start(null);
         FrameLoop.Run(5);
@@ -121,8 +121,12 @@ public class StoryTests : IDisposable
         Assert.NotNull(GameObject.Find("Thinking(Clone)"));
         PlayToTheEnd();
         Assert.Contains("TutorialDialog(Clone)/Background/Description: \"Tap the enemy to attack!\"", Game.Show());
+        Game.Run("tap 2");
+        Assert.Contains("EnemyHP: \"10\"", Game.Show("EnemyHpGauge"));
         Game.Run("click Ok");
         FrameLoop.Run(2);
+        Game.Run("tap");
+        Assert.DoesNotContain("EnemyHP: \"10\"", Game.Show("EnemyHpGauge"));
         Assert.Contains("\"story\":true,\"first_dialog\":true,\"tap_damage\":false", Game.SaveText(dir));
 
         Start(null, true, dir);

@@ -48,13 +48,14 @@ namespace UnityEngine
                 return Enum.TryParse(Environment.GetEnvironmentVariable("GAME_LANGUAGE"), true, out language) ? language : SystemLanguage.Japanese;
             }
         }
-        public static bool isQuitting { get; private set; }
+        public static bool isQuitting { get; internal set; }
         public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
         public static int loadedLevel { get { return SceneManagement.SceneManager.GetActiveScene().buildIndex; } }
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
         public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
-        public static void Quit() { isQuitting = true; Debug.Log("Application.Quit"); }
+        // As in Unity, every behaviour gets OnApplicationQuit before the app ends.
+        public static void Quit() { Debug.Log("Application.Quit"); FrameLoop.Quit(); }
     }
 
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }

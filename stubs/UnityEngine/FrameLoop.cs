@@ -111,8 +111,11 @@ namespace UnityEngine
             foreach (var m in Behaviours().ToList()) Lifecycle.Call(m, "OnApplicationPause", paused);
         }
 
+        // The app ends: OnApplicationQuit once, however many times it is asked.
         public static void Quit()
         {
+            if (Application.isQuitting) return;
+            Application.isQuitting = true;
             foreach (var m in Behaviours().ToList()) Lifecycle.Call(m, "OnApplicationQuit");
         }
 

@@ -50,6 +50,8 @@ namespace UnityEngine
             if (!(c is MonoBehaviour)) return;
             Call(c, "Awake");
             if (((Behaviour)c).enabled && c.gameObject.activeInHierarchy) Enable(c);
+            // Unity sends OnApplicationPause(false) to each behaviour as it initialises, just after Awake.
+            Call(c, "OnApplicationPause", false);
         }
 
         internal static void Enable(Component c)
