@@ -95,11 +95,12 @@ public class AbilityLogicService : DisposableBase
 	}
 
 	/// <summary>
-	/// 攻撃力の変化を統合.カードと衛
+	/// 攻撃力の変化を統合.カードと衛 (a new card signals its ratio before it is in the inventory, so
+	/// the inventory's changes count too)
 	/// </summary>
 	/// <returns>The as observable to merge.</returns>
 	public IObservable<Unit> TapAbilityAsObservableToMerge(){
-		return Observable.Merge (tapAbilityMultiplier, tapAbilityByAllDamage).AsUnitObservable ();
+		return Observable.Merge (tapAbilityMultiplier.AsUnitObservable (), tapAbilityByAllDamage.AsUnitObservable (), GameModel.Current.CardInventory.Changed ());
 	}
 	
 	/// <summary>

@@ -76,6 +76,7 @@ public class DrawerGuiPresenter : GameModelPresenterBase {
         }), panel_abilities);
 
         RxGui.GuiPanel panel = new RxGui.GuiPanel();
+        RxGui.GuiDrawable.AddGuiTo(this.gameModel.Battlefield.ToGui(), panel);
         RxGui.GuiDrawable.AddGuiTo(new RxGui.GuiTabControl(new RxGui.GuiTabPage[] {
             panel_achievements.ToTabPage("Achievements"),
             panel_showingdata.ToTabPage("Stats"),

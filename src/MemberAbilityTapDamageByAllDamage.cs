@@ -35,10 +35,10 @@ public class MemberAbilityTapDamageByAllDamage : SkillBase
         // ratio lambda.
         var ability = AbilityIncreaseTapDamageByAllDamage.Create(() => this.ratio(), () => Observable.Never<Unit>());
 
+        gameModel.TemporaryAbilities.Add(ability);
+
         //プラス
         gameModel.AbilityLogicService.tapAbilityByAllDamage.Value += this.ratio();
-
-        gameModel.TemporaryAbilities.Add(ability);
 
         // Undoes both effects once and then disposes its own subscription.
         gameModel.rebirthActive

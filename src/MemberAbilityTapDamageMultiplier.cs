@@ -33,10 +33,10 @@ public class MemberAbilityTapDamageMultiplier : SkillBase
 
         var ability = AbilityIncreaseTapDamage.Create(() => this.ratio(), () => Observable.Never<Unit>());
 
+        gameModel.TemporaryAbilities.Add(ability);
+
         //プラス
         gameModel.AbilityLogicService.tapAbilityMultiplier.Value += this.ratio();
-
-        gameModel.TemporaryAbilities.Add(ability);
 
         // The handler disposes itself, so repeated rebirth events undo the effect only once.
         gameModel.rebirthActive

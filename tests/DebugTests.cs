@@ -84,7 +84,7 @@ public class DebugTests
     [Fact]
     public void CompletableMissionsCountTheOnesMetAtLoadAndDropWhenCompleted()
     {
-        StartWithTheOverlay();
+        StartWithTheOverlay("\"diamond\":\"10\"},\"statistics\":{\"tap_count\":100,\"rebirth_count\":1");
         Assert.Contains("gui label: Completable Achievements: 2", Game.Show());
         var shown = Click("Menu", "Complete");
         Assert.Contains("gui label: Completable Achievements: 1", shown);
@@ -113,11 +113,10 @@ public class DebugTests
     }
 
     [Fact]
-    public void BattlefieldGuiSwitchesToTheDailyQuestWithItsFixedTapDamageAndBack()
+    public void TheMenusBattlefieldSwitchesToTheDailyQuestWithItsFixedTapDamageAndBack()
     {
         StartWithTheOverlay();
-        GameModel.Current.Battlefield.ToGui().AddGuiTo(UnityEngine.Object.FindObjectOfType<DebugGuiDrawer>());
-        Assert.Contains("gui label: Round 1, Wave 1/11", Click());
+        Assert.Contains("gui label: Round 1, Wave 1/11", Click("Menu"));
         Click("Daily Quest");
         FrameLoop.Run(1.5f);
         Assert.Contains("gui label: Enemy HP: |||||||||| 1000/1000", Game.Show());

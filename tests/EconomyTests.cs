@@ -158,6 +158,42 @@ public class EconomyTests
     }
 
     [Fact]
+    public void TheTapMissionIsRefusedBelowItsTapsAndPaysOnceWhenTheyAreReached()
+    {
+        Start("\"diamond\":\"10\"", "\"statistics\":{\"tap_count\":98}");
+        Game.Run("click Tab(Clone)#5");
+        Assert.Contains("Description: \"98 / 100\"", Game.Show("achievementScreen(Clone)"));
+        Game.Run("click Button");
+        Assert.Equal(new BigInteger(10), Model.MoneyInventory.DiamondWallet.Value);
+        Game.Run("click Tab(Clone)#5");
+        Game.Run("tap 2");
+        Game.Run("click Tab(Clone)#5");
+        Game.Run("click Button");
+        Game.Run("click Button");
+        Assert.Equal(new BigInteger(15), Model.MoneyInventory.DiamondWallet.Value);
+        Assert.Contains("Tap 1000 times\"", Game.Show("achievementScreen(Clone)"));
+    }
+
+    // Card 1 (tap damage +5 %) as the one card left to draw, and Aoi one level short of her tap skill.
+    [Fact]
+    public void ADrawnTapCardAndAnUnlockedMemberTapSkillRaiseTheTapDamageAtOnce()
+    {
+        var cards = string.Join(",", Enumerable.Range(2, 17).Select(i => "{\"id\":\"card_" + i.ToString("00") + "\",\"level\":1}"));
+        Start("\"gold\":\"100000\",\"kakera\":\"5000\"", "\"skill_inventory\":{\"skills\":[{\"id\":\"skill_00\",\"level\":40,\"isBuyCompleted\":true}]},"
+            + "\"nerv_member_inventory\":{\"nerv_members\":[{\"id\":\"member_01\",\"level\":24,\"is_completed\":true}]},\"card_inventory\":{\"cards\":[" + cards + "]}");
+        Assert.Contains("TapDps: \"268\"", Game.Show("TapDps"));
+        Game.Run("click Tab(Clone)#3");
+        Game.Run("click Button#18");
+        Game.Run("click Tab(Clone)#3");
+        Assert.Contains("TapDps: \"281\"", Game.Show("TapDps"));
+        Game.Run("click Tab(Clone)#2");
+        Game.Run("click Button");
+        Game.Run("click Tab(Clone)#2");
+        Assert.Contains("TapDps: \"308\"", Game.Show("TapDps"));
+        Assert.Equal(new BigInteger(308), Model.MainTapAttacker.TapDamage);
+    }
+
+    [Fact]
     public void RebirthResetsProgressKeepsDiamondsAndCardsPaysManaAndCountsIt()
     {
         var dir = Start("\"gold\":\"1000\",\"diamond\":\"10\",\"kakera\":\"0\"", "\"main_battle\":{\"progress\":{\"round\":50,\"wave\":1,\"boss\":false}},"
