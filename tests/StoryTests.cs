@@ -55,7 +55,7 @@ public class StoryTests : IDisposable
         Game.Run("tap 3");
         FrameLoop.Run(1);
         Assert.Contains("StoryUnlockDialog(Clone)/Background/Description: \"A new story is unlocked.\"", Game.Show("EventScreenCanvas"));
-        Assert.DoesNotContain("LockText", Game.Show("storyScreen(Clone)"));
+        Assert.Contains("Lock/LockText: \"Unlocks at stage 20\"", Game.Show("storyScreen(Clone)"));
         Assert.Equal(0, FrameLoop.ExceptionCount);
     }
 
@@ -165,6 +165,31 @@ public class StoryTests : IDisposable
         FrameLoop.Run(2);
         if (after != null) Assert.Contains("Description: \"" + after + "\"", Game.Show("TutorialDialog(Clone)"));
         foreach (var part in saved.Split('|')) Assert.Contains(part, Game.SaveText(dir));
+        Assert.Equal(0, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void TheFifthStoryOfTheCatalogueEndsWithTheReviewPromptAndTheFourthDoesNot()
+    {
+        Start(Done + ",\"statistics\":{\"stage_total_count\":45},\"story_inventory\":{\"storys\":[{\"id\":\"Story01_04\",\"show_unlock_dialog\":true},"
+            + "{\"id\":\"Story01_05\",\"show_unlock_dialog\":true}]}");
+        var reviews = 0;
+        Action<string> count = l => { if (l == "Review Show") reviews++; };
+        Debug.Logged += count;
+        try
+        {
+            Game.Run("click Tab(Clone)#6");
+            Game.Run("click StoryButton#4");
+            FrameLoop.Run(3);
+            Assert.Contains("Text: \"No one sleeps tonight.\"", Player());
+            PlayToTheEnd();
+            Assert.Equal(0, reviews);
+            Game.Run("click StoryButton#5");
+            FrameLoop.Run(3);
+            PlayToTheEnd();
+            Assert.Equal(1, reviews);
+        }
+        finally { Debug.Logged -= count; }
         Assert.Equal(0, FrameLoop.ExceptionCount);
     }
 
