@@ -157,7 +157,7 @@ public static class AdScene
         Resources.Register(typeof(T).Name, settings);
     }
 
-    static T Set<T>(T target, string field, object value)
+    internal static T Set<T>(T target, string field, object value)
     {
         typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
         return target;

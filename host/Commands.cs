@@ -1,5 +1,5 @@
 // The start's commands: the engine's input and screen (wait, tap, click, back, pause, resume,
-// show, quit), run on the one frame loop. The tests drive the game through the same class.
+// show, load, quit), run on the one frame loop. The tests drive the game through the same class.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -20,6 +20,7 @@ public static class Commands
         FrameLoop.Reset();
         MainScene.RegisterAssets();
         SceneManager.Register("Main", MainScene.Build);
+        ToolScenes.Register();
         SceneManager.Load("Main");
         FrameLoop.Step();
     }
@@ -39,6 +40,7 @@ public static class Commands
             case "pause": FrameLoop.Pause(true); FrameLoop.Step(); break;
             case "resume": FrameLoop.Pause(false); FrameLoop.Step(); break;
             case "show": Show(argument, output); break;
+            case "load": Application.LoadLevel(argument); FrameLoop.Step(); break;
             case "quit": FrameLoop.Quit(); return false;
             default: output.WriteLine("unknown command: " + parts[0]); break;
         }

@@ -70,6 +70,24 @@ public static class StoryScene
     // Built before the UI: the story screen finds the loader and the catalogue by tag when it awakes.
     public static void Build()
     {
+        var (loader, catalogue) = BuildLoader();
+
+        // Found by tag when BattleCameraPresenter awakes.
+        MainScene.Make<Tutorial>("Tutorial", tutorial =>
+        {
+            tutorial.gameObject.tag = "Tutorial";
+            tutorial.storyLoader = loader;
+            tutorial.downloadJson = catalogue;
+            tutorial.storyPlayerPrefab = Resources.Load<Story.StoryPlayer>("Prefabs/Story/StoryPlayer");
+            tutorial.downloadFailedDialogPrefab = Resources.Load<StoryDownloadFailedDialog>("Prefabs/Dialog/StoryDownloadFailedDialog");
+            tutorial.dialogPrefab = tutorialDialog;
+        });
+    }
+
+    // The version records, the StoryLoader with its five Downloaders and the catalogue (DownloadJson),
+    // found by tag; the Main and StorySelect scenes hold them.
+    public static (StoryLoader, DownloadJson) BuildLoader()
+    {
         // Found by tag in the Downloaders' Awake.
         MainScene.Make<RemoteVersionJson>("RemoteVersionJson", v => v.gameObject.tag = "RemoteVersionJson");
         MainScene.Make<LocalVersionJson>("LocalVersionJson", v => v.gameObject.tag = "LocalVersionJson");
@@ -83,17 +101,7 @@ public static class StoryScene
             d.gameObject.tag = "DownloadJson";
             d.gameObject.AddComponent<Downloader>();
         });
-
-        // Found by tag when BattleCameraPresenter awakes.
-        MainScene.Make<Tutorial>("Tutorial", tutorial =>
-        {
-            tutorial.gameObject.tag = "Tutorial";
-            tutorial.storyLoader = loader;
-            tutorial.downloadJson = catalogue;
-            tutorial.storyPlayerPrefab = Resources.Load<Story.StoryPlayer>("Prefabs/Story/StoryPlayer");
-            tutorial.downloadFailedDialogPrefab = Resources.Load<StoryDownloadFailedDialog>("Prefabs/Dialog/StoryDownloadFailedDialog");
-            tutorial.dialogPrefab = tutorialDialog;
-        });
+        return (loader, catalogue);
     }
 
     // The player: its parts are found by child name when it awakes; the fades need a sprite to run.

@@ -6,8 +6,8 @@ using RxGui;
 using UnityEngine;
 using Xunit;
 
-// The debug overlay (clicked through the host's IMGUI input), the debug button, the unplaced ToGui
-// helpers, the LightGame framework components and the logger.
+// The debug overlay (clicked through the host's IMGUI input), the debug button, the LightGame scene
+// and the logger.
 public class DebugTests
 {
     // The Main interface hides the overlay when it has loaded; the debug button shows it.
@@ -33,22 +33,6 @@ public class DebugTests
         Debug.Logged += add;
         try { action(); } finally { Debug.Logged -= add; }
         return lines;
-    }
-
-    // A serialized field, set as the scene file would.
-    static void Set(object component, string field, object value)
-    {
-        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
-    }
-
-    static T Place<T>(Action<T> set = null) where T : Component
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        var component = go.AddComponent<T>();
-        set?.Invoke(component);
-        go.SetActive(true);
-        return component;
     }
 
     [Fact]
@@ -126,57 +110,43 @@ public class DebugTests
         Assert.Equal(0, FrameLoop.ExceptionCount);
     }
 
-    [Fact]
-    public void LightGameAchievementsTestPassesItsChecksWhenPlaced()
+    // The LightGame scene, opened as Application.LoadLevel opens it.
+    static List<string> LoadLightGame()
     {
-        StartWithTheOverlay();
-        var logs = Logs(() => Place<LightGameAchievementsTest>());
-        Assert.Equal("SUCCESS: All tests passed.", logs.Last());
-        Assert.DoesNotContain(logs, l => l.StartsWith("Error"));
+        Game.StartPastTheTutorial();
+        return Logs(() => { Game.Run("load LightGame"); FrameLoop.Step(); });
     }
 
     [Fact]
-    public void AnUnlockableButtonShowsTheLockedPrefabUntilItsItemIsUnlocked()
+    public void TheLightGameSceneRunsTheAchievementsSelfTestAndShowsTheUnlockableButtonLockedUntilItsItemIsSet()
     {
-        StartWithTheOverlay();
-        var button = Place<LightGameUnlockableButton>(b =>
-        {
-            Set(b, "lockedButton", new GameObject("Locked"));
-            Set(b, "unlockedButton", new GameObject("Unlocked"));
-        });
-        Assert.Equal("Locked(Clone)", button.transform.GetChild(0).name);
-        LightGameUnlockableItemController.SharedInstance.UnlockItem("someItem");
-        button.gameObject.SetActive(false);
-        button.gameObject.SetActive(true);
+        var logs = LoadLightGame();
+        Assert.Contains("SUCCESS: All tests passed.", logs);
+        Assert.DoesNotContain(logs, l => l.StartsWith("Error"));
+        Assert.Contains("LockedButton(Clone)/Label: \"Locked\"", Game.Show("LightGameUnlockableButton"));
+        PlayerPrefs.SetInt("someItem", 1);
+        Game.Run("load LightGame");
         FrameLoop.Step();
-        Assert.Equal("Unlocked(Clone)", button.transform.Cast<Transform>().Single().name);
+        Assert.Contains("UnlockedButton(Clone)/Label: \"Unlocked\"", Game.Show("LightGameUnlockableButton"));
     }
 
     [Fact]
     public void TheRankingKeepsTheBestScoreOverARestart()
     {
-        StartWithTheOverlay();
-        var ranking = Place<LightGameRankingDataManager>();
+        LoadLightGame();
+        var ranking = UnityEngine.Object.FindObjectOfType<LightGameRankingDataManager>();
         ranking.SubmitScore(120);
         ranking.SubmitScore(80);
         Assert.False(ranking.IsNewRecord(100));
-        Assert.False(Place<LightGameRankingDataManager>().IsNewRecord(100));
+        Game.Run("load LightGame");
+        FrameLoop.Step();
+        Assert.False(UnityEngine.Object.FindObjectOfType<LightGameRankingDataManager>().IsNewRecord(100));
     }
 
     [Fact]
     public void TheNotificationSchedulerSchedulesOnPauseAndCancelsOnResume()
     {
-        StartWithTheOverlay();
-        var type = typeof(LightGameNotificationScheduler).GetNestedType("Notification", BindingFlags.NonPublic);
-        var notifications = Array.CreateInstance(type, 1);
-        notifications.SetValue(Activator.CreateInstance(type, 3600, "Come back", false, false), 0);
-        Place<LightGameNotificationScheduler>(s =>
-        {
-            Set(s, "sendNotificationsInDebugBuilds", true);
-            Set(s, "optimizeTimes", false);
-            Set(s, "simpleNotifications", notifications);
-        });
-        FrameLoop.Step();
+        LoadLightGame();
         var paused = Logs(() => Game.Run("pause"));
         Assert.Contains(paused, l => l.StartsWith("Notification scheduled: [Notification]\ndelayInSeconds: 3,600") && l.EndsWith("LocalizedMessage: Come back"));
         Assert.Contains("All notifications cancelled", Logs(() => Game.Run("resume")));

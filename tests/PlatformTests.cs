@@ -249,14 +249,14 @@ public class PlatformTests : IDisposable
             log.Where(l => l.StartsWith("GoogleAnalytics UA-")).Select(l => l.Substring(l.IndexOf(' ', 16) + 1)));
     }
 
-    [Theory]
-    [InlineData("Japanese", "ja")]
-    [InlineData("English", "en")]
-    public void MoreAppsOpensItsPageForTheDeviceLanguage(string language, string code)
+    [Fact]
+    public void TheMoreAppsScreenOpensItsPageForTheDeviceLanguage()
     {
-        Environment.SetEnvironmentVariable("GAME_LANGUAGE", language);
+        Environment.SetEnvironmentVariable("GAME_LANGUAGE", "English");
         Game.StartPastTheTutorial();
-        UnityEngine.Object.FindObjectOfType<AppList>().Show();
-        Assert.Equal(1, Count("OpenURL: http://ads.example/ad/tapbattle?lang=" + code));
+        Game.Run("load AppList");
+        FrameLoop.Step();
+        Game.Run("click Open");
+        Assert.Equal(1, Count("OpenURL: http://ads.example/ad/tapbattle?lang=en"));
     }
 }

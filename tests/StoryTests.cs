@@ -194,6 +194,25 @@ public class StoryTests : IDisposable
     }
 
     [Fact]
+    public void TheStoryMenuSceneListsEveryStoryPlaysTheOneClickedAndOffersARetryWhenItCannotBeFetched()
+    {
+        Start(Done, false);
+        Game.Run("load StorySelect");
+        FrameLoop.Run(1);
+        var menu = Game.Show("StorySelector");
+        for (var n = 1; n <= 5; n++) Assert.Contains("StoryMenuItem(Clone)/Text: \"Story01_0" + n + "\"", menu);
+        Game.Run("click StoryMenuItem(Clone)#2");
+        FrameLoop.Run(2);
+        Assert.Contains("StoryDownloadFailedDialog(Clone)/Background/Title: \"Download failed\"", Game.Show("EventScreenCanvas"));
+        Environment.SetEnvironmentVariable("GAME_URL_MAP", Server);
+        Game.Run("click Ok");
+        FrameLoop.Run(6);
+        Assert.Contains("Narration(Clone)/Frame/Text: \"The tide brings a stranger.\"", Player());
+        Assert.Null(GameObject.Find("StorySelector"));
+        Assert.Equal(0, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
     public void ASecondLoadUsesTheLocalCopyAndDoesNotFetchARecordedVersionAgain()
     {
         var dir = Start(Unlocked);

@@ -148,12 +148,15 @@ namespace DG.Tweening
                 if (t.killed || t.nested || gone) { active.Remove(t); continue; }
                 if (!t.playing) continue;
                 try { t.Step(Time.deltaTime); }
-                catch (Exception e) { t.killed = true; Debug.LogException(e); }
+                // Safe mode (DOTween's default) kills a tween whose update or callback fails, with a warning.
+                catch (Exception e) { t.killed = true; if (useSafeMode) Debug.LogWarning("DOTween safe mode captured: " + e.Message); else Debug.LogException(e); }
                 if (t.killed) active.Remove(t);
             }
         }
 
-        public static void Init(bool recycleAllByDefault, bool useSafeMode, LogBehaviour logBehaviour) { }
+        public static bool useSafeMode = true;
+
+        public static void Init(bool recycleAllByDefault, bool useSafeMode, LogBehaviour logBehaviour) { DOTween.useSafeMode = useSafeMode; }
 
         public static Sequence Sequence() { return new Sequence(); }
 
