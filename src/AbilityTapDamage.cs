@@ -29,33 +29,16 @@ public static class AbilityTapDamage
         return total;
     }
 
-    private class AnonymousAbilityTapDamage : IAbilityTapDamage
+    private class AnonymousAbilityTapDamage : DelegateAbilityBase<BigInteger>, IAbilityTapDamage
     {
-        private readonly Func<BigInteger> tapDamage;
-        private readonly Func<IObservable<Unit>> abilityChanged;
-
         public AnonymousAbilityTapDamage(Func<BigInteger> tapDamage, Func<IObservable<Unit>> abilityChanged)
+            : base(tapDamage, abilityChanged, "tapDamage")
         {
-            if (tapDamage == null)
-            {
-                throw new ArgumentNullException("tapDamage");
-            }
-            if (abilityChanged == null)
-            {
-                throw new ArgumentNullException("abilityChanged");
-            }
-            this.tapDamage = tapDamage;
-            this.abilityChanged = abilityChanged;
         }
 
         public BigInteger TapDamage
         {
-            get { return tapDamage(); }
-        }
-
-        public IObservable<Unit> AbilityChanged()
-        {
-            return abilityChanged();
+            get { return Value; }
         }
 
         public override string ToString()

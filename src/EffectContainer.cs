@@ -4,27 +4,8 @@ using UnityEngine;
 /// Scene singleton that hands out effect prefabs (a ParticleSystem at the root, or the member's
 /// attack object) by id, loaded from Resources/Prefabs/Effect/&lt;kind&gt;/&lt;name&gt; and cached.
 /// </summary>
-public class EffectContainer : MonoBehaviour
+public class EffectContainer : PrefabContainerBase<EffectContainer>
 {
-    static EffectContainer instance;
-
-    public static EffectContainer Instance
-    {
-        get
-        {
-            if (instance == null)
-            {
-                instance = FindObjectOfType<EffectContainer>();
-            }
-            return instance;
-        }
-    }
-
-    void Awake()
-    {
-        instance = this;
-    }
-
     /// <summary>
     /// An empty id gives the plain tap effect.
     /// </summary>
@@ -60,14 +41,8 @@ public class EffectContainer : MonoBehaviour
         return Load("AttackDeadEffect", id);
     }
 
-    GameObject Load(string kind, string name)
+    GameObject Load(string kind, string id)
     {
-        var path = "Prefabs/Effect/" + kind + "/" + name;
-        var prefab = PrefabDictionary.Load(path);
-        if (prefab == null)
-        {
-            Debug.LogWarning("EffectContainer: no effect at " + path);
-        }
-        return prefab;
+        return Load("Prefabs/Effect", kind, id);
     }
 }

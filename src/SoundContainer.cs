@@ -6,27 +6,8 @@ using PathologicalGames;
 /// Resources/Prefabs/Sound/&lt;kind&gt;/&lt;id&gt; and cached. Event sounds are played at once through
 /// the "Se" pool, because their callers only ask for them.
 /// </summary>
-public class SoundContainer : MonoBehaviour
+public class SoundContainer : PrefabContainerBase<SoundContainer>
 {
-    static SoundContainer instance;
-
-    public static SoundContainer Instance
-    {
-        get
-        {
-            if (instance == null)
-            {
-                instance = FindObjectOfType<SoundContainer>();
-            }
-            return instance;
-        }
-    }
-
-    void Awake()
-    {
-        instance = this;
-    }
-
     /// <summary>
     /// Plays a one-shot UI or event sound and returns the playing object (null when the id is unknown).
     /// </summary>
@@ -57,12 +38,6 @@ public class SoundContainer : MonoBehaviour
 
     GameObject Load(string kind, string id)
     {
-        var path = "Prefabs/Sound/" + kind + "/" + id;
-        var prefab = PrefabDictionary.Load(path);
-        if (prefab == null)
-        {
-            Debug.LogWarning("SoundContainer: no sound at " + path);
-        }
-        return prefab;
+        return Load("Prefabs/Sound", kind, id);
     }
 }

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -9,15 +8,6 @@ public class BattleTests
 {
     static GameModel Model { get { return GameModel.Current; } }
     static MainBattleCamp Camp { get { return Model.MainBattleCamp; } }
-
-    // A save past the tutorial (as Game.StartPastTheTutorial writes) with more: battle progress, members.
-    static string StartWith(string more)
-    {
-        var dir = Game.NewDataDirectory();
-        File.WriteAllText(Path.Combine(dir, "data.json"), "{\"tutorial_inventory\":{\"story\":true,\"first_dialog\":true,\"tap_damage\":true,"
-            + "\"megu\":true,\"mana\":true,\"boss_failed_dialog\":true,\"boss_failed_add_diamond\":true}," + more + "}");
-        return Game.Start(dir);
-    }
 
     static string Hud() { return Game.Show("UICurrentBattleState(Clone)"); }
 
@@ -81,7 +71,7 @@ public class BattleTests
     [Fact]
     public void EachKillAdvancesTheWaveAndBeatingTheBossOnWave11RaisesTheStage()
     {
-        StartWith("\"skill_inventory\":{\"skills\":[{\"id\":\"skill_00\",\"level\":50,\"isBuyCompleted\":true}]},"
+        Game.StartWith("\"skill_inventory\":{\"skills\":[{\"id\":\"skill_00\",\"level\":50,\"isBuyCompleted\":true}]},"
             + "\"main_battle\":{\"progress\":{\"round\":5,\"wave\":10,\"boss\":false}}");
         Assert.Contains("Wave: \"10 / 10\"", Hud());
         Assert.NotNull(GameObject.Find("stage_1(Clone)"));
@@ -106,7 +96,7 @@ public class BattleTests
     [Fact]
     public void TheBossLeavesWhenItsCountdownEndsAndTheLeaveButtonBringsItBack()
     {
-        StartWith("\"main_battle\":{\"progress\":{\"round\":1,\"wave\":11,\"boss\":false}}");
+        Game.StartWith("\"main_battle\":{\"progress\":{\"round\":1,\"wave\":11,\"boss\":false}}");
         Assert.Contains("BossTimeText: \"29.", Hud());
         Assert.Contains("EnemyHP: \"20\"", Hud());
         FrameLoop.Run(30);
@@ -127,7 +117,7 @@ public class BattleTests
     [Fact]
     public void OwnedMembersAttackTheEnemyOnTheirOwn()
     {
-        StartWith("\"nerv_member_inventory\":{\"nerv_members\":[{\"id\":\"member_01\",\"level\":1,\"is_completed\":true}]}");
+        Game.StartWith("\"nerv_member_inventory\":{\"nerv_members\":[{\"id\":\"member_01\",\"level\":1,\"is_completed\":true}]}");
         Assert.Contains("MemberDps: \"5\"", Game.Show());
         FrameLoop.Run(2.5f);
         Assert.Contains("EnemyHP: \"5\"", Hud());
@@ -138,7 +128,7 @@ public class BattleTests
     [Fact]
     public void TapDamageAboveTheEnemysHpLeavesItAtZeroAndKillsItOnce()
     {
-        StartWith("\"skill_inventory\":{\"skills\":[{\"id\":\"skill_00\",\"level\":50,\"isBuyCompleted\":true}]}");
+        Game.StartWith("\"skill_inventory\":{\"skills\":[{\"id\":\"skill_00\",\"level\":50,\"isBuyCompleted\":true}]}");
         Game.Run("tap");
         Assert.Contains("EnemyHP: \"0\"", Hud());
         Assert.False(Camp.DealDamageToEnemy(1));
@@ -149,7 +139,7 @@ public class BattleTests
     [Fact]
     public void ReachingStage60PaysTheRoundManaOnceEvenAfterARestart()
     {
-        var dir = StartWith("\"main_battle\":{\"progress\":{\"round\":59,\"wave\":11,\"boss\":false}}");
+        var dir = Game.StartWith("\"main_battle\":{\"progress\":{\"round\":59,\"wave\":11,\"boss\":false}}");
         Assert.True(Camp.DealDamageToEnemy(Camp.EnemyHP.Value));
         FrameLoop.Run(4);
         Assert.Contains("Mana: \"1\"", Hud());

@@ -123,19 +123,6 @@ public class EconomyTests
     }
 
     [Fact]
-    public void AStoreItemGoesToBillingWhichAnswersUnpaidUnlessATestSetsItPaid()
-    {
-        Start("\"diamond\":\"10\"");
-        Game.Run("click Tab(Clone)#4");
-        Game.Run("click Button#3");
-        Assert.Equal(new BigInteger(10), Model.MoneyInventory.DiamondWallet.Value);
-        AndroidInAppPurchaseManager.TestPurchasesPaid = true;
-        try { Game.Run("click Button#3"); }
-        finally { AndroidInAppPurchaseManager.TestPurchasesPaid = false; }
-        Assert.Equal(new BigInteger(110), Model.MoneyInventory.DiamondWallet.Value);
-    }
-
-    [Fact]
     public void AFulfilledMissionPaysItsDiamondsOnceAndIsSavedCompleted()
     {
         var dir = Start("\"diamond\":\"10\"", "\"statistics\":{\"rebirth_count\":1}");

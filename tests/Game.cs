@@ -25,13 +25,21 @@ static class Game
         return dataDirectory;
     }
 
-    // A save whose tutorial is over, so that the game comes straight to the battle.
-    public static string StartPastTheTutorial(string money = "\"gold\":\"0\",\"diamond\":\"10\",\"kakera\":\"0\"")
+    // The save's tutorial section with every step done.
+    public const string TutorialDone = "\"tutorial_inventory\":{\"story\":true,\"first_dialog\":true,\"tap_damage\":true,"
+        + "\"megu\":true,\"mana\":true,\"boss_failed_dialog\":true,\"boss_failed_add_diamond\":true}";
+
+    // A save whose tutorial is over, so that the game comes straight to the battle, with more of the save's sections.
+    public static string StartWith(string sections)
     {
         var dir = NewDataDirectory();
-        File.WriteAllText(Path.Combine(dir, "data.json"), "{\"tutorial_inventory\":{\"story\":true,\"first_dialog\":true,\"tap_damage\":true,"
-            + "\"megu\":true,\"mana\":true,\"boss_failed_dialog\":true,\"boss_failed_add_diamond\":true},\"money_inventory\":{" + money + "}}");
+        File.WriteAllText(Path.Combine(dir, "data.json"), "{" + TutorialDone + "," + sections + "}");
         return Start(dir);
+    }
+
+    public static string StartPastTheTutorial(string money = "\"gold\":\"0\",\"diamond\":\"10\",\"kakera\":\"0\"")
+    {
+        return StartWith("\"money_inventory\":{" + money + "}");
     }
 
     // What the screen shows under the object of that name (the whole scene when null).

@@ -27,7 +27,6 @@ public class PlatformTests : IDisposable
         Debug.Logged -= log.Add;
         Environment.SetEnvironmentVariable("GAME_URL_MAP", null);
         Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
-        AndroidInAppPurchaseManager.TestPurchasesPaid = false;
         AndroidRateUsPopUp.TestAnswer = AndroidDialogResult.REMIND;
         Advertisement.TestResult = ShowResult.Finished;
     }
@@ -49,12 +48,8 @@ public class PlatformTests : IDisposable
     // A save past the tutorial with a hired member, left an hour ago (so the resume-gold dialog opens).
     static void StartWithAMemberAwayAnHour()
     {
-        var dir = Game.NewDataDirectory();
-        File.WriteAllText(Path.Combine(dir, "data.json"), "{\"tutorial_inventory\":{\"story\":true,\"first_dialog\":true,\"tap_damage\":true,\"megu\":true,\"mana\":true,"
-            + "\"boss_failed_dialog\":true,\"boss_failed_add_diamond\":true},"
-            + "\"nerv_member_inventory\":{\"nerv_members\":[{\"id\":\"member_01\",\"level\":1,\"is_completed\":true}]},"
-            + "\"statistics\":{\"come_back_time\":" + DateTime.UtcNow.AddHours(-1).ToBinary() + "}}");
-        Game.Start(dir);
+        Game.StartWith("\"nerv_member_inventory\":{\"nerv_members\":[{\"id\":\"member_01\",\"level\":1,\"is_completed\":true}]},"
+            + "\"statistics\":{\"come_back_time\":" + DateTime.UtcNow.AddHours(-1).ToBinary() + "}");
     }
 
     [Theory]
@@ -167,7 +162,8 @@ public class PlatformTests : IDisposable
         Game.Run("click Button#3");
         Assert.Equal(1, Count("Failed product: 1 User canceled."));
         Assert.Equal(new BigInteger(10), Model.MoneyInventory.DiamondWallet.Value);
-        AndroidInAppPurchaseManager.TestPurchasesPaid = true;
+        // Paid: the answer Google Play gives a completed purchase.
+        AndroidInAppPurchaseManager.Answer = sku => new BillingResult(0, "Purchase successful.", new GooglePurchaseTemplate { SKU = sku, state = GooglePurchaseState.PURCHASED });
         Game.Run("click Button#3");
         Assert.Equal(new BigInteger(110), Model.MoneyInventory.DiamondWallet.Value);
         Assert.Contains("\"diamond\":\"110\"", Game.SaveText(dir));

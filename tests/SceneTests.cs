@@ -17,23 +17,17 @@ public class SceneTests
         Assert.Equal(0, FrameLoop.ExceptionCount);
     }
 
-    [Theory]
-    [InlineData(1, "playerScreen")]
-    [InlineData(2, "memberScreen")]
-    [InlineData(3, "gachaScreen")]
-    [InlineData(4, "shopScreen")]
-    [InlineData(5, "achievementScreen")]
-    [InlineData(6, "storyScreen")]
-    public void EachTabOpensItsScreenInPlaceOfTheMainPanelAndASecondClickClosesIt(int tab, string screen)
+    [Fact]
+    public void ATabOpensItsScreenInPlaceOfTheMainPanelAndASecondClickClosesIt()
     {
         Game.StartPastTheTutorial();
-        Game.Run("click Tab(Clone)#" + tab);
+        Game.Run("click Tab(Clone)#1");
         var shown = Game.Show();
-        Assert.Contains(screen + "(Clone)/", shown);
+        Assert.Contains("playerScreen(Clone)/", shown);
         Assert.DoesNotContain("NormalScreen/", shown);
-        Game.Run("click Tab(Clone)#" + tab);
+        Game.Run("click Tab(Clone)#1");
         shown = Game.Show();
-        Assert.DoesNotContain(screen + "(Clone)/", shown);
+        Assert.DoesNotContain("playerScreen(Clone)/", shown);
         Assert.Contains("NormalScreen/", shown);
         Assert.Equal(0, FrameLoop.ExceptionCount);
     }

@@ -7,8 +7,7 @@ using Xunit;
 // The story and tutorial jobs, with the story server's stand-in files (stubs/server, copied beside the tests).
 public class StoryTests : IDisposable
 {
-    const string Done = "\"tutorial_inventory\":{\"story\":true,\"first_dialog\":true,\"tap_damage\":true,\"megu\":true,\"mana\":true,"
-        + "\"boss_failed_dialog\":true,\"boss_failed_add_diamond\":true}";
+    const string Done = Game.TutorialDone;
     // Stage 10 reached, the second story unlocked and its unlock dialog already seen.
     const string Unlocked = Done + ",\"statistics\":{\"stage_total_count\":10},\"story_inventory\":{\"storys\":[{\"id\":\"Story01_02\",\"show_unlock_dialog\":true}]}";
 
@@ -134,6 +133,18 @@ public class StoryTests : IDisposable
         Assert.DoesNotContain("StoryPlayer(Clone)", shown);
         Assert.DoesNotContain("TutorialDialog(Clone)", shown);
         Assert.Contains("UICurrentBattleState(Clone)/", shown);
+        Assert.Equal(0, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void SkippingTheFirstStoryAtOnceBringsTheFirstTutorialDialog()
+    {
+        Environment.SetEnvironmentVariable("GAME_URL_MAP", Server);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Game.NewDataDirectory());
+        Commands.Start();
+        Game.Run("click Skip");
+        FrameLoop.Run(2);
+        Assert.Contains("TutorialDialog(Clone)/Background/Description: \"Tap the enemy to attack!\"", Game.Show());
         Assert.Equal(0, FrameLoop.ExceptionCount);
     }
 

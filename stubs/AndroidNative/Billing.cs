@@ -1,6 +1,6 @@
 // Stand-in for Stan's Android Native plug-in: Google Play in-app billing. Set-up succeeds with no
 // product details; every purchase is answered at once as cancelled by the user (response 1), so
-// nothing is ever paid. Only a test may set TestPurchasesPaid, to have purchases answered as paid.
+// nothing is ever paid. A test may replace the answer (Answer) until the next start.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -70,8 +70,13 @@ public class AndroidNativeSettings : ScriptableObject
 
 public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseManager>
 {
-    // Off (unpaid) unless a test turns it on.
-    public static bool TestPurchasesPaid;
+    // How a purchase is answered: cancelled by the user, unpaid.
+    public static Func<string, BillingResult> Answer = Unpaid;
+
+    static BillingResult Unpaid(string SKU)
+    {
+        return new BillingResult(1, "User canceled.", new GooglePurchaseTemplate { SKU = SKU, state = GooglePurchaseState.CANCELED });
+    }
 
     public static event Action<BillingResult> ActionProductPurchased = delegate { };
     public static event Action<BillingResult> ActionBillingSetupFinished = delegate { };
@@ -81,6 +86,7 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
     static AndroidInAppPurchaseManager()
     {
+        FrameLoop.Resetting += () => Answer = Unpaid;
         FrameLoop.Resetting += () => ActionProductPurchased = ActionBillingSetupFinished = ActionRetrieveProducsFinished = delegate { };
     }
 
@@ -99,7 +105,6 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
     public void purchase(string SKU)
     {
         Debug.Log("AndroidInAppPurchaseManager purchase " + SKU);
-        var template = new GooglePurchaseTemplate { SKU = SKU, state = TestPurchasesPaid ? GooglePurchaseState.PURCHASED : GooglePurchaseState.CANCELED };
-        ActionProductPurchased(TestPurchasesPaid ? new BillingResult(0, "Purchase successful.", template) : new BillingResult(1, "User canceled.", template));
+        ActionProductPurchased(Answer(SKU));
     }
 }
