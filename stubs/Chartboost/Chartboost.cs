@@ -18,8 +18,6 @@ namespace ChartboostSDK
 
     public enum CBImpressionError
     {
-        Internal = 0, InternetUnavailable, NetworkFailure, NoAdFound, SessionNotStarted, ImpressionAlreadyVisible,
-        UserCancellation, InvalidLocation, VideoUnAvailable, ErrorPlayingVideo,
     }
 
     public static class Chartboost

@@ -13,7 +13,7 @@ namespace DG.Tweening
     public enum Ease { Linear, OutSine, OutQuad }
     public enum LoopType { Restart, Yoyo, Incremental }
     public enum RotateMode { Fast }
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum LogBehaviour { ErrorsOnly }
     public delegate void TweenCallback();
 
     public abstract class Tween

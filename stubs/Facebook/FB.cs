@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Facebook
 {
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { POST }
 }
 
 public delegate void FacebookDelegate(FBResult result);

@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-    public enum AdPosition { Top = 0, Bottom = 1, TopLeft = 2, TopRight = 3, BottomLeft = 4, BottomRight = 5, Center = 6 }
+    public enum AdPosition { Bottom = 1 }
 
     public class AdSize
     {
@@ -33,7 +33,6 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message { get; set; }
     }
 
     public class BannerView
@@ -72,8 +71,6 @@ namespace GoogleMobileAds.Api
                 AdLoaded?.Invoke(this, EventArgs.Empty);
             });
         }
-
-        public bool IsLoaded() { return loaded; }
 
         public void Show()
         {

@@ -11,7 +11,7 @@ public class IMobileIconParams
 
 public static class IMobileSdkAdsUnityPlugin
 {
-    public enum AdType { BANNER, BIG_BANNER, MEDIUM_RECTANGLE, ICON }
+    public enum AdType { ICON }
 
     static readonly List<string> observers = new List<string>();
     static readonly HashSet<string> ready = new HashSet<string>();

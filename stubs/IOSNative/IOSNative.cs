@@ -5,7 +5,6 @@ using UnityEngine;
 public class ISN_Result
 {
     public bool IsSucceeded { get; private set; }
-    public bool IsFailed { get { return !IsSucceeded; } }
 
     public ISN_Result(bool isResultSucceeded) { IsSucceeded = isResultSucceeded; }
 

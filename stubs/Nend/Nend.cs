@@ -8,16 +8,16 @@ using UnityEngine;
 
 namespace NendUnityPlugin.Common
 {
-    public enum NendErrorCode { FAILED_AD_REQUEST, FAILED_AD_DOWNLOAD, INVALID_RESPONSE_TYPE, FAILED_AD_INCOMPLETE }
+    public enum NendErrorCode { }
 }
 
 namespace NendUnityPlugin.AD
 {
-    public enum NendAdInterstitialStatusCode { SUCCESS, INVALID_RESPONSE_TYPE, FAILED_AD_REQUEST, FAILED_AD_INCOMPLETE, FAILED_AD_DOWNLOAD }
+    public enum NendAdInterstitialStatusCode { SUCCESS }
 
     public enum NendAdInterstitialShowResult
     {
-        AD_SHOW_SUCCESS, AD_LOAD_INCOMPLETE, AD_REQUEST_INCOMPLETE, AD_DOWNLOAD_INCOMPLETE, AD_FREQUENCY_NOT_REACHABLE, AD_SHOW_ALREADY,
+        AD_SHOW_SUCCESS, AD_LOAD_INCOMPLETE,
     }
 
     // The older name of a successful show, still used by the game.
@@ -26,7 +26,7 @@ namespace NendUnityPlugin.AD
         public const NendAdInterstitialShowResult SUCCESS_DID_SHOW = NendAdInterstitialShowResult.AD_SHOW_SUCCESS;
     }
 
-    public enum NendAdInterstitialClickType { DOWNLOAD, CLOSE, INFORMATION }
+    public enum NendAdInterstitialClickType { CLOSE }
 
     public abstract class NendAd : MonoBehaviour
     {
@@ -40,7 +40,7 @@ namespace NendUnityPlugin.AD
     public class NendAdIcon : NendAd
     {
         [Serializable]
-        public class Margin { public float left, top, right, bottom; }
+        public class Margin { public float left, top; }
 
         [Serializable]
         public class Icon { public int size = 75; }

@@ -20,9 +20,6 @@ namespace ScottGarland
         public static implicit operator BigInteger(int value) { return new BigInteger(value); }
         public static implicit operator BigInteger(long value) { return new BigInteger(value); }
         public static implicit operator BigInteger(ulong value) { return new BigInteger(value); }
-        public static explicit operator int(BigInteger value) { return (int)value.value; }
-        public static explicit operator long(BigInteger value) { return (long)value.value; }
-        public static explicit operator double(BigInteger value) { return (double)value.value; }
 
         // Both throw OverflowException when the value does not fit.
         public static int ToInt32(BigInteger value) { return (int)value.value; }
@@ -33,10 +30,7 @@ namespace ScottGarland
         public static BigInteger operator *(BigInteger a, BigInteger b) { return new BigInteger(a.value * b.value); }
         // Truncates toward zero; division by zero throws DivideByZeroException.
         public static BigInteger operator /(BigInteger a, BigInteger b) { return new BigInteger(a.value / b.value); }
-        public static BigInteger operator %(BigInteger a, BigInteger b) { return new BigInteger(a.value % b.value); }
-        public static BigInteger operator -(BigInteger a) { return new BigInteger(-a.value); }
         public static BigInteger operator ++(BigInteger a) { return new BigInteger(a.value + 1); }
-        public static BigInteger operator --(BigInteger a) { return new BigInteger(a.value - 1); }
 
         public static bool operator ==(BigInteger a, BigInteger b)
         {

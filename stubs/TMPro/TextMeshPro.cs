@@ -1,4 +1,5 @@
-// Replacement for TextMesh Pro: the UI text component, keeping its text (nothing is drawn).
+// Replacement for TextMesh Pro: the game only imports its namespace, which holds the text
+// component's base type (nothing is drawn).
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -6,9 +7,5 @@ namespace TMPro
 {
     public class TMP_Text : MaskableGraphic
     {
-        [SerializeField] string m_text = "";
-        public virtual string text { get { return m_text; } set { m_text = value ?? ""; } }
     }
-
-    public class TextMeshProUGUI : TMP_Text { }
 }

@@ -91,7 +91,6 @@ namespace UniRx
     {
         IDisposable current;
         bool disposed;
-        public bool IsDisposed { get { return disposed; } }
         public IDisposable Disposable
         {
             get { return current; }

@@ -103,7 +103,6 @@ namespace UniRx
         public static IObservable<T> Merge<T>(this IEnumerable<IObservable<T>> sources) { return Rx.Merge(sources); }
         public static IObservable<T> Merge<T>(this IObservable<T> first, params IObservable<T>[] seconds) { return Rx.Merge(new[] { first }.Concat(seconds)); }
         public static IObservable<IList<T>> Zip<T>(params IObservable<T>[] sources) { return Rx.Zip(sources); }
-        public static IObservable<TR> Zip<TL, TRight, TR>(this IObservable<TL> left, IObservable<TRight> right, Func<TL, TRight, TR> selector) { return Rx.Zip(left, right, selector); }
         public static IObservable<TR> CombineLatest<TL, TRight, TR>(this IObservable<TL> left, IObservable<TRight> right, Func<TL, TRight, TR> selector) { return Rx.CombineLatest(left, right, selector); }
 
         public static ReadOnlyReactiveProperty<T> ToReadOnlyReactiveProperty<T>(this IObservable<T> source)
@@ -118,17 +117,9 @@ namespace UniRx
         // Subscribe, as System.ObservableExtensions does it (an error with no handler is thrown). The
         // unused optional parameter makes the compiler prefer System's own overloads, without an
         // ambiguity, in files that import both System and UniRx.
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Unit unused = default(Unit))
-        {
-            return System.ObservableExtensions.Subscribe(source);
-        }
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Unit unused = default(Unit))
         {
             return System.ObservableExtensions.Subscribe(source, onNext);
-        }
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action onCompleted, Unit unused = default(Unit))
-        {
-            return System.ObservableExtensions.Subscribe(source, onNext, onCompleted);
         }
     }
 }

@@ -142,7 +142,6 @@ namespace UniRx
     {
         public int OldIndex { get; }
         public int NewIndex { get; }
-        public CollectionMoveEvent(int oldIndex, int newIndex) { OldIndex = oldIndex; NewIndex = newIndex; }
     }
 
     public struct CollectionReplaceEvent<T>
@@ -154,7 +153,6 @@ namespace UniRx
 
     public interface IReactiveCollection<T> : IList<T>
     {
-        void Move(int oldIndex, int newIndex);
         IObservable<CollectionAddEvent<T>> ObserveAdd();
         IObservable<CollectionMoveEvent<T>> ObserveMove();
         IObservable<CollectionRemoveEvent<T>> ObserveRemove();
@@ -193,14 +191,6 @@ namespace UniRx
         {
             base.ClearItems();
             reset.OnNext(Unit.Default);
-        }
-
-        public void Move(int oldIndex, int newIndex)
-        {
-            var item = this[oldIndex];
-            base.RemoveItem(oldIndex);
-            base.InsertItem(newIndex, item);
-            moved.OnNext(new CollectionMoveEvent<T>(oldIndex, newIndex));
         }
 
         public IObservable<CollectionAddEvent<T>> ObserveAdd() { return added; }

@@ -19,16 +19,13 @@ namespace UnityEngine
         public string url { get; private set; }
         public string error { get; private set; }
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
         public override bool keepWaiting { get { return false; } }
         public byte[] bytes { get { return data ?? new byte[0]; } }
         public string text { get { return data == null ? "" : Encoding.UTF8.GetString(data).TrimStart('\uFEFF'); } }
         public Texture2D texture { get { var t = new Texture2D(); t.name = Path.GetFileNameWithoutExtension(url); return t; } }
         public AssetBundle assetBundle { get { return data == null ? null : AssetBundle.LoadFromMemory(data); } }
-        public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
         public WWW(string url) : this(url, (byte[])null) { }
-        public WWW(string url, WWWForm form) : this(url, form == null ? null : form.data) { }
         public WWW(string url, byte[] postData)
         {
             this.url = url;
@@ -38,7 +35,6 @@ namespace UnityEngine
 
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
         public void Dispose() { }
 
         // The URL after GAME_URL_MAP: the longest prefix that matches is replaced by its target.
@@ -80,9 +76,6 @@ namespace UnityEngine
     {
         readonly List<string> fields = new List<string>();
         public void AddField(string name, string value) { fields.Add(Uri.EscapeDataString(name) + "=" + Uri.EscapeDataString(value)); }
-        public void AddField(string name, int value) { AddField(name, value.ToString()); }
-        public void AddBinaryData(string name, byte[] contents, string fileName = null, string mimeType = null) { AddField(name, Convert.ToBase64String(contents)); }
-        public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", fields)); } }
     }
 
     // An asset bundle in the stand-in's own plain format: a text file, one asset a line, "Type name"
@@ -102,12 +95,8 @@ namespace UnityEngine
             }
             return bundle;
         }
-        public static AssetBundle LoadFromFile(string path) { return File.Exists(path) ? LoadFromMemory(File.ReadAllBytes(path)) : null; }
 
-        public bool Contains(string name) { return assets.ContainsKey(name); }
-        public string[] GetAllAssetNames() { return assets.Keys.ToArray(); }
         public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
-        public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
         public Object LoadAsset(string name, Type type)
         {
             string kind;

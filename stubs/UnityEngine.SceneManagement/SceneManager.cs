@@ -10,10 +10,9 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded { get { return name != null; } }
     }
 
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public static class SceneManager
     {
@@ -33,8 +32,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return active; }
         public static void LoadScene(string name) { LoadScene(name, LoadSceneMode.Single); }
         public static void LoadScene(string name, LoadSceneMode mode) { pending = name; }
-        public static void LoadScene(int index) { pending = scenes[index].Key; }
-        public static AsyncOperation LoadSceneAsync(string name) { pending = name; return new AsyncOperation(); }
 
         // Builds a scene now (the host's first scene, and a load asked for during a frame).
         public static void Load(string name)

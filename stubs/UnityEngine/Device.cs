@@ -10,15 +10,12 @@ namespace UnityEngine
     {
         protected readonly string className;
         public AndroidJavaObject(string className, params object[] args) { this.className = className; Debug.Log("AndroidJavaObject " + className); }
-        public void Call(string methodName, params object[] args) { Debug.Log(className + "." + methodName); }
         public T Call<T>(string methodName, params object[] args)
         {
             Debug.Log(className + "." + methodName);
             return methodName == "getPackageName" && typeof(T) == typeof(string) ? (T)(object)Application.identifier : default(T);
         }
         public void CallStatic(string methodName, params object[] args) { Debug.Log(className + "." + methodName); }
-        public T CallStatic<T>(string methodName, params object[] args) { Debug.Log(className + "." + methodName); return default(T); }
-        public T Get<T>(string fieldName) { return default(T); }
         public T GetStatic<T>(string fieldName) { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + fieldName) : default(T); }
         public void Dispose() { }
     }
@@ -41,7 +38,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface IUserProfile { string userName { get; } string id { get; } }
+    public interface IUserProfile { }
     public interface ILocalUser : IUserProfile
     {
         bool authenticated { get; }
@@ -50,14 +47,11 @@ namespace UnityEngine.SocialPlatforms
     public interface IAchievement
     {
         string id { get; set; }
-        double percentCompleted { get; set; }
         bool completed { get; }
     }
 
     internal class LocalUser : ILocalUser
     {
-        public string userName { get { return ""; } }
-        public string id { get { return ""; } }
         public bool authenticated { get { return false; } }
         public void Authenticate(Action<bool> callback) { Debug.Log("Social.localUser.Authenticate"); callback?.Invoke(false); }
     }

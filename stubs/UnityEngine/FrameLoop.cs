@@ -34,18 +34,9 @@ namespace UnityEngine
         internal static void ScheduleDestroy(Object obj) { if (!toDestroy.Contains(obj)) toDestroy.Add(obj); }
         internal static void Delay(float seconds, Action action) { timers.Add(new Timer { due = Time.time + seconds, repeat = -1f, action = action }); }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
-        {
-            timers.Add(new Timer { due = Time.time + time, repeat = repeat, owner = owner, method = method,
-                action = () => Lifecycle.Call(owner, method) });
-        }
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             timers.RemoveAll(t => t.owner == (object)owner && (method == null || t.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return timers.Any(t => t.owner == (object)owner && (method == null || t.method == method));
         }
 
         static IEnumerable<MonoBehaviour> Behaviours()

@@ -27,7 +27,6 @@ namespace UnityEngine
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
         public static bool enabled { get; set; } = true;
         public static Color backgroundColor { get; set; } = Color.white;
-        public static Color color { get; set; } = Color.white;
 
         // What the last OnGUI pass drew: "label: text", "button: text" (disabled ones marked).
         public static IReadOnlyList<string> Drawn { get { return drawn; } }
@@ -55,15 +54,12 @@ namespace UnityEngine
         }
 
         public static void Box(Rect position, string text) { if (!string.IsNullOrEmpty(text)) Record("box", text); }
-        public static void Label(Rect position, string text) { Record("label", text); }
         public static bool Button(Rect position, string text) { return Clicked(text); }
     }
 
     public static class GUILayout
     {
         public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
-        public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
-        public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption(); }
         public static void Label(string text, params GUILayoutOption[] options) { GUI.Record("label", text); }
         public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Clicked(text); }
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
@@ -83,7 +79,5 @@ namespace UnityEngine
         public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
         public static void EndScrollView() { }
         public static void EndArea() { }
-        public static void Space(float pixels) { }
-        public static void FlexibleSpace() { }
     }
 }

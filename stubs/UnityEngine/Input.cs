@@ -5,18 +5,17 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
         public int tapCount { get; set; }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, A = 97, B = 98, D = 100, Menu = 319, Mouse0 = 323, Mouse1 = 324 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
@@ -27,17 +26,8 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; private set; }
         public static Touch[] touches { get { Expire(); return touchList.ToArray(); } }
-        public static int touchCount { get { Expire(); return touchList.Count; } }
-        public static bool multiTouchEnabled { get; set; }
-        public static bool touchSupported { get { return true; } }
-        public static Touch GetTouch(int index) { Expire(); return touchList[index]; }
         public static bool GetMouseButtonDown(int button) { Expire(); return button == 0 && mouseDown; }
-        public static bool GetMouseButton(int button) { return GetMouseButtonDown(button); }
-        public static bool GetMouseButtonUp(int button) { return false; }
         public static bool GetKeyDown(KeyCode key) { Expire(); return keysDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool anyKeyDown { get { Expire(); return keysDown.Count > 0 || mouseDown; } }
 
         // The host: a finger touches the screen at that point during the next frame.
         public static void Tap(Vector2 position)
