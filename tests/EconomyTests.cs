@@ -91,7 +91,9 @@ public class EconomyTests
             + "\"skill_inventory\":{\"skills\":[{\"id\":\"skill_00\",\"level\":1,\"isBuyCompleted\":true},{\"id\":\"SkillThunderbolt\",\"level\":1,\"isBuyCompleted\":true}]}");
         var thunderbolt = Model.SkillInventory.Items.First(s => s.SkillType.Id == "SkillThunderbolt");
         Game.Run("click SkillButton");
-        FrameLoop.Run(6);
+        FrameLoop.Run(1);
+        Game.Run("click foreground");
+        FrameLoop.Run(1);
         Assert.False(thunderbolt.SkillCanActive.Value);
 
         Game.Run("click Tab(Clone)#4");
