@@ -1,6 +1,6 @@
 /*
- * Grants 50 diamonds at the UI camera each time the sibling Review emits, whether the value is
- * true or false.
+ * Grants 50 diamonds at the UI camera when the sibling Review reports that the player rated the
+ * game.
  */
 using UniRx;
 using ObdeNex.AttributeLoader;
@@ -13,6 +13,6 @@ public class ReviewIncentive : AttributeLoaderBaseBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		review.FinishedAsObservable().Subscribe(_ => UICameraPresenter.Current.itemTypeBox.CreateRewardDiamond(50, UICameraPresenter.Current.transform)).AddTo(this);
+		review.FinishedAsObservable().Where(rated => rated).Subscribe(_ => UICameraPresenter.Current.itemTypeBox.CreateRewardDiamond(50, UICameraPresenter.Current.transform)).AddTo(this);
 	}
 }

@@ -171,7 +171,7 @@ public class PlatformTests : IDisposable
     }
 
     [Fact]
-    public void TheReviewIsAskedUntilRatedAndPaysFiftyDiamondsOnEachAnswer()
+    public void TheReviewIsAskedUntilRatedAndPaysFiftyDiamondsForTheRatingAlone()
     {
         Game.StartPastTheTutorial();
         var review = GameObject.FindWithTag("Review").GetComponent<Review>();
@@ -185,8 +185,8 @@ public class PlatformTests : IDisposable
         Assert.Equal(2, Count("AndroidRateUsPopUp Review: Enjoying the game?"));
         Assert.Equal(1, Count("Review Already Show"));
         Assert.Equal(1, PlayerPrefs.GetInt("ReviewRatedKey"));
-        // Each showing sends false and the rating sends true: three payments.
-        Assert.Equal(new BigInteger(160), Model.MoneyInventory.DiamondWallet.Value);
+        // Each showing sends false and the rating sends true: one payment.
+        Assert.Equal(new BigInteger(60), Model.MoneyInventory.DiamondWallet.Value);
         Assert.Equal(0, FrameLoop.ExceptionCount);
     }
 
