@@ -1,9 +1,9 @@
 /*
  * Turns the shared NendAdInterstitial singleton's load, show and click events into UniRx streams
  * for one spot, and loads that spot as soon as the component wakes. Show asks for display at once
- * and also leaves a pending request that the next load event fulfils. A show called before the ad
- * is ready therefore still happens once it loads. With autoShow set, enabling the object requests
- * a show.
+ * and also leaves a pending request that the next load event of this spot fulfils, unless the spot
+ * showed at once. A show called before the ad is ready therefore still happens once it loads. With
+ * autoShow set, enabling the object requests a show.
  */
 using System;
 using NendUnityPlugin.AD;
@@ -19,7 +19,8 @@ public class NendAdInterstitialControl : MonoBehaviour
 	bool autoShow;
 
 	/// <summary>
-	/// Pending show flag, cleared by the first load event that acts on it.
+	/// Pending show flag, cleared by a successful show of this spot or by the first load event that
+	/// acts on it.
 	/// </summary>
 	bool showRequest = false;
 
@@ -34,7 +35,7 @@ public class NendAdInterstitialControl : MonoBehaviour
 		// Subscribed before Load so the loaded subject already exists when a load event is raised.
 		this.LoadedAsObservable().Subscribe(_ =>
 		{
-			if (showRequest)
+			if (showRequest && _.SpotId == spotId)
 			{
 				showRequest = false;
 				NendAdInterstitial.Instance.Show(spotId);
@@ -52,6 +53,7 @@ public class NendAdInterstitialControl : MonoBehaviour
 	void OnDestroy()
 	{
 		NendAdInterstitial.Instance.AdLoaded -= AdLoaded;
+		NendAdInterstitial.Instance.AdShown -= AdShown;
 		NendAdInterstitial.Instance.AdClicked -= AdClicked;
 	}
 
@@ -63,6 +65,10 @@ public class NendAdInterstitialControl : MonoBehaviour
 	void AdShown(object sender, NendAdInterstitialShowEventArgs args)
 	{
 		Debug.Log("NendAdInterstitialControl AdShown");
+		if (args.SpotId == spotId && args.ShowResult == InterstitialShowResult.SUCCESS_DID_SHOW)
+		{
+			showRequest = false;
+		}
 		OnShown(args);
 	}
 	void AdClicked(object sender, NendAdInterstitialClickEventArgs args)

@@ -70,6 +70,24 @@ public class PlatformTests : IDisposable
     }
 
     [Fact]
+    public void ASecondNendInterstitialOfTheLoadedSpotShowsOnceAndOnlyToItsOwnControl()
+    {
+        Server("Japanese", 100);
+        Game.StartPastTheTutorial();
+        Game.Run("click Tab(Clone)#2");
+        FrameLoop.Run(3);
+        // Coming back lets the next tab change show another at once, its spot being loaded.
+        Game.Run("pause");
+        Game.Run("resume");
+        Game.Run("click Tab(Clone)#3");
+        FrameLoop.Run(3);
+        Assert.Equal(3, Count("NendAdInterstitial Show "));
+        Assert.Equal(3, Count("NendAdInterstitialControl AdShown"));
+        Assert.Equal(2, Count("@@@ AutoDestroyInterstitial Finished"));
+        Assert.Equal(0, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
     public void NoInterstitialInTheTutorialRightAfterAPurchaseOrWithinTwoMinutesOfTheLast()
     {
         Game.StartPastTheTutorial();
