@@ -28,7 +28,7 @@ public class imobelInterstitialControl : imobileBase
 
 	string SpotId {
 		get {
-			return androidSpotId;
+			return Application.platform == RuntimePlatform.IPhonePlayer ? iOSSpotId : androidSpotId;
 		}
 	}
 
