@@ -150,14 +150,15 @@ namespace Miveno.GoogleAds
         }
 
         /// <summary>
-        /// Waits a frame so the call runs outside OnEnable and the SDK callback chain. interstitial
-        /// is captured when the callback runs, so a disable before then leaves it null.
+        /// Waits a frame so the call runs outside OnEnable and the SDK callback chain. The
+        /// interstitial is taken now, so a show already scheduled still happens after a disable.
         /// </summary>
         private void ShowAndInvokeOnShow()
         {
+            var ad = interstitial;
             WaitAFrame(() =>
             {
-                interstitial.Show();
+                ad.Show();
                 OnInterstitialDidShow(this, EventArgs.Empty);
             });
         }
