@@ -32,6 +32,10 @@ public abstract class SNSButton : NGUIButtonListener {
     }
 
     protected override void OnButtonReleased() {
+        if (service == null) {
+            return;
+        }
+
         if (string.IsNullOrEmpty(message)) {
             Debug.LogWarning("No message to post!!");
             return;
