@@ -250,10 +250,15 @@ namespace Miveno.Ads.Implementations
         }
 
         /// <summary>
-        /// Each call creates a new wrapper in ad and wires its callbacks onto this object's events.
+        /// Each call destroys the previous wrapper, creates a new one in ad and wires its callbacks
+        /// onto this object's events.
         /// </summary>
         public void StartLoading(AdDef def)
         {
+            if (ad != null)
+            {
+                ad.Destroy();
+            }
             var request = GoogleAdsControllerCommon.CreateAdRequest();
             ad = new UnityFriendlyGoogleInterstitialAd(def.AdId1, request);
 
