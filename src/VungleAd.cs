@@ -20,7 +20,17 @@ public class VungleAd : MonoBehaviour
 	void Start ()
 	{
 		Vungle.init (android, ios);
-		Vungle.onAdViewedEvent += (watched, duration) => { OnFinished(watched >= duration);};
+		Vungle.onAdViewedEvent += OnAdViewed;
+	}
+
+	void OnDestroy ()
+	{
+		Vungle.onAdViewedEvent -= OnAdViewed;
+	}
+
+	void OnAdViewed (double watched, double duration)
+	{
+		OnFinished(watched >= duration);
 	}
 
 	public bool IsValid ()
