@@ -34,8 +34,8 @@ public class Review : MonoBehaviour
 
 	string GetBundleIdentifier ()
 	{
-		var androidJc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		var androidJo = androidJc.GetStatic<AndroidJavaObject> ("currentActivity");
+		using var androidJc = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		using var androidJo = androidJc.GetStatic<AndroidJavaObject> ("currentActivity");
 		return androidJo.Call<string>("getPackageName");
 	}
 

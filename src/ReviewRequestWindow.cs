@@ -93,8 +93,8 @@ public static class ReviewRequestWindow {
     static string GetBundleIdentifier() {
         // The package name is read from the current Android activity through Unity's Java bridge,
         // which works only on an Android device.
-        var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        using var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using var currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         return currentActivity.Call<string>("getPackageName");
     }
     #endregion
