@@ -42,7 +42,9 @@ public abstract class EnemyRespawnerBase : DisposableBase
             }
             else
             {
+                // A respawn stopped during its wait clears the flag, so the next activation respawns.
                 respawnDisposable.Disposable = null;
+                isRespawning = false;
             }
         }).AddTo(Disposables);
     }

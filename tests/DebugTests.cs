@@ -105,6 +105,11 @@ public class DebugTests
         Assert.Contains("gui label: Enemy HP: ||||||||| 900/1000", Click("Tap"));
         Assert.Contains("gui label: Round 1, Wave 1/11", Click("Main"));
         Assert.True(GameModel.Current.MainBattleCamp.IsActive.Value);
+        // A switch away during the half second before the next enemy comes leaves it coming on the way back.
+        while (GameModel.Current.Statistics.MonsterDefeatCount.Value == 0) Click("Tap");
+        Click("Daily Quest", "Main");
+        FrameLoop.Run(1.5f);
+        Assert.Contains("gui label: Enemy HP: |||||||||| 10/10", Game.Show());
         Assert.Equal(0, FrameLoop.ExceptionCount);
     }
 
