@@ -133,14 +133,16 @@ public abstract class EnemyCampBase : ChangeObservableModelBase, IAttackTarget, 
             damage = enemyHP.Value;
         
         var newEnemyHP = enemyHP.Value - damage;
+        var enemyType = currentEnemyType.Value;
         // The kill event fires before the new HP is stored, so a subscriber still reads the old HP
-        // value.
+        // value; an enemy that a subscriber respawned keeps its new HP.
         if (newEnemyHP <= 0 && enemyKilled != null)
         {
             enemyKilled.OnNext(new EnemyKilledEvent());
         }
 
-        enemyHP.Value = newEnemyHP;
+        if (currentEnemyType.Value == enemyType)
+            enemyHP.Value = newEnemyHP;
         return true;
     }
 }
