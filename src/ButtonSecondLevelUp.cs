@@ -34,11 +34,11 @@ public class ButtonSecondLevelUp : MonoBehaviour, IPointerDownHandler
             clickButton = GetComponent<Button>();
         }
 
-        BigIntCost.Subscribe(cost =>
+        BigIntCost.CombineLatest(GameModel.Current.MoneyInventory.GoldWallet, (cost, gold) => cost).Subscribe(cost =>
         {
             costText.text = NumberDigitsController.GainShowNumbers(cost);
             
-            // Affordability is only rechecked when the cost changes, not when gold changes.
+            // Affordability is rechecked when the cost or the gold changes.
             var goldValue = GameModel.Current.MoneyInventory.GoldWallet.Value;
 
             if (cost > goldValue)

@@ -70,6 +70,14 @@ public class GrowthTests
         Assert.False(Member("member_01").IsBuyCompleted.Value);
         Assert.Equal(new BigInteger(4), Gold);
         Assert.Equal("NOT_ENOUGH_GOLD", Skill("skill_00").LevelUpAsBuyable().Buy(M.MoneyInventory.GoldWallet, true).FailureReason);
+        // Gold that comes in (here the debug overlay's) enables the ten-level button at its unchanged cost.
+        Game.Run("click Tab(Clone)#1");
+        Game.Run("click DebugButton");
+        FrameLoop.Step();
+        Game.Run("click +100");
+        var shown = Game.Show("SkillItem(Clone)");
+        Assert.Contains("LevelUp10 [click]", shown);
+        Assert.DoesNotContain("LevelUp10 [click] (disabled)", shown);
     }
 
     [Fact]
