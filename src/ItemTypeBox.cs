@@ -21,6 +21,7 @@ public class ItemTypeBox : MonoBehaviour
     Transform startTarget = null;
     Transform coinSupply = null;
     public List<ItemTimerBox> itemTimerBoxList = new List<ItemTimerBox>();
+    Dictionary<GameObject, Vector3> iconReturnPositions = new Dictionary<GameObject, Vector3>();
     public GameModel GameModel { get; private set; }
 
     public void Init(GameModel gameModel)
@@ -361,11 +362,15 @@ public class ItemTypeBox : MonoBehaviour
 
     /// <summary>
     /// Slides the counter icon to a fixed x, 230 when the name contains "Diamond" and -310
-    /// otherwise, then back after a delay.
+    /// otherwise, then back after a delay to where it stood before its first slide.
     /// </summary>
     void ShowRewardTypeIcon(GameObject icon)
     {
-        Vector3 returnPos = icon.transform.localPosition;
+        if (!iconReturnPositions.ContainsKey(icon))
+        {
+            iconReturnPositions[icon] = icon.transform.localPosition;
+        }
+        Vector3 returnPos = iconReturnPositions[icon];
         Vector3 targetPos;
 
         // Relies on the icon object's name to pick the side.
@@ -375,7 +380,7 @@ public class ItemTypeBox : MonoBehaviour
             targetPos = new Vector3(-310, returnPos.y, 0);
         }
 
-        var curve = new RxTween.BezierCurve(new Vector3[] { returnPos, targetPos });
+        var curve = new RxTween.BezierCurve(new Vector3[] { icon.transform.localPosition, targetPos });
 
         var tween = Tweenable.Create<Vector2>(new System.Action<Vector2>(v =>
         {

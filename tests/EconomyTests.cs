@@ -211,6 +211,19 @@ public class EconomyTests
     }
 
     [Fact]
+    public void TheRoundManaAndAPendingRebirthManaInARowSlideTheManaCounterInAndBackOut()
+    {
+        Start("\"kakera\":\"0\"", "\"main_battle\":{\"progress\":{\"round\":50,\"wave\":1,\"boss\":false}},\"statistics\":{\"mana_count\":2}");
+        FrameLoop.Run(2.5f); // the round-50 mana box pays at once, the rebirth mana two seconds later
+        var icon = GameObject.Find("ManaImage").transform;
+        Assert.Equal(-310f, icon.localPosition.x);
+        FrameLoop.Run(8);
+        Assert.Equal(new BigInteger(3), Model.MoneyInventory.KakeraWallet.Value);
+        Assert.Equal(-800f, icon.localPosition.x);
+        Assert.Equal(0, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
     public void TheBackKeyAsksToQuitOkQuitsWithTheLeaveTimeSavedAndTheNextStartPaysTheGoldEarnedWhileAway()
     {
         var dir = Start("\"gold\":\"0\"", Member);
