@@ -56,7 +56,7 @@ public class UICameraPresenter : GameModelPresenterBase
     }
 
     /// <summary>
-    /// Waits until the tutorial story flag is true; every true value repeats the whole build,
+    /// Waits until the tutorial story flag is true, then builds once; each Load builds again,
     /// instantiating the prefabs again.
     /// </summary>
     private void Load()
@@ -64,6 +64,7 @@ public class UICameraPresenter : GameModelPresenterBase
 
         GameModel.Current.TutorialInventory.story
         .Where(a => a)
+        .Take(1)
         .Subscribe(_ =>
         {
             List<GameObject> objs = new List<GameObject>();
