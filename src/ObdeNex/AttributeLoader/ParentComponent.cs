@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using ObdeNex.AttributeLoader.Private;
 using ObdeNex.AttributeLoader.Private.Parent;
@@ -44,7 +45,9 @@ namespace ObdeNex.AttributeLoader
 
 		protected override UnityEngine.Object[] LoadObjects(Type type)
 		{
-			return this.LoadObjects(mono, includeInactive, type);
+			var objects = this.LoadObjects(mono, includeInactive, type);
+			// The GameObject list starts with this object's own, which is no parent, as LoadObject reads it.
+			return type == typeof(GameObject) ? objects.Skip(1).ToArray() : objects;
 		}
 	}
 }
