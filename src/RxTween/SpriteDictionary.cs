@@ -80,12 +80,12 @@ public class SpriteDictionary : SpriteContainerBase, IDictionary<string, Sprite>
 	}
 
 	/// <summary>
-	/// Rebuilt on each asset load; two sprites with the same name, or a null entry, make
-	/// ToDictionary throw, leaving the lookup empty.
+	/// Rebuilt on each asset load; an empty slot is skipped and of two sprites with the same name
+	/// the first is kept.
 	/// </summary>
 	protected void OnEnable ()
 	{
-		dict = sprites.ToDictionary (x => x.name);
+		dict = sprites.Where (x => x != null).GroupBy (x => x.name).ToDictionary (g => g.Key, g => g.First ());
 	}
 }
 }
