@@ -15,7 +15,7 @@ public class MemberSkillItemBox : DialogBox {
 		iCon.sprite = IconSprite [memberSkillType.Icon];
 
 		textBox [0].title.text = ButtonContainerLocalization.GetMemberAbilityName (memberSkillType, memberSkillType.Icon);
-		textBox [0].description.text = memberSkillType.AbilityTypes [0].ToString();
+		textBox [0].description.text = memberSkillType.AbilityTypes.Length > 0 ? memberSkillType.AbilityTypes [0].ToString() : string.Empty;
 		// Unlocked skills get a white icon and the unlock text is hidden; locked ones show the
 		// required level instead.
 		if (Condition.IsFulfilled (memberSkillType.UnlockCondition)) {
