@@ -77,8 +77,8 @@ public class CoinUI : MonoBehaviour
             // so the bow looks the same at any screen scale.
             var c = new BezierCurve(
                 transform.position,
-                ((transform.position + target.position) * (1f / 3f)) + Vector3.right * canvis.transform.lossyScale.x * 100f,
-                ((transform.position + target.position) * (2f / 3f)) + Vector3.right * canvis.transform.lossyScale.x * 100f,
+                Vector3.Lerp(transform.position, target.position, 1f / 3f) + Vector3.right * canvis.transform.lossyScale.x * 100f,
+                Vector3.Lerp(transform.position, target.position, 2f / 3f) + Vector3.right * canvis.transform.lossyScale.x * 100f,
                 target.position
                 );
 
@@ -255,7 +255,7 @@ public class CoinUI : MonoBehaviour
             // MoveToAsync, flown over 0.6 seconds.
             var c = new BezierCurve(
                 transform.position,
-                ((transform.position + target.position) * (2f / 3f)) + Vector3.right * canvis.transform.lossyScale.x * 100f,
+                Vector3.Lerp(transform.position, target.position, 2f / 3f) + Vector3.right * canvis.transform.lossyScale.x * 100f,
                 target.position
                 );
 
