@@ -63,7 +63,7 @@ public class MemberCampContainer : MonoBehaviour
                     memberModel.AnimationBase = go.GetComponent<AnimationBase>();
                     memberModel.InitBuyCompletedActive(GameModel.MainBattleCamp, targetPoint);
                 }
-                );
+                ).AddTo(posPrefab);
 
                 GameObject berserkChariotGo = null;
                 // Each member shows its own chariot light-wall effect while the skill is active;
