@@ -20,12 +20,12 @@ public static class EnemyCampGui
                     camp.CurrentEnemyType.Value.MaxHP))
             .AddGuiTo(guiList);
         // Damage is a fraction of max HP, with integer division, so a max HP of 15 gives 1 for
-        // "-10%".
+        // "-10%"; with no enemy (N/A) the buttons do nothing.
         new GuiHorizontalContainer(new[]
         {
-            GuiDrawable.Button("-10%", () => camp.DealDamageToEnemy(camp.CurrentEnemyType.Value.MaxHP / 10)),
-            GuiDrawable.Button("-50%", () => camp.DealDamageToEnemy(camp.CurrentEnemyType.Value.MaxHP / 2)),
-            GuiDrawable.Button("-100%", () => camp.DealDamageToEnemy(camp.CurrentEnemyType.Value.MaxHP)),
+            GuiDrawable.Button("-10%", () => { if (camp.CurrentEnemyType.Value != null) camp.DealDamageToEnemy(camp.CurrentEnemyType.Value.MaxHP / 10); }),
+            GuiDrawable.Button("-50%", () => { if (camp.CurrentEnemyType.Value != null) camp.DealDamageToEnemy(camp.CurrentEnemyType.Value.MaxHP / 2); }),
+            GuiDrawable.Button("-100%", () => { if (camp.CurrentEnemyType.Value != null) camp.DealDamageToEnemy(camp.CurrentEnemyType.Value.MaxHP); }),
         }).AddGuiTo(guiList);
 
         return guiList;
