@@ -170,9 +170,8 @@ public class ItemTypeBox : MonoBehaviour
             moneySmall /= num;
         }
 
-        // The first non-null start point is kept for every later reward spawn; later arguments are
-        // ignored.
-        if (this.startTarget == null && startTarget != null) {
+        // A start point given is kept for this and every later reward spawn until another is given.
+        if (startTarget != null) {
             this.startTarget = startTarget;
         }
 
