@@ -60,7 +60,7 @@ public class LoadingAnimation : MonoBehaviour
 
             // Tick time is scaled by 2, so with 0.2 s waits the attack plays roughly every 0.9 s
             // of play rather than 1.8 s.
-            float speed = Time.deltaTime * waiteSpeed;
+            float speed = 0.2f * waiteSpeed;
 
             if (countTimer >= atkTimer) {
                 animationBase.PlayAttack ();
