@@ -544,6 +544,8 @@ public class BattleCameraPresenter : GameModelPresenterBase
 
                 this.disposableWave.Dispose();
                 this.disposable.Dispose();
+                // The next enemy then finds no prefab and skips its clearing, so the spent ones go here.
+                this.disposableList.Clear();
             })
             .AddTo(this.disposable);
 
