@@ -9,6 +9,8 @@ public static class AchievementInventoryGui {
 		var container = new GuiContainer();
     achievementInventory.Items
       .ForEach(item => {
+        // A saved achievement whose id no box holds any more has no row.
+        if (item.AchievementType == null) return;
         var horizontalContainer = new GuiHorizontalContainer().AddGuiTo(container);
         GuiDrawable.Label(() => item.AchievementType.ConditionCount).AddGuiTo(horizontalContainer);
         item.CompleteAsDryRunnable().ToGui((buyable, result) => {

@@ -126,9 +126,9 @@ public class AchievementModel : ChangeObservableModelBase, ICustomSerializable
 
         var subject = new Subject<bool>();
 
-        // Already completed achievements never become completable, so they never count towards the
-        // inventory's completable total.
-        if (isCompleted.Value == true)
+        // Already completed achievements, and saved ones whose id no box holds any more, never become
+        // completable, so they never count towards the inventory's completable total.
+        if (isCompleted.Value == true || AchievementType == null)
         {
             canComplete = Observable.Never<bool>().ToReadOnlyReactiveProperty();
 

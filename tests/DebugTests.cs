@@ -53,7 +53,8 @@ public class DebugTests
     [Fact]
     public void TheDrawerTabsShowMembersAndHeroCardsMissionsStatsAndAbilities()
     {
-        StartWithTheOverlay("\"gold\":\"100\",\"diamond\":\"0\",\"kakera\":\"0\"");
+        // With a saved mission that no box has any more.
+        StartWithTheOverlay("\"gold\":\"100\",\"diamond\":\"0\",\"kakera\":\"0\"},\"achievement_inventory\":{\"achievements\":[{\"id\":\"mission_gone_1\"}]");
         Assert.Contains("gui label: Hero Lv.1", Game.Show());
         Assert.Contains("gui label: Aoi Lv.2", Click("+1 (G50)"));
         Assert.Contains("gui label: Cards: 0/18", Click("Cards"));

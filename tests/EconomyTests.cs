@@ -127,13 +127,14 @@ public class EconomyTests
     [Fact]
     public void AFulfilledMissionPaysItsDiamondsOnceAndIsSavedCompleted()
     {
-        var dir = Start("\"diamond\":\"10\"", "\"statistics\":{\"rebirth_count\":1}");
+        // The save also holds a mission that no box has any more.
+        var dir = Start("\"diamond\":\"10\"", "\"statistics\":{\"rebirth_count\":1},\"achievement_inventory\":{\"achievements\":[{\"id\":\"mission_gone_1\"}]}");
         Game.Run("click Tab(Clone)#5");
         var screen = Game.Show("achievementScreen(Clone)");
         foreach (var row in new[] { "Defeat 10 monsters\"", "Description: \"0 / 10\"", "Clear 5 stages\"", "Rebirth 1 times\"", "Description: \"1 / 1\"",
             "Collect 1 cards\"", "Open 1 supplies\"" })
             Assert.Contains(row, screen);
-        var rebirth = Model.AchievementInventory.Items.First(a => a.AchievementType.Id == "mission_reincarnation_1");
+        var rebirth = Model.AchievementInventory.Items.First(a => a.AchievementType?.Id == "mission_reincarnation_1");
         Assert.True(rebirth.CompleteAsDryRunnable().Run(true).IsSuccessful);
 
         Game.Run("click Button#4");
@@ -144,6 +145,7 @@ public class EconomyTests
         Assert.Equal(new BigInteger(15), Model.MoneyInventory.DiamondWallet.Value);
         FrameLoop.Run(2);
         Assert.Contains("{\"is_completed\":true,\"id\":\"mission_reincarnation_1\"}", Game.SaveText(dir));
+        Assert.Contains("{\"id\":\"mission_gone_1\",\"is_completed\":false}", Game.SaveText(dir));
     }
 
     [Fact]
