@@ -422,14 +422,16 @@ public static class DictionaryExtensions
 
     /// <summary>
     /// A boxed double, the form MiniJSON gives fractional numbers, is narrowed to the nearest
-    /// float; otherwise the value must be a boxed float, so a long such as 3L throws
-    /// InvalidCastException.
+    /// float, and a boxed long, the form it gives whole numbers, is converted; otherwise the value
+    /// must be a boxed float.
     /// </summary>
     static float ToSingle(object value)
     {
         var type = value.GetType();
         if (type == typeof(double))
             return (float)(double)value;
+        if (type == typeof(long))
+            return (long)value;
         return (float)value;
     }
 }

@@ -72,4 +72,13 @@ public class ModelTests
         Model.Statistics.MonsterDefeatCount.Value = 3;
         Assert.Equal(1, fired);
     }
+
+    [Fact]
+    public void AWholeNumberReadFromDataWhereAFractionMayStandIsTakenAsItIs()
+    {
+        Game.Start();
+        var data = (IDictionary<string, object>)MiniJSON.Json.Deserialize("{\"class\":\"AbilityTapDamageAdditionByAllDamage\",\"ratio\":2}");
+        var ability = (AbilityTapDamageAdditionByAllDamage)Constants.Serializer.Deserialize(data, null, typeof(MemberAbilityTypeBase));
+        Assert.Equal(2f, ability.Ratio);
+    }
 }
