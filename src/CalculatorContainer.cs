@@ -502,10 +502,10 @@ public static class CalculatorContainer
 
     public static Double GiftStageMana(this int stage)
     {
-        var stageMul = stage / 15f - 5f;
+        var stageMul = Mathf.Max(stage / 15f - 5f, 0f);
 
         // FloatPow(x, 1, 0.7) gives x × (x × 0.7), that is 0.7x². Example: stage 150 gives 5, 0.7
-        // × 25 = 17.5, floored to 17. Stage 75 gives 0.
+        // × 25 = 17.5, floored to 17. Stage 75 and below give 0.
         Double result = Mathf.Floor(stageMul.FloatPow(1, 0.7f));
 
         return result;

@@ -193,7 +193,8 @@ public class EconomyTests
         var mana = Model.RebirthRewardService.GetRebirthRewardManaCount;
         Game.Run("click Tab(Clone)#1");
         Game.Run("click Button#8");
-        Assert.Contains("dialog_release(Clone)/TextBox1/Description: \"Stage 1", Game.Show());
+        // Below stage 75 the stage pays no mana.
+        Assert.Contains("dialog_release(Clone)/TextBox1/Description: \"Stage 0\n", Game.Show());
         var before = Model;
         Game.Run("click DialogOk");
         Assert.NotNull(RebirthControl.Current);
