@@ -54,8 +54,7 @@ public class AbilityLogicService : DisposableBase
 			// メンバーの自己DpsUPアビリティが変化した時に反応
 			x.selfDpsRatio
 				.Subscribe (selfdpsratio => {
-					// A zero ratio leaves the previous factor in place instead of resetting it.
-					if(selfdpsratio != 0) selfDps = selfdpsratio * 0.01;
+					selfDps = selfdpsratio * 0.01;
 				})
 				.AddTo (Disposables);
 			
