@@ -36,10 +36,10 @@ public class CardAbilityCriticalChance : CardAbilityTypeBase
 		// before the ability is returned.
 		cardModel.Level.Subscribe(delegate(int lv)
 		{
+			// Changes the shared value by the difference only, so other cards' shares stay in it.
+			double lastRatio = cardModel.Ratio;
 			cardModel.Ratio = CalculatorContainer.CardRatio(lv, Ratio);
-			// Assigned outright rather than added, so a second critical chance card overwrites the
-			// first card's value instead of stacking.
-			cardAbilityCriticalChance.Value = cardModel.Ratio;
+			cardAbilityCriticalChance.Value += cardModel.Ratio - lastRatio;
 		}).AddTo(base.Disposables);
 		return AbilityCardIncreaseCriticalChance.Create(() => cardModel.Ratio, () => cardModel.Level.AsUnitObservable(), () => cardModel.Level.Value);
 	}
