@@ -255,5 +255,9 @@ public class EconomyTests
         Assert.Equal(gold, Model.MoneyInventory.GoldWallet.Value);
         Assert.Equal(new BigInteger(0), Model.Statistics.GoldWhenResumeCount.Value);
         Assert.DoesNotContain("dialog_gold_when", Game.Show());
+
+        // An amount left unclaimed, with no leave time, is offered again on the next start.
+        Start("\"gold\":\"0\"", "\"statistics\":{\"gold_when_resume_count\":\"500\"}," + Member);
+        Assert.Contains("dialog_gold_when(Clone)/Gold: \"500\"", Game.Show());
     }
 }
