@@ -16,7 +16,7 @@ public class JsonFile
 {
     ReactiveProperty<bool> isLoaded;
     object root;
-    Mutex mutex;
+    Semaphore mutex;
 
 
     public JsonFile(string path, Func<object> defaultValueFactory, IScheduler loadingScheduler)
@@ -24,11 +24,11 @@ public class JsonFile
         isLoaded = new ReactiveProperty<bool>(false);
 
         this.Path = path;
-        // The mutex starts owned and is released when loading ends, whether the load succeeds or
-        // fails.
-        this.mutex = new Mutex(true);
+        // The lock starts taken and is released when loading ends, on whatever thread the load ran,
+        // whether the load succeeds or fails.
+        this.mutex = new Semaphore(0, 1);
 
-        JsonFile.LoadAsync(this.Path, defaultValueFactory, loadingScheduler).Finally(this.mutex.ReleaseMutex).Subscribe(
+        JsonFile.LoadAsync(this.Path, defaultValueFactory, loadingScheduler).Finally(() => this.mutex.Release()).Subscribe(
             x =>
             {
                 this.root = x;
@@ -66,7 +66,7 @@ public class JsonFile
 
             mutex.WaitOne();
 
-            return JsonFile.SaveAsync(this.Path, this.root, scheduler).Finally(this.mutex.ReleaseMutex);
+            return JsonFile.SaveAsync(this.Path, this.root, scheduler).Finally(() => this.mutex.Release());
         });
     }
 

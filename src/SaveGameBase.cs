@@ -8,7 +8,7 @@ using UnityEngine;
 /// the file at JsonPath (or its backup, or starts from an empty root) and hands the root to LoadAsync;
 /// IsLoaded turns true when that has completed. OnChanged asks for a save, made a second later with
 /// whatever else changed meanwhile; SaveChanges saves at once. The file is read and written on the
-/// main thread, as JsonFile's mutex belongs to the thread that made it.
+/// main thread.
 /// </summary>
 public abstract class SaveGameBase : MonoBehaviour
 {
