@@ -58,8 +58,10 @@ public class LazyProperty<T> : IDisposable, IReadOnlyReactiveProperty<T>
         }
 
         if (publisher == null) publisher = new Subject<T>();
+        // Read before subscribing, so a recomputed value reaches the new observer once.
+        var current = this.Value;
         var d = publisher.Subscribe(observer);
-        observer.OnNext(this.Value);
+        observer.OnNext(current);
         return d;
     }
 
