@@ -349,6 +349,7 @@ public class NervMemberModel : ChangeObservableModelBase, IAbilityOwner, ICustom
     public void ModelReset()
     {
         Level.Value = 1;
+        MaxLevel.Value = NervMemberType.MaxLevel != -1 && NervMemberType.MaxLevel <= Level.Value;
         isBuyCompleted.Value = false;
     }
     private GameTimer timer;
