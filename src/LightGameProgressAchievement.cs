@@ -59,8 +59,9 @@ public class LightGameProgressAchievement : LightGameAchievementBase {
     /// </summary>
     public float CurrentProgress01 {
         get {
-            // For example, 3 of 10 gives 0.3, while 15 of 10 gives 1.5 and is clamped to 1.
-            var ret = (float)CurrentProgress / TargetProgress;
+            // For example, 3 of 10 gives 0.3, while 15 of 10 gives 1.5 and is clamped to 1; an
+            // unlocked achievement, a target of zero included, gives 1.
+            var ret = IsUnlocked ? 1f : (float)CurrentProgress / TargetProgress;
             return Mathf.Clamp01(ret);
         }
     }
