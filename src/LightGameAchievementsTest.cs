@@ -10,8 +10,7 @@ public partial class LightGameAchievementsTest : MonoBehaviour
 
     private void Awake()
     {
-        // Static handlers stay attached after this object is destroyed, and each Awake adds
-        // another pair.
+        // Static handlers, removed again in OnDestroy.
         LightGameAchievements.AchievementUnlocked += HandleAchievementUnlocked;
         LightGameAchievements.AchievementUpdated += HandleAchievementUpdated;
 
@@ -40,6 +39,12 @@ public partial class LightGameAchievementsTest : MonoBehaviour
 
         // Start test.
         RunTest();
+    }
+
+    private void OnDestroy()
+    {
+        LightGameAchievements.AchievementUnlocked -= HandleAchievementUnlocked;
+        LightGameAchievements.AchievementUpdated -= HandleAchievementUpdated;
     }
 
     private void HandleAchievementUpdated(LightGameAchievementBase achievement)
