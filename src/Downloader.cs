@@ -145,6 +145,9 @@ public class Downloader : AttributeLoaderBaseBehaviour {
 		};
 		#endregion
 
+		// Each attempt starts clear, so an earlier failed attempt cannot mark a later success failed.
+		this.Error = string.Empty;
+
 		// Names with an extension are fetched raw and, when remote, written to persistent storage.
 		// Names without one go through Unity's bundle cache, which needs an integer version: "3"
 		// gives cache version 3, but "v3" fails to parse and sets Error.
@@ -178,6 +181,7 @@ public class Downloader : AttributeLoaderBaseBehaviour {
 				Error = www.error;
 				RemoveVersionFromLocalIfLocalLoad();
 			}
+			www.Dispose();
 
 		} 
 		else {
@@ -204,6 +208,7 @@ public class Downloader : AttributeLoaderBaseBehaviour {
 				Error = www.error;
 				RemoveVersionFromLocalIfLocalLoad();
 			}
+			www.Dispose();
 		}
 	}
 

@@ -35,10 +35,11 @@ public class StoryLoader : AttributeLoaderBaseBehaviour
   
     private Subject<Unit>  succeeded;
     private Subject<Unit>  failed;
+    private BehaviorSubject<Unit> loading = new BehaviorSubject<Unit>(Unit.Default);
 
     /// <summary>
-    /// Zip fires once every downloader has succeeded once, so a partial success never publishes a
-    /// story.
+    /// Zip fires once every downloader has succeeded once in the same load, so a partial success
+    /// never publishes a story: each Load starts a fresh Zip.
     /// </summary>
     private void Start()
     {
@@ -48,7 +49,7 @@ public class StoryLoader : AttributeLoaderBaseBehaviour
         successfulList.Add(bgmDownloader.SucceededAsObservable());
         successfulList.Add(seDownloader.SucceededAsObservable());
         successfulList.Add(voiceDownloader.SucceededAsObservable());
-        Observable.Zip(successfulList.ToArray())
+        loading.Select(_ => Observable.Zip(successfulList.ToArray())).Switch()
                   .Subscribe(_ =>
                   {
                       var json = (Dictionary<string, object>)Json.Deserialize(jsonDownloader.Text);
@@ -87,6 +88,7 @@ public class StoryLoader : AttributeLoaderBaseBehaviour
         // Releases the previous scene's bundles and story first, so repeated loads do not leak
         // bundles.
         UnLoads();
+        loading.OnNext(Unit.Default);
 				// This scene downloads nothing and leaves story and all bundles null. Callers must
 				// handle that.
 				if (data.json == "Story01_01.json")

@@ -11,12 +11,13 @@ public class StoryTests : IDisposable
     // Stage 10 reached, the second story unlocked and its unlock dialog already seen.
     const string Unlocked = Done + ",\"statistics\":{\"stage_total_count\":10},\"story_inventory\":{\"storys\":[{\"id\":\"Story01_02\",\"show_unlock_dialog\":true}]}";
 
-    static string Server { get { return "https://downloads.example/story-assets=file://" + Path.Combine(AppContext.BaseDirectory, "server", "story-assets"); } }
+    static string Served { get { return Path.Combine(AppContext.BaseDirectory, "server", "story-assets"); } }
+    static string Server { get { return "https://downloads.example/story-assets=file://" + Served; } }
 
-    // Starts on that save (a fresh one when null) with the story server reachable or not.
-    static string Start(string save, bool online = true, string dir = null)
+    // Starts on that save (a fresh one when null) with the story server (or that server folder) reachable or not.
+    static string Start(string save, bool online = true, string dir = null, string server = null)
     {
-        Environment.SetEnvironmentVariable("GAME_URL_MAP", online ? Server : "");
+        Environment.SetEnvironmentVariable("GAME_URL_MAP", !online ? "" : server == null ? Server : "https://downloads.example/story-assets=file://" + server);
         dir = dir ?? Game.NewDataDirectory();
         if (save != null) File.WriteAllText(Path.Combine(dir, "data.json"), "{" + save + "}");
         return Game.Start(dir);
@@ -263,6 +264,30 @@ public class StoryTests : IDisposable
         Assert.DoesNotContain("StoryDownloadFailedDialog", Game.Show("EventScreenCanvas"));
         Assert.Contains("Text: \"The tide brings a stranger.\"", Player());
         Assert.Null(GameObject.Find("click block"));
+        Assert.Equal(0, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
+    public void WhenTheNewestServedVersionLacksFilesTheOlderOneServesThemAndARetryPlaysTheStoryWithItsBundles()
+    {
+        // Version 2 is listed first but holds only what is copied into it; version 1 holds the bundles, and no version the script yet.
+        var server = Game.NewDataDirectory();
+        Directory.CreateDirectory(Path.Combine(server, "Android", "1", "Story"));
+        Directory.CreateDirectory(Path.Combine(server, "Android", "2", "Story"));
+        File.WriteAllText(Path.Combine(server, "Android", "versions.json"), "{\"versions\":[{\"version\":\"2\"},{\"version\":\"1\"}]}");
+        foreach (var kind in new[] { "image", "bgm", "se", "voice" })
+            File.Copy(Path.Combine(Served, "Android", "1", "Story", "story01_02_" + kind + ".unity3d"), Path.Combine(server, "Android", "1", "Story", "story01_02_" + kind + ".unity3d"));
+        Start(Unlocked, true, null, server);
+        Game.Run("click Tab(Clone)#6");
+        Game.Run("click StoryButton#2");
+        FrameLoop.Run(2);
+        Assert.Contains("StoryDownloadFailedDialog(Clone)", Game.Show("EventScreenCanvas"));
+
+        File.Copy(Path.Combine(Served, "Android", "1", "Story", "Story01_02.json"), Path.Combine(server, "Android", "2", "Story", "Story01_02.json"));
+        Game.Run("click Ok");
+        FrameLoop.Run(6);
+        Assert.Contains("Text: \"The tide brings a stranger.\"", Player());
+        Assert.Equal("bg_sea", Part("Background"));
         Assert.Equal(0, FrameLoop.ExceptionCount);
     }
 }
