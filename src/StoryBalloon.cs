@@ -48,8 +48,8 @@ public class StoryBalloon : MonoBehaviour
         }
         else if ( type == StoryCharBalloonEffectType.Rotation )
         {
-            // EulerRotation takes radians, while DORotate below takes degrees.
-            transform.localRotation = Quaternion.EulerRotation(fromRotation.x, fromRotation.y, fromRotation.z);
+            // Euler takes degrees, as DORotate below does.
+            transform.localRotation = Quaternion.Euler(fromRotation.x, fromRotation.y, fromRotation.z);
             tweener = transform.DORotate(toRotation, duration);
         }
         else if ( type == StoryCharBalloonEffectType.Scale )
@@ -63,6 +63,12 @@ public class StoryBalloon : MonoBehaviour
             // Only alpha is reset, so the image keeps its colour.
             image.color = new Color(image.color.r, image.color.g, image.color.b, fromAlpha);
             tweener = DOTween.ToAlpha(() => image.color, color => { image.color = color; }, toAlpha, duration);
+        }
+
+        // None (the default) makes no tween, so there is nothing to ease or loop.
+        if ( tweener == null )
+        {
+            return;
         }
 
         // The curve overrides the default ease, and the loops apply from the first run.
