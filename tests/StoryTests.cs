@@ -105,6 +105,23 @@ public class StoryTests : IDisposable
     }
 
     [Fact]
+    public void SkipEndsTheStoryAndTapsAfterItShowNoMoreLines()
+    {
+        Start(Unlocked);
+        Game.Run("click Tab(Clone)#6");
+        Game.Run("click StoryButton#2");
+        FrameLoop.Run(6);
+        Game.Run("click Click");
+        FrameLoop.Run(3);
+        Game.Run("click Skip");
+        Game.Run("click Click");
+        Assert.DoesNotContain("Name: \"Ren\"", Player());
+        FrameLoop.Run(2);
+        Assert.Null(GameObject.Find("StoryPlayer(Clone)"));
+        Assert.Equal(0, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
     public void AFirstStartPlaysTheBundledStoryThenTheFirstDialogThatBlocksTapsAndARestartResumesAfterIt()
     {
         var dir = Start(null);

@@ -204,13 +204,14 @@ namespace Story
 				effectFinished = true;
 			}).AddTo(disposable);
 
-			// This is tied to the component, not to disposable, so Skip still works after the last
-			// line has ended the tap handling.
+			// Skip ends the tap handling, and the last line's fade-out ends Skip, so one fade-out
+			// finishes the story.
 			skipButton.OnClickAsObservable().Subscribe(_ =>
 			{
 				SoundContainer.Instance.GetEventEffect("button_common");
+				disposable.Dispose();
 				FadeOut();
-			}).AddTo(this);
+			}).AddTo(disposable);
 
 			NextLine();
 		}
