@@ -238,6 +238,16 @@ public class StoryTests : IDisposable
         FrameLoop.Run(6);
         Assert.Contains("Narration(Clone)/Frame/Text: \"The tide brings a stranger.\"", Player());
         Assert.Null(GameObject.Find("StorySelector"));
+
+        // The third story opens on a new background with no speaker, then its first line.
+        Game.Run("load StorySelect");
+        FrameLoop.Run(1);
+        Game.Run("click StoryMenuItem(Clone)#3");
+        FrameLoop.Run(6);
+        Assert.Equal("bg_sea", Part("Background"));
+        var shown = Player();
+        Assert.Contains("Narration(Clone)/Frame/Text: \"The harbour lights flicker on.\"", shown);
+        Assert.Equal(shown.IndexOf("Narration(Clone)/Frame"), shown.LastIndexOf("Narration(Clone)/Frame"));
         Assert.Equal(0, FrameLoop.ExceptionCount);
     }
 

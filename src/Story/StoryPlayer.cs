@@ -268,14 +268,16 @@ namespace Story
 					{
 						backgroundFade.gameObject.SetActive(false);
 						LoadProc2();
+						// Such a line with a new background is passed over only now, as a tap would,
+						// so the next line's steps do not run under the fade and replace its own.
+						if(line.IsEmptyChar && string.IsNullOrEmpty(line.se)) clickButton.onClick.Invoke();
 					});
 				});
 			}
 			
-			// A line with no speaker and no sound effect is passed over by recursing to the next
-			// line, though its load steps above have already started. A run of such lines at the
-			// end makes this return false.
-			if(line.IsEmptyChar && string.IsNullOrEmpty(line.se))
+			// A line with no speaker, no sound effect and no new background is passed over by
+			// recursing to the next line. A run of such lines at the end makes this return false.
+			if(line.IsEmptyChar && string.IsNullOrEmpty(line.se) && string.IsNullOrEmpty(line.bg))
 			{
 				Debug.Log("StoryPlayer Skip Line");
 				return NextLine();
