@@ -305,7 +305,7 @@ namespace Story
 			for(int i = 0; i < text.Length; i++)
 			{
 				char one = text[i];
-				if(one == '<')
+				if(one == '<' && !tag.EndsWith(">"))
 				{
 					tag += one;
 					continue;
@@ -329,23 +329,29 @@ namespace Story
 						{
 							if(tag.StartsWith("<color"))
 							{
-								suffixList.Add("</color>");
+								suffixList.Insert(0, "</color>");
 							}
 							if(tag.StartsWith("<size"))
 							{
-								suffixList.Add("</size>");
+								suffixList.Insert(0, "</size>");
 							}
 							if(tag.StartsWith("<b"))
 							{
-								suffixList.Add("</b>");
+								suffixList.Insert(0, "</b>");
 							}
 							if(tag.StartsWith("<i"))
 							{
-								suffixList.Add("</i>");
+								suffixList.Insert(0, "</i>");
 							}
 						}
 						original += tag;
 						tag = string.Empty;
+						// A tag right after this one is collected on its own.
+						if(one == '<')
+						{
+							tag += one;
+							continue;
+						}
 					}
 					else
 					{
@@ -355,8 +361,9 @@ namespace Story
 				}
 				
 				original += one;
-				// Closing tags for any still-open tags are appended so each partial string stays
-				// balanced. For example, "<b>Hi</b>" shows "<b>H</b>" after the first character.
+				// Closing tags for any still-open tags are appended, innermost first, so each partial
+				// string stays balanced. For example, "<b>Hi</b>" shows "<b>H</b>" after the first
+				// character.
 				this.text.text = original + string.Join(string.Empty, suffixList.ToArray());
 				yield return new WaitForSeconds(0.1f);
 			}
