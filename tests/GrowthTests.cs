@@ -196,6 +196,8 @@ public class GrowthTests
         Assert.Equal(hp, M.MainBattleCamp.EnemyHP.Value);
         Game.Run("wait 30");
         Assert.True(Skill("SkillThunderbolt").SkillCanActive.Value);
+        // The cut-ins were skipped before their dim ended: no panel played after they closed.
+        Assert.Equal(0f, GameObject.Find("Cutin").transform.Find("Root/land/background").localScale.y);
         Assert.Equal(0, FrameLoop.ExceptionCount);
     }
 

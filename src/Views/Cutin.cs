@@ -136,8 +136,15 @@ namespace Views
         private void FadeOut()
         {
             Debug.Log("FadeOut ");
-            // Disabled first, so a tap during the fade cannot start a second fade-out.
+            // A fade-out already begun (a tap, then the sky's timer) is not begun again.
+            if (!button.interactable)
+            {
+                return;
+            }
+            // Disabled first, so a tap during the fade cannot start a second fade-out, and the
+            // background dim is stopped, so it cannot start the land panel after it.
             button.interactable = false;
+            DOTween.Kill(background);
             group.DOFade(0, 0.5f).
                 OnComplete(() =>
                 {
