@@ -284,8 +284,9 @@ public class Tutorial : AttributeLoaderBaseBehaviour
           .Subscribe(_ =>
           {
             this.downloadFailedDialog = null;
-            // Cancel gives up on the download and frees input.
-            this.BlockDisable();
+            // Cancel gives up on the download and frees input; before Start has found the main
+            // scene's UI nothing is blocked yet, and Start unblocks it itself.
+            if (blocker != null) this.BlockDisable();
           });
     }
 
@@ -584,7 +585,9 @@ public class Tutorial : AttributeLoaderBaseBehaviour
                           GameModel.Current.MoneyInventory.DiamondWallet.Add(new BigInteger(100));
                         }
                       });
+                // Only the first press looks for the shop, so one purchase is handled once.
                 shopButton.OnClickAsObservable()
+                      .Take(1)
                       .Subscribe(_ =>
                             {
                               this.ArrowDisable(shopButton.gameObject);
