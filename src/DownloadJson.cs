@@ -44,6 +44,23 @@ public class DownloadJson : AttributeLoaderBaseBehaviour
 
     public void Retry()
     {
+        // The fetched list replaces the bundled one, and the outcome is signalled as Start's is.
+        downloader.SucceededAsObservable().Merge(downloader.FailedAsObservable()).Take(1).Subscribe(_ =>
+        {
+            if (downloader.IsFailed)
+            {
+                OnFailed();
+                return;
+            }
+            var json = MiniJSON.Json.Deserialize(downloader.Text) as Dictionary<string, object>;
+            list = new List<DownloadJsonData>();
+            foreach (var dict in (List<object>)json["lines"])
+            {
+                list.Add(new DownloadJsonData((Dictionary<string, object>)dict));
+            }
+            IsInitialized = true;
+            OnSucceeded();
+        }).AddTo(this);
         downloader.Download("Story", "download.json");
     }
 
