@@ -83,7 +83,8 @@ public static class Commands
         ExecuteEvents.Press(target, new Vector2(Screen.width / 2f, Screen.height / 2f));
         target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
         target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-        target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        // A UI Button's click already reaches a handler it is wired to; OnClick is NGUI's message.
+        if (target.GetComponent<UnityEngine.UI.Button>() == null) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         FrameLoop.Step();
     }
 
