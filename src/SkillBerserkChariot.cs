@@ -41,15 +41,15 @@ public class SkillBerserkChariot : SkillBase
     {
         GameModel mainModel = GameModel.Current;
 
-        // The ratio is read again when the timer ends. If the level changes while the skill is
-        // active, the amount taken back differs from the amount added.
-        mainModel.AbilityLogicService.memberAbilityAllDamage.Value += skillModel.Ratio;
+        // The ratio is kept, so a level change while the skill is active takes back what was added.
+        var ratio = skillModel.Ratio;
+        mainModel.AbilityLogicService.memberAbilityAllDamage.Value += ratio;
         mainModel.SkillEffectEventService.SkillBerserkChariot.Value = true;
 
         // Duration is the base time plus the extension, for example 30 + 6 = 36 seconds.
         return new SkillTimer(time + AddActionTimer, () =>
         {
-            mainModel.AbilityLogicService.memberAbilityAllDamage.Value -= skillModel.Ratio;
+            mainModel.AbilityLogicService.memberAbilityAllDamage.Value -= ratio;
             mainModel.SkillEffectEventService.SkillBerserkChariot.Value = false;
         });
     }

@@ -232,6 +232,21 @@ public class GrowthTests
     }
 
     [Fact]
+    public void BerserkChariotLevelledWhileActiveTakesBackWhatItAdded()
+    {
+        Start("1000000000000", 15, AllSkills);
+        var before = M.AbilityLogicService.memberAbilityAllDamage.Value;
+        Activate(5);
+        Game.Run("click Tab(Clone)#1");
+        Game.Run("click Button#6");
+        Assert.Equal(2, Skill("SkillBerserkChariot").Level.Value);
+        Game.Run("click Tab(Clone)#1");
+        Game.Run("wait 31");
+        Assert.Equal(before, M.AbilityLogicService.memberAbilityAllDamage.Value);
+        Assert.Equal(0, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
     public void ACooldownIsRestoredOnTheNextStartAndTheSkillRefreshClearsIt()
     {
         var dir = Start("0", 15, AllSkills);
