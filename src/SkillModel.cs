@@ -102,8 +102,8 @@ public class SkillModel : ChangeObservableModelBase, IAbilityOwner, ICustomSeria
 
         var toLv = lv;
         var cost_two = cost_;
-        // With MaxLevel -1, any lv is greater than the cap, so this branch clamps toLv to -1.
-        if (lv > SkillType.MaxLevel)
+        // A MaxLevel of -1 means no cap, so nothing is clamped.
+        if (SkillType.MaxLevel != -1 && lv > SkillType.MaxLevel)
         {
             cost_two = CalculatorContainer.HeroToLevelCost(SkillType.Cost1, Level.Value + 1, SkillType.MaxLevel);
             toLv = SkillType.MaxLevel;

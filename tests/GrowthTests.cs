@@ -145,6 +145,18 @@ public class GrowthTests
     }
 
     [Fact]
+    public void AnUncappedSkillJumpsToTheLevelAskedForAtTheCostGiven()
+    {
+        Start("1000", 1);
+        var type = new SkillType((System.Collections.Generic.IDictionary<string, object>)MiniJSON.Json.Deserialize(
+            "{\"id\":\"uncapped\",\"icon\":\"skill_00\",\"maskedicon\":\"skill_00_mask\",\"cooldown\":0,\"actiontime\":0.0,\"cost1\":5,\"cost2\":1,\"max_level\":-1}"));
+        var skill = new SkillModel(type, 1);
+        Assert.True(skill.LevelUpAsBuyableToNum(11, 100).Buy(M.MoneyInventory.GoldWallet, false).IsSuccessful);
+        Assert.Equal(11, skill.Level.Value);
+        Assert.Equal(new BigInteger(900), Gold);
+    }
+
+    [Fact]
     public void AMemberLevelSpanThatCrossesFiveHundredCostsCost1UpToItAndCost2Past()
     {
         Start("1000000000000000000000", 1, ",\"nerv_member_inventory\":{\"nerv_members\":[{\"id\":\"member_01\",\"level\":490,\"is_completed\":true}]}");
