@@ -158,6 +158,12 @@ public static class CalculatorContainer
             useTableId = 500;
         }
 
+        // As in the one-level version, any level above 1500 reads row 1000.
+        if (toLv > 1500)
+        {
+            toLv = 1500;
+        }
+
         var result = FormulaServices.LookUpToDouble("table_memberCostMultiplier.csv", toLv - useTableId);
 
         return result;
