@@ -60,7 +60,7 @@ public class GameTimer : IDisposable, IObservable<Unit>
 
     public bool IsPaused
     {
-        get { return timerDisposable.Disposable == null; }
+        get { return timerDisposable == null || timerDisposable.Disposable == null; }
         set { if (value) Pause(); else Unpause(); }
     }
 
