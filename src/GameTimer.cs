@@ -50,7 +50,7 @@ public class GameTimer : IDisposable, IObservable<Unit>
         get { return timeScale; }
         set
         {
-            if (timeScale < 0f)
+            if (value < 0f)
                 throw new ArgumentOutOfRangeException("value");
 
             timeScale = value;
