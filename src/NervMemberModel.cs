@@ -315,13 +315,15 @@ public class NervMemberModel : ChangeObservableModelBase, IAbilityOwner, ICustom
 
         var attackLoopDisposable = new SerialDisposable()
             .AddTo(Disposables);
+        var targetActiveDisposable = new SerialDisposable()
+            .AddTo(Disposables);
 
         isBuyCompleted
             .Subscribe(buy =>
             {
                 if (buy)
                 {
-                    Target.IsActive
+                    targetActiveDisposable.Disposable = Target.IsActive
                        .Subscribe(x =>
                        {
                            if (x)
@@ -339,8 +341,13 @@ public class NervMemberModel : ChangeObservableModelBase, IAbilityOwner, ICustom
                                // Setting null disposes the running attack coroutine.
                                attackLoopDisposable.Disposable = null;
                            }
-                       })
-                       .AddTo(Disposables);
+                       });
+                }
+                else
+                {
+                    // A member no longer bought stops attacking until it is bought again.
+                    targetActiveDisposable.Disposable = null;
+                    attackLoopDisposable.Disposable = null;
                 }
             })
             .AddTo(Disposables);
