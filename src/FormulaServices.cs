@@ -98,9 +98,11 @@ public static class FormulaServices
     static IEnumerable<string> ReadLinesFromStreamingAssets(string fileName)
     {
 #if !UNITY_EDITOR && UNITY_ANDROID
-        using (var assetManager = new AndroidJavaObject(
-            "android.content.res.AssetManager"))
-        using (var file = assetManager.Call<AndroidJavaObject>("open", Application.streamingAssetsPath + "/" + fileName))
+        // The activity's asset manager opens a path relative to the APK's assets folder.
+        using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (var activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+        using (var assetManager = activity.Call<AndroidJavaObject>("getAssets"))
+        using (var file = assetManager.Call<AndroidJavaObject>("open", fileName))
         using (var inputStreamReader = new AndroidJavaObject(
             "java.io.InputStreamReader", file))
         using (var reader = new AndroidJavaObject(
