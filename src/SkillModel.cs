@@ -137,13 +137,14 @@ public class SkillModel : ChangeObservableModelBase, IAbilityOwner, ICustomSeria
     }
 
     /// <summary>
-    /// Only the persisted fields are reset. Any running timers and subscriptions in disposableList
-    /// are left as they are.
+    /// Only the persisted fields, and MaxLevel with the level, are reset. Any running timers and
+    /// subscriptions in disposableList are left as they are.
     /// </summary>
     public void ModelReset()
     {
         isBuyCompleted.Value = false;
         Level.Value = 1;
+        MaxLevel.Value = SkillType.MaxLevel != -1 && SkillType.MaxLevel <= Level.Value;
         if(SkillApplytimer.Value != null)
             SkillApplytimer.Value = null; //時間歸0
     }
