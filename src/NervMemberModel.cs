@@ -386,6 +386,11 @@ public class NervMemberModel : ChangeObservableModelBase, IAbilityOwner, ICustom
             }
             timer = new GameTimer(AutoAttackAbility.Cooldown);
             yield return ((IObservable<Unit>)timer).StartAsCoroutine();
+            // A rebirth begun during the wait ends the loop too, as its camp is being torn down.
+            if (GameModel.Current.rebirthActive.Value)
+            {
+                break;
+            }
             animationBase.PlayAttack();
             GameObject go = UnityEngine.Object.Instantiate(effect) as GameObject;
             go.transform.SetParent(animationBase.transform.parent, false);

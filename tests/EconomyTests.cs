@@ -214,6 +214,18 @@ public class EconomyTests
     }
 
     [Fact]
+    public void ARebirthBegunWhileAMemberWaitsToAttackEndsItsAttacks()
+    {
+        Start("\"gold\":\"1000\"", "\"main_battle\":{\"progress\":{\"round\":50,\"wave\":1,\"boss\":false}}," + Member);
+        Game.Run("click Tab(Clone)#1");
+        Game.Run("click Button#8");
+        Game.Run("click DialogOk");
+        FrameLoop.Run(12);
+        Assert.Equal(1, Model.Statistics.RebirthCount.Value);
+        Assert.Equal(0, FrameLoop.ExceptionCount);
+    }
+
+    [Fact]
     public void TheRoundManaAndAPendingRebirthManaInARowSlideTheManaCounterInAndBackOut()
     {
         Start("\"kakera\":\"0\"", "\"main_battle\":{\"progress\":{\"round\":50,\"wave\":1,\"boss\":false}},\"statistics\":{\"mana_count\":2}");
