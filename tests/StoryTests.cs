@@ -12,12 +12,13 @@ public class StoryTests : IDisposable
     const string Unlocked = Done + ",\"statistics\":{\"stage_total_count\":10},\"story_inventory\":{\"storys\":[{\"id\":\"Story01_02\",\"show_unlock_dialog\":true}]}";
 
     static string Served { get { return Path.Combine(AppContext.BaseDirectory, "server", "story-assets"); } }
-    static string Server { get { return "https://downloads.example/story-assets=file://" + Served; } }
+    static string Server { get { return ServerAt(Served); } }
+    static string ServerAt(string folder) { return "https://downloads.example/story-assets=file://" + folder; }
 
     // Starts on that save (a fresh one when null) with the story server (or that server folder) reachable or not.
     static string Start(string save, bool online = true, string dir = null, string server = null)
     {
-        Environment.SetEnvironmentVariable("GAME_URL_MAP", !online ? "" : server == null ? Server : "https://downloads.example/story-assets=file://" + server);
+        Environment.SetEnvironmentVariable("GAME_URL_MAP", online ? ServerAt(server ?? Served) : "");
         dir = dir ?? Game.NewDataDirectory();
         if (save != null) File.WriteAllText(Path.Combine(dir, "data.json"), "{" + save + "}");
         return Game.Start(dir);
