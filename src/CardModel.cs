@@ -29,9 +29,9 @@ public class CardModel : ChangeObservableModelBase, IAbilityOwner, ICustomSerial
 
     public bool IsShow { get; set; }
 
-    public CardModel(CardType shopType, int level)
+    public CardModel(CardType cardType, int level)
     {
-        Initialize(new Dictionary<string, object>(), shopType, level);
+        Initialize(new Dictionary<string, object>(), cardType, level);
         source["id"] = CardType.Id;
     }
 
@@ -39,9 +39,9 @@ public class CardModel : ChangeObservableModelBase, IAbilityOwner, ICustomSerial
     /// The level argument 1 is only a default; a saved "level" value overrides it through the
     /// binding.
     /// </summary>
-    public CardModel(IDictionary<string, object> value, CardTypeContainer shopTypeContainer)
+    public CardModel(IDictionary<string, object> value, CardTypeContainer cardTypeContainer)
     {
-        var cardType = shopTypeContainer.Get(value.GetString("id"));
+        var cardType = cardTypeContainer.Get(value.GetString("id"));
         Initialize(value, cardType, 1);
     }
 
