@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using ScottGarland;
 
 /// <summary>
 /// Draws, for Kakera, one card of the pool that the player does not own yet. The gacha is over
@@ -30,7 +29,7 @@ public class CardGacha : DisposableBase
     /// </summary>
     public IBuyable<Kakera> DrawCardAsBuyable(int cost)
     {
-        var price = new Kakera((BigInteger)cost);
+        var price = new Kakera(cost);
         return Buyable.Create<Kakera>(price, (wallet, dryRun) =>
         {
             var remaining = RemainingCards().ToArray();

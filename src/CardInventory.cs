@@ -42,7 +42,7 @@ public class CardInventory : CollectionInventoryBase<CardModel>, IAbilityOwner
     /// </summary>
     public IBuyable<Kakera> AddAsBuyable(System.Func<CardModel> item)
     {
-        var cost = new Kakera((BigInteger)100);
+        var cost = new Kakera(100);
         return Buyable.Create<Kakera>(cost, (wallet, dryRun) =>
         {
             if (wallet.Spend(cost, dryRun))
@@ -64,7 +64,7 @@ public class CardInventory : CollectionInventoryBase<CardModel>, IAbilityOwner
     /// </summary>
     public IBuyable<Diamond> AddCapacityAsBuyable()
     {
-        var cost = new Diamond((BigInteger)500);
+        var cost = new Diamond(500);
         return Buyable.Create<Diamond>(cost, (wallet, dryRun) =>
         {
             if (wallet.Spend(cost, dryRun))

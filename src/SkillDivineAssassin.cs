@@ -21,7 +21,7 @@ public class SkillDivineAssassin : SkillBase
     public SkillDivineAssassin(SkillModel skillModel)
     {
         this.skillModel = skillModel;
-        this.time = (float)skillModel.SkillType.ActionTime;
+        this.time = skillModel.SkillType.ActionTime;
     }
 
     public SkillDivineAssassin(IDictionary<string, object> source, object context)
