@@ -33,7 +33,6 @@ public class SkillAbilityTypeTapDamage : SkillAbilityTypeBase
 
     public override object Serialize(object context) {
         // Nothing is stored; serialization writes an empty dictionary.
-        var dictionary = new Dictionary<string, object>();
-        return dictionary;
+        return new Dictionary<string, object>();
     }
 }

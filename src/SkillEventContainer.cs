@@ -44,8 +44,6 @@ public class SkillEventContainer : MonoBehaviour
     GameObject CreateSkillEventItem(string name)
     {
         GameObject gameOb = Resources.Load("Prefabs/SkillEvent/" + name) as GameObject;
-        GameObject gameObj = Instantiate(gameOb) as GameObject;
-
-        return gameObj;
+        return Instantiate(gameOb) as GameObject;
     }
 }
