@@ -483,10 +483,10 @@ namespace Story
 					}
 					else if(image.sprite)
 					{
-						string aaa = CharNamePrefix(imageName);
-						string bbb = CharNamePrefix(image.sprite.name);
+						string newPrefix = CharNamePrefix(imageName);
+						string currentPrefix = CharNamePrefix(image.sprite.name);
 
-						if(aaa == bbb)
+						if(newPrefix == currentPrefix)
 						{
 							Load();
 							LoadCharBalloon(image, balloonName);
