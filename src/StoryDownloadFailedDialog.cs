@@ -12,10 +12,10 @@ public class StoryDownloadFailedDialog : MonoBehaviour
     private Subject<Unit> cancel;
 
     /// <summary>
-    /// Parents the dialog under post, stretched to fill it, and shows it. The owner is destroyed
+    /// Parents the dialog under parent, stretched to fill it, and shows it. The owner is destroyed
     /// after either button closes it.
     /// </summary>
-    public void Initialize(Transform post)
+    public void Initialize(Transform parent)
     {
         AttributeLoader.Load(this, false);
 
@@ -28,7 +28,7 @@ public class StoryDownloadFailedDialog : MonoBehaviour
         // Records which button closed the dialog, because the close event carries no result.
         var isOk = false;
 
-        commonDialog.transform.SetParent(post);
+        commonDialog.transform.SetParent(parent);
         commonDialog.transform.localScale = Vector3.one;
         commonDialog.GetComponent<RectTransform>().anchorMax = Vector2.one;
         commonDialog.GetComponent<RectTransform>().anchorMin = Vector2.zero;
