@@ -794,7 +794,7 @@ namespace Story
 			var color = image.color;
 			image.color = new Color(color.r, color.g, color.b, from);
 			var alpha = from;
-			Tweener tw = DOTween
+			DOTween
 				.To(() => alpha, _ =>
 				{
 					alpha = _;
