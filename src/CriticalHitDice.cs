@@ -1,5 +1,4 @@
 using System;
-using MaterialChartReboot;
 
 public static class CriticalHitDice
 {
