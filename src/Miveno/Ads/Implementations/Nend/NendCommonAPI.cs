@@ -33,8 +33,7 @@ namespace Miveno.Ads.Implementations.Nend
             int bitGravity = 0;
             foreach (Gravity g in gravity)
             {
-                int gint = (int)g;
-                bitGravity |= gint;
+                bitGravity |= (int)g;
             }
             return bitGravity;
         }
