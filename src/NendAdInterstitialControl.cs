@@ -33,9 +33,9 @@ public class NendAdInterstitialControl : MonoBehaviour
 	void Awake()
 	{
 		// Subscribed before Load so the loaded subject already exists when a load event is raised.
-		this.LoadedAsObservable().Subscribe(_ =>
+		this.LoadedAsObservable().Subscribe(args =>
 		{
-			if (showRequest && _.SpotId == spotId)
+			if (showRequest && args.SpotId == spotId)
 			{
 				showRequest = false;
 				NendAdInterstitial.Instance.Show(spotId);
