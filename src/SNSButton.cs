@@ -52,13 +52,13 @@ public abstract class SNSButton : NGUIButtonListener {
         }
     }
 
-    void OnFinish(ISN_Result success) {
+    void OnFinish(ISN_Result result) {
         if (Debug.isDebugBuild) {
-            Debug.Log("Post attempt completed. success=" + success);
+            Debug.Log("Post attempt completed. success=" + result);
         }
 
         // The result's IsSucceeded flag picks which of the two events is raised.
-        if (success.IsSucceeded) {
+        if (result.IsSucceeded) {
             OnPostSucceded.SafeInvoke();
         } else {
             OnPostFailed.SafeInvoke();
