@@ -46,7 +46,7 @@ public class VideoAd : AttributeLoaderBaseBehaviour
 	{
 		chartboostAd.DisplayAsObservable().Subscribe(_ => {Debug.Log("VideoAd Chartboost DisplayAsObservable");OnShow(VideoType.Chartboost);}).AddTo(this);
 		// Chartboost is re-cached after each completion so a later Show finds an ad ready.
-		chartboostAd.CompletedAsObservable().Subscribe(a => {Debug.Log("VideoAd Chartboost CompletedAsObservable reward: " + a);OnCompleted();chartboostAd.Cache();}).AddTo(this);
+		chartboostAd.CompletedAsObservable().Subscribe(reward => {Debug.Log("VideoAd Chartboost CompletedAsObservable reward: " + reward);OnCompleted();chartboostAd.Cache();}).AddTo(this);
 		chartboostAd.FailedAsObservable().Subscribe(_ => {Debug.Log("VideoAd Chartboost FailedAsObservable");OnFailed();}).AddTo(this);
 		vungleAd.ShowAsObservable().Subscribe(_ => {Debug.Log("VideoAd Vungle ShowAsObservable");OnShow(VideoType.Vungle);}).AddTo(this);
 		// Vungle gives a single flag, and an ad not watched to its end is reported as failed.
