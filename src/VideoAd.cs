@@ -161,7 +161,7 @@ public class VideoAd : AttributeLoaderBaseBehaviour
 		// Pass the check turns into a service to be output
 		// Maximum value is incremented, min <= N < max
 		if (percent >= min && percent < max) {
-			result = true;;
+			result = true;
 		}
 
 		Debug.Log ("PercentageAdInterstitial Check " + percent + " " + min + " " + max);
