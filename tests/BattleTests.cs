@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-// The battle jobs (issue 6), each run from a save past the tutorial as a player would.
+// The battle jobs, each run from a save past the tutorial as a player would.
 public class BattleTests
 {
     static GameModel Model { get { return GameModel.Current; } }

@@ -4,7 +4,7 @@ using ScottGarland;
 using UnityEngine;
 using Xunit;
 
-// Growth: the tap attack and skill rows, the members, skill activation and cooldowns (issue 7).
+// Growth: the tap attack and skill rows, the members, skill activation and cooldowns.
 public class GrowthTests
 {
     static GameModel M { get { return GameModel.Current; } }
