@@ -16,7 +16,6 @@ namespace UnityEngine
         internal bool finished;
         object waitingOn;
         float resumeAt;
-        bool resumeAtRealtime;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -39,7 +38,6 @@ namespace UnityEngine
             {
                 case null: return true;
                 case WaitForSeconds _: return Time.time >= resumeAt;
-                case WaitForSecondsRealtime _: return Time.realtimeSinceStartup >= resumeAt;
                 case Coroutine c: return c.finished;
                 case CustomYieldInstruction custom: return !custom.keepWaiting;
                 case AsyncOperation op: return op.isDone;
@@ -66,7 +64,6 @@ namespace UnityEngine
                 if (current is IEnumerator nested) { stack.Push(nested); continue; }
                 waitingOn = current;
                 if (current is WaitForSeconds w) { resumeAt = Time.time + w.seconds; }
-                if (current is WaitForSecondsRealtime r) { resumeAt = Time.realtimeSinceStartup + r.waitTime; resumeAtRealtime = true; }
                 return;
             }
         }
@@ -86,13 +83,6 @@ namespace UnityEngine
         public object Current { get { return null; } }
         public bool MoveNext() { return keepWaiting; }
         public virtual void Reset() { }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime { get; set; }
-        readonly float until;
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
     }
 
     public class AsyncOperation : YieldInstruction
