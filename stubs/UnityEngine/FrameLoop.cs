@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class FrameLoop
     {
-        class Timer { public float due; public float repeat; public Action action; public MonoBehaviour owner; public string method; }
+        class Timer { public float due; public Action action; }
 
         static readonly List<GameObject> gameObjects = new List<GameObject>();
         static readonly List<Object> toDestroy = new List<Object>();
@@ -32,12 +32,7 @@ namespace UnityEngine
         public static IEnumerable<GameObject> RootGameObjects() { return AllGameObjects().Where(g => g.transform.parent == null); }
 
         internal static void ScheduleDestroy(Object obj) { if (!toDestroy.Contains(obj)) toDestroy.Add(obj); }
-        internal static void Delay(float seconds, Action action) { timers.Add(new Timer { due = Time.time + seconds, repeat = -1f, action = action }); }
-
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            timers.RemoveAll(t => t.owner == (object)owner && (method == null || t.method == method));
-        }
+        internal static void Delay(float seconds, Action action) { timers.Add(new Timer { due = Time.time + seconds, action = action }); }
 
         static IEnumerable<MonoBehaviour> Behaviours()
         {
@@ -52,8 +47,7 @@ namespace UnityEngine
             foreach (var timer in timers.Where(t => t.due <= Time.time).OrderBy(t => t.due).ToList())
             {
                 if (!timers.Contains(timer)) continue;
-                if (timer.repeat > 0f) timer.due += timer.repeat; else timers.Remove(timer);
-                if (timer.owner != null && !Alive(timer.owner)) continue;
+                timers.Remove(timer);
                 Guard(timer.action);
             }
             foreach (var m in Behaviours().ToList())

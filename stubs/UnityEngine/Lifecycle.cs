@@ -76,7 +76,7 @@ namespace UnityEngine
         internal static void Destroyed(Component c)
         {
             var mono = c as MonoBehaviour;
-            if (mono != null) { mono.StopAllCoroutines(); FrameLoop.CancelInvoke(mono, null); }
+            if (mono != null) mono.StopAllCoroutines();
             if (awake.Remove(c) && mono != null) Call(c, "OnDestroy");
             enabled.Remove(c);
             started.Remove(c);
