@@ -11,17 +11,14 @@ namespace UnityEngine
     {
         readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal readonly IEnumerator routine;
         internal string methodName;
         internal bool finished;
         object waitingOn;
         float resumeAt;
-        bool resumeAtRealtime;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.routine = routine;
             stack.Push(routine);
         }
 
@@ -39,7 +36,6 @@ namespace UnityEngine
             {
                 case null: return true;
                 case WaitForSeconds _: return Time.time >= resumeAt;
-                case WaitForSecondsRealtime _: return Time.realtimeSinceStartup >= resumeAt;
                 case Coroutine c: return c.finished;
                 case CustomYieldInstruction custom: return !custom.keepWaiting;
                 case AsyncOperation op: return op.isDone;
@@ -66,7 +62,6 @@ namespace UnityEngine
                 if (current is IEnumerator nested) { stack.Push(nested); continue; }
                 waitingOn = current;
                 if (current is WaitForSeconds w) { resumeAt = Time.time + w.seconds; }
-                if (current is WaitForSecondsRealtime r) { resumeAt = Time.realtimeSinceStartup + r.waitTime; resumeAtRealtime = true; }
                 return;
             }
         }
@@ -86,13 +81,6 @@ namespace UnityEngine
         public object Current { get { return null; } }
         public bool MoveNext() { return keepWaiting; }
         public virtual void Reset() { }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime { get; set; }
-        readonly float until;
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
     }
 
     public class AsyncOperation : YieldInstruction
