@@ -49,9 +49,9 @@ public class ItemTypeBox : MonoBehaviour
         return AbilityIncreaseMonsterGoldRatio.GetMonsterGoldRatioMultiplier(abilityOwner);
     }
 
-    public void CreateToTapMobCoin(BigInteger feliceLaStellaGold)
+    public void CreateToTapMobCoin(BigInteger gold)
     {
-        CreateMultipleCoin(1, feliceLaStellaGold);
+        CreateMultipleCoin(1, gold);
     }
 
     public void CreateMobCoin()
@@ -82,11 +82,11 @@ public class ItemTypeBox : MonoBehaviour
         var round = GameModel.MainBattleCamp.Progress.Round.Value;
 
         var unitHp = CalculatorContainer.MonsterHp(round);
-        var num = CalculatorContainer.StageBaseGold(unitHp, round);
+        var gold = CalculatorContainer.StageBaseGold(unitHp, round);
 
-        if (num == 0)
+        if (gold == 0)
         {
-            num = 1;
+            gold = 1;
         }
 
         if (transform != null)
@@ -94,7 +94,7 @@ public class ItemTypeBox : MonoBehaviour
             coinSupply = transform;
         }
 
-        CreateCoinNumSetValue(num.Multiply(multiplier), "coin");
+        CreateCoinNumSetValue(gold.Multiply(multiplier), "coin");
     }
 
     public void CreateGoldShower(Transform startPoint, Transform targetPoint, BigInteger value)
@@ -159,15 +159,15 @@ public class ItemTypeBox : MonoBehaviour
     /// </summary>
     public void CreateCoinNumSetValue(BigInteger value, string typeName = null, Transform startTarget = null, bool reward = false)
     {
-        int num = UnityEngine.Random.Range(3, 7);
+        int coinCount = UnityEngine.Random.Range(3, 7);
         // Lowers the coin count until it is no larger than the value, so a value of 2 gives 2
         // coins worth 1 each.
-        num = CoinNumberReset(num, value);
+        coinCount = CoinNumberReset(coinCount, value);
 
         BigInteger moneySmall = value;
 
-        if (num > 1) {
-            moneySmall /= num;
+        if (coinCount > 1) {
+            moneySmall /= coinCount;
         }
 
         // A start point given is kept for this and every later reward spawn until another is given.
@@ -175,15 +175,15 @@ public class ItemTypeBox : MonoBehaviour
             this.startTarget = startTarget;
         }
 
-        CreateMultipleCoin(num, moneySmall, typeName, reward);
+        CreateMultipleCoin(coinCount, moneySmall, typeName, reward);
     }
 
     public void CreateRewardsNumSetValue(BigInteger value, string typeName = null, Transform targetTransform = null)
     {
         // Throws if the amount does not fit in an int.
-        int num = (int)BigInteger.ToInt32(value);
+        int count = (int)BigInteger.ToInt32(value);
 
-        CreateMultipleRewardItems(num, 1, typeName, targetTransform);
+        CreateMultipleRewardItems(count, 1, typeName, targetTransform);
     }
 
     /// <summary>
