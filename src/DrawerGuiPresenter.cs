@@ -45,13 +45,13 @@ public class DrawerGuiPresenter : GameModelPresenterBase {
                 RxGui.GuiDrawable.AddGuiTo(RxGui.GuiDrawable.Label(() => {
                     // Cooldown bar of up to 10 characters; 1.5 s remaining of a 3 s cooldown gives
                     // 5 bars. The cast truncates toward zero.
-                    int num = (int)(x.RemainingCooldown / x.AutoAttackAbility.Cooldown * 10f);
+                    int barCount = (int)(x.RemainingCooldown / x.AutoAttackAbility.Cooldown * 10f);
                     string text;
                     // Zero or negative values give an empty bar, because new string cannot take a
                     // negative count.
-                    if (num > 0)
+                    if (barCount > 0)
                     {
-                        text = new string('|', num);
+                        text = new string('|', barCount);
                     }
                     else
                     {

@@ -73,8 +73,8 @@ public class PlayerScreen : ScreenModelBase
                     {
                         // A bulk step is offered only if it stays within MaxLevel. For example, at
                         // level 95 with MaxLevel 100, +10 gives 105 and the ten button is hidden.
-                        int nextNum10 = lv + 10;
-                        if (nextNum10 > skillModel.SkillType.MaxLevel)
+                        int levelToNumber = lv + 10;
+                        if (levelToNumber > skillModel.SkillType.MaxLevel)
                         {
                             if (firestlvupButton.levelToTen.showButton)
                             {
@@ -87,8 +87,8 @@ public class PlayerScreen : ScreenModelBase
                             // of exactly ten more levels from the current one.
                             firestlvupButton.levelToTen.BigIntCost.Value = CalculatorContainer.HeroToLevelCost(skillModel.SkillType.Cost1, lv + 1, lv + 10);
                         }
-                        nextNum10 = lv + 100;
-                        if (nextNum10 > skillModel.SkillType.MaxLevel)
+                        levelToNumber = lv + 100;
+                        if (levelToNumber > skillModel.SkillType.MaxLevel)
                         {
                             if (firestlvupButton.levelToHundred.showButton)
                             {

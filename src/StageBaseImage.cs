@@ -30,8 +30,8 @@ public class StageBaseImage : MonoBehaviour
         // seen being replaced.
         if (firstEnemy)
         {
-            var fadeTime = EventCameraPresenter.Current.dialogViewContainer.CreateFadeInOut();
-            fadeTime.Refresh(() => {
+            var fadeEffect = EventCameraPresenter.Current.dialogViewContainer.CreateFadeInOut();
+            fadeEffect.Refresh(() => {
                 CreateStagePrefab(stageNumber);
             });
         }

@@ -178,10 +178,10 @@ public class TapButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
 
         GameObject targetPoint = target;
 
-        var timeList = UICameraPresenter.Current.itemTypeBox.itemTimerBoxList;
+        var itemTimerBoxList = UICameraPresenter.Current.itemTypeBox.itemTimerBoxList;
 
 
-        timeList.ForEach(item =>
+        itemTimerBoxList.ForEach(item =>
         {
             if (item != null)
             {

@@ -65,7 +65,7 @@ namespace Views
                 .SetLoops(1, LoopType.Yoyo)
                 .OnComplete(() => left.OnNext(Unit.Default));
 
-                var r_left = image.transform.DOLocalRotate(new Vector3(0, 0, ROTATION_ANGLE), SWING_X_TIME, RotateMode.Fast)
+                var r_right = image.transform.DOLocalRotate(new Vector3(0, 0, ROTATION_ANGLE), SWING_X_TIME, RotateMode.Fast)
                     .SetEase(Ease.Linear).SetLoops(1, LoopType.Yoyo);
 
             }).AddTo(disposable);
