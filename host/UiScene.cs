@@ -270,9 +270,9 @@ public static class UiScene
         MainScene.Prefab("Prefabs/Screen/" + name, r =>
         {
             var screen = r.AddComponent<T>();
-            var fields = typeof(T);
-            fields.GetField("scrollContent").SetValue(screen, MainScene.Node("ScrollContent", r.transform));
-            fields.GetField("closeButton").SetValue(screen, Button("CloseButton", r.transform));
+            var type = typeof(T);
+            type.GetField("scrollContent").SetValue(screen, MainScene.Node("ScrollContent", r.transform));
+            type.GetField("closeButton").SetValue(screen, Button("CloseButton", r.transform));
             Arrow(r.transform);
             build(screen, r.transform);
         });
