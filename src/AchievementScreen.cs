@@ -148,7 +148,7 @@ public class AchievementScreen : ScreenModelBase
 
     UIItemBox CreateAchievementTypeItem(GameObject typeBox, AchievementModel model, string missionType)
     {
-        UIItemBox item = Instantiate(uiItemBox) as UIItemBox;
+        UIItemBox item = Instantiate(uiItemBox);
         item.gameObject.SetActive(true);
         item.transform.SetParent(typeBox.transform, false);
         item.GetComponent<UIItemBox>().SelectMissionMessage(model, missionType);

@@ -222,7 +222,7 @@ public class CoinUI : MonoBehaviour
         t1.StartImmediately();
 
         // A random 1 to 2 second wait staggers shower coins so they don't all fly at once.
-        var ran = (float)MTRandom.Default.Range(1f, 2f);
+        var ran = MTRandom.Default.Range(1f, 2f);
         Observable.Timer(TimeSpan.FromSeconds(ran)).Subscribe(_ =>
         {
             // Skipped if the coin was already collected through ItemCheck, so the reward isn't

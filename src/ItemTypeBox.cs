@@ -106,7 +106,7 @@ public class ItemTypeBox : MonoBehaviour
 
     public void CreateRewardDiamond(int amount = 0, Transform transform = null)
     {
-        CreateRewardsNumSetValue(new BigInteger((long)amount), "diamond", transform);
+        CreateRewardsNumSetValue(new BigInteger(amount), "diamond", transform);
     }
 
     public void CreateRewardMana(int value)
@@ -181,7 +181,7 @@ public class ItemTypeBox : MonoBehaviour
     public void CreateRewardsNumSetValue(BigInteger value, string typeName = null, Transform targetTransform = null)
     {
         // Throws if the amount does not fit in an int.
-        int count = (int)BigInteger.ToInt32(value);
+        int count = BigInteger.ToInt32(value);
 
         CreateMultipleRewardItems(count, 1, typeName, targetTransform);
     }

@@ -24,7 +24,7 @@ public static class LogMessage
 
         public override string ToString()
         {
-            return (string)this.message;
+            return this.message;
         }
     }
 
@@ -44,7 +44,7 @@ public static class LogMessage
 
         public override string ToString()
         {
-            return (string)message();
+            return message();
         }
     }
 

@@ -219,7 +219,7 @@ public class PlayerScreen : ScreenModelBase
 
     private UIItemBox CreateSkillType(SkillType skillType)
     {
-        UIItemBox item = Instantiate(uiItemBox) as UIItemBox;
+        UIItemBox item = Instantiate(uiItemBox);
         item.transform.SetParent(scrollContent.transform, false);
         item.IconSprite = ScreenSprite[skillType.Icon];
         return item;

@@ -38,7 +38,7 @@ public class ShopScreen : ScreenModelBase
         TutorialInventory tutorialInventory = this.GameModel.TutorialInventory;
         this.GameModel.ShopInventoryGame.ShopTypeGameContainer.All.ForEach(shopType =>
         {
-            var item = Instantiate(uiItemBox) as UIItemBox;
+            var item = Instantiate(uiItemBox);
             item.transform.SetParent(scrollContent.transform, false);
             item.IconSprite = ScreenSprite[shopType.Icon];
             Image icon_rect = item.coinImage.GetComponent<Image>();
@@ -140,7 +140,7 @@ public class ShopScreen : ScreenModelBase
         }
         this.GameModel.ShopInventoryStore.ShopTypeStoreContainer.All.ForEach(shopType =>
         {
-            var item = Instantiate(uiItemBox) as UIItemBox;
+            var item = Instantiate(uiItemBox);
             item.gameObject.SetActive(true);
             item.transform.SetParent(scrollContent.transform, false);
             item.IconSprite = ScreenSprite[shopType.Icon];

@@ -71,7 +71,7 @@ public class UICameraPresenter : GameModelPresenterBase
 
             foreach (GameObject prefab in prefabs)
             {
-                GameObject ob = Instantiate(prefab) as GameObject;
+                GameObject ob = Instantiate(prefab);
                 ob.transform.SetParent(this.transform, false);
                 objs.Add(ob);
             }
@@ -125,7 +125,7 @@ public class UICameraPresenter : GameModelPresenterBase
             this.uiStatebox.buttonPrefab.gameObject.SetActive(true);
 
             // Game Model に設定されたボタンを生成していく
-            Button go = Instantiate(uiStatebox.buttonPrefab) as Button;
+            Button go = Instantiate(uiStatebox.buttonPrefab);
             go.transform.SetParent(this.uiStatebox.content.transform, false);
             // Buttons start with the off icon; the IsReactive subscription switches them to the on
             // icon.

@@ -231,7 +231,7 @@ public class UICurrentDialogState : ScreenModelBase, IIdInfo
 
     UISkillItem CreateItem(UISkillItem skillItem)
     {
-        UISkillItem item = Instantiate(skillItem) as UISkillItem;
+        UISkillItem item = Instantiate(skillItem);
         item.transform.SetParent(skillContent.transform, false);
         item.gameObject.SetActive(true);
         return item;
@@ -251,7 +251,7 @@ public class UICurrentDialogState : ScreenModelBase, IIdInfo
             {
                 if (effectGo == null) 
                 {
-                    effectGo = Instantiate(skillRefreshEffectPrefab_0) as GameObject;
+                    effectGo = Instantiate(skillRefreshEffectPrefab_0);
                     effectGo.transform.SetParent(skillItem.transform, false);
                 }
             }
@@ -260,7 +260,7 @@ public class UICurrentDialogState : ScreenModelBase, IIdInfo
                 if (effectGo != null)
                 {
                     Destroy(effectGo);
-                    GameObject effectGo_1 = Instantiate(skillRefreshEffectPrefab_1) as GameObject;
+                    GameObject effectGo_1 = Instantiate(skillRefreshEffectPrefab_1);
                     effectGo_1.transform.SetParent(skillItem.transform, false);
                 }
             }

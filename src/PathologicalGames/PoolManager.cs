@@ -26,7 +26,7 @@ namespace PathologicalGames
             // These are multicast delegate fields, so with several handlers every handler runs but
             // only the last return value is used.
             if (InstantiateDelegates != null) return InstantiateDelegates(prefab, pos, rot);
-            else return Component.Instantiate(prefab, pos, rot) as GameObject;
+            else return Component.Instantiate(prefab, pos, rot);
         }
         internal static void DestroyInstance(GameObject instance)
         {

@@ -33,7 +33,7 @@ namespace ObdeNex.AttributeLoader
 					return null;
 				}
 				
-				return mono.transform.parent.gameObject as UnityEngine.Object;
+				return mono.transform.parent.gameObject;
 			}
             else
             {

@@ -14,7 +14,7 @@ namespace ObdeNex.AttributeLoader.Private.Parent
 			{
 				// Every GameObject has a Transform, so collecting transforms yields this object
 				// and each ancestor, nearest first.
-				return mono.GetComponentsInParent<Transform>(includeInactive).Select(t => t.gameObject).ToArray() as UnityEngine.Object[];
+				return mono.GetComponentsInParent<Transform>(includeInactive).Select(t => t.gameObject).ToArray();
 			}
 			else
 			{

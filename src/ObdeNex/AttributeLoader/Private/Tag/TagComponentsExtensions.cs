@@ -16,7 +16,7 @@ namespace ObdeNex.AttributeLoader.Private.Tag
 			{
 				// The requested type is GameObject, so the tagged objects are returned as they
 				// are.
-				return GameObject.FindGameObjectsWithTag(tagName) as UnityEngine.Object[];
+				return GameObject.FindGameObjectsWithTag(tagName);
 			}
 			else
 			{
