@@ -207,8 +207,7 @@ public class GachaScreen : ScreenModelBase {
     // 初始化生成魔力、全體傷害數值
     private void InitScreenTab() {
         allDamageLocaliza.text = Localization.Current.Get("battle.totalDps");
-        var Models = GameModel.MoneyInventory.KakeraWallet;
-        Models.Subscribe(value => {
+        GameModel.MoneyInventory.KakeraWallet.Subscribe(value => {
             // Every wallet emission rewrites the balance using the same formatter as the card
             // costs.
             manaText.text = NumberDigitsController.GainShowNumbers(value);

@@ -81,9 +81,7 @@ public class MainBattleProgress : ChangeObservableModelBase
 
     ReactiveProperty<BossBattle> CreateBossBattle()
     {
-        var ret = new ReactiveProperty<BossBattle>(new BossBattle(30, Boss));
-
-        return ret;
+        return new ReactiveProperty<BossBattle>(new BossBattle(30, Boss));
     }
 
     IReactiveProperty<BossBattle> bossBattleReactive;

@@ -120,8 +120,7 @@ public class MemberCampContainer : MonoBehaviour
     private GameObject CreateMemberPosPrefab(string id)
     {
         var prefab = MemberPosPrefab(id);
-        var instance = (GameObject)Object.Instantiate(prefab);
-        return instance;
+        return Object.Instantiate(prefab);
     }
 
     GameObject MemberPosPrefab(string id)
