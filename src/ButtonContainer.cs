@@ -24,7 +24,7 @@ public class ButtonContainer : IButtonBoolReactive
 
     public BoolReactiveProperty IsReactive { get; private set; }
 
-    public GameObject IsObject { get; set; }
+    public GameObject Prefab { get; set; }
 
     public BoolReactiveProperty IsNewItem { get; private set; }
 

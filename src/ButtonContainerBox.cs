@@ -23,15 +23,15 @@ public class ButtonContainerBox : DisposableBase
         {
             ButtonContainer temp = new ButtonContainer(info);
 
-            // Screen prefabs are matched by name; if none matches, IsObject stays null.
-            if(temp.IsObject == null) {
+            // Screen prefabs are matched by name; if none matches, Prefab stays null.
+            if(temp.Prefab == null) {
                 foreach (var s in screenPrefabs)
                 {
                     if(s.name != info.Prefab)
                     {
                         continue;
                     }
-                    temp.IsObject = s;
+                    temp.Prefab = s;
                     break;
                 }
             }

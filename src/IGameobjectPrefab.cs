@@ -1,8 +1,8 @@
 /*
- * Exposes a GameObject through a property named IsObject.
+ * Exposes a prefab as a GameObject.
  */
 using UnityEngine;
 
 public interface IGameobjectPrefab {
-    GameObject IsObject { get; }
+    GameObject Prefab { get; }
 }

@@ -164,12 +164,12 @@ public class UICameraPresenter : GameModelPresenterBase
 
             if (prefab == null)
             {
-                prefab = Instantiate(b.IsObject);
+                prefab = Instantiate(b.Prefab);
                 prefab.transform.SetParent(this.playerCamp.transform, false);
 
                 screencomp = prefab.GetComponent<ScreenModelBase>();
                 screencomp.Init(gameModel, b);
-                screencomp.LoadSprite(b.IsObject.name);
+                screencomp.LoadSprite(b.Prefab.name);
             }
 
             //　gachaにNEW!を作る
