@@ -49,9 +49,9 @@ public class ItemTypeBox : MonoBehaviour
         return AbilityIncreaseMonsterGoldRatio.GetMonsterGoldRatioMultiplier(abilityOwner);
     }
 
-    public void CreateToTapMobCoin(BigInteger gold)
+    public void CreateToTapMobCoin(BigInteger feliceLaStellaGold)
     {
-        CreateMultipleCoin(1, gold);
+        CreateMultipleCoin(1, feliceLaStellaGold);
     }
 
     public void CreateMobCoin()
