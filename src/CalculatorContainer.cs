@@ -25,9 +25,9 @@ public static class CalculatorContainer
         var resuilt = (ScottGarland.BigInteger)0;
 
         //lookup base & convert.
-        string[] heroPanmbLookup = FormulaServices.LookUpToStringArray("table_memberDpsBaseByHeroID.csv", id);
+        string[] memberDpsBaseLookup = FormulaServices.LookUpToStringArray("table_memberDpsBaseByHeroID.csv", id);
 
-        double memberDpsBase = Double.Parse(heroPanmbLookup[1]);
+        double memberDpsBase = Double.Parse(memberDpsBaseLookup[1]);
 
         //lookup multiplier
         Double memberDpsSelfMultiplier = 0;
@@ -49,13 +49,13 @@ public static class CalculatorContainer
         {
             // Above level 500, DPS is the row-500 value on the first base column plus the row
             // (level − 500) value on the second base column. So level 501 adds row 1 times
-            // heroPanmbLookup[2].
+            // memberDpsBaseLookup[2].
             string[] levelMultiplierBaseLookup = FormulaServices.LookUpToStringArray("table_memberDpsMultiplier.csv", 500);
             memberDpsSelfMultiplier = Double.Parse(levelMultiplierBaseLookup[1]);
 
             string[] levelMultiplierLookup = FormulaServices.LookUpToStringArray("table_memberDpsMultiplier.csv", level - 500);
 
-            var memberDpsBase2 = Double.Parse(heroPanmbLookup[2]);
+            var memberDpsBase2 = Double.Parse(memberDpsBaseLookup[2]);
             var memberDpsSelfMultiplier2 = Double.Parse(levelMultiplierLookup[1]);
 
             resuilt = mul.Multiply(memberDpsBase * memberDpsSelfMultiplier * 1000) +
@@ -81,9 +81,9 @@ public static class CalculatorContainer
         var resuilt = (ScottGarland.BigInteger)0;
 
         //lookup base & convert.
-        string[] heroPanmbLookup = FormulaServices.LookUpToStringArray("table_memberDpsBaseByHeroID.csv", id);
+        string[] memberDpsBaseLookup = FormulaServices.LookUpToStringArray("table_memberDpsBaseByHeroID.csv", id);
 
-        double memberDpsBase = Double.Parse(heroPanmbLookup[1]);
+        double memberDpsBase = Double.Parse(memberDpsBaseLookup[1]);
 
         //lookup multiplier
         Double memberDpsSelfMultiplier = 0;
@@ -105,7 +105,7 @@ public static class CalculatorContainer
 
             string[] levelMultiplierLookup = FormulaServices.LookUpToStringArray("table_memberDpsMultiplier.csv", level - 500);
 
-            var memberDpsBase2 = Double.Parse(heroPanmbLookup[2]);
+            var memberDpsBase2 = Double.Parse(memberDpsBaseLookup[2]);
             var memberDpsSelfMultiplier2 = Double.Parse(levelMultiplierLookup[1]);
 
             resuilt = mul.Multiply(memberDpsBase * memberDpsSelfMultiplier * 1000) +
