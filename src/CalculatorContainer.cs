@@ -287,9 +287,9 @@ public static class CalculatorContainer
 
         // The integer part of cost2 drives the repeated multiplication in FloatPow. The fraction
         // multiplies once more by toLv × fraction.
-        float intPart = cost2 - (int)cost2;
+        float fraction = cost2 - (int)cost2;
 
-        ScottGarland.BigInteger result2 = mul.Multiply(FloatPow(toLv, (int)cost2, intPart) * 10);
+        ScottGarland.BigInteger result2 = mul.Multiply(FloatPow(toLv, (int)cost2, fraction) * 10);
 
         ScottGarland.BigInteger result = (result1 * result2 + 50) / 100;
 
