@@ -36,14 +36,14 @@ public static class FormulaServices
         var xString = x.ToString();
         if(!LookListDouble.ContainsKey(csvFileName))
         {
-            string[] line = ReadLinesFromStreamingAssets(csvFileName).ToArray();
+            string[] lines = ReadLinesFromStreamingAssets(csvFileName).ToArray();
             LookListDouble[csvFileName] = new Dictionary<string, double>();
-            foreach(var _ in line)
+            foreach(var line in lines)
             {
-                var key = _.Split(',')[0];
+                var key = line.Split(',')[0];
                 if (!LookListDouble[csvFileName].ContainsKey(key))
                 {
-                    LookListDouble[csvFileName][key] = double.Parse(_.Split(',')[1]);
+                    LookListDouble[csvFileName][key] = double.Parse(line.Split(',')[1]);
                 }
             }
         }
