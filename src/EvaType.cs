@@ -29,6 +29,6 @@ public class EvaType {
         // Each ability entry is deserialized through the explicit serializer, so every element
         // must be a JSON object naming a concrete ability class.
         this.AbilityTypes = (from x in source.GetListOrDefault("ability_types").Cast<IDictionary<string, object>>()
-                            select ExplicitTypeSerializer.Deserialize<EvaAbilityTypeBase>(Constants.Serializer, x as IDictionary<string, object>)).ToArray<IEvaAbilityType>();
+                            select ExplicitTypeSerializer.Deserialize<EvaAbilityTypeBase>(Constants.Serializer, x)).ToArray<IEvaAbilityType>();
     }
 }

@@ -385,7 +385,7 @@ public class NervMemberModel : ChangeObservableModelBase, IAbilityOwner, ICustom
                 break;
             }
             timer = new GameTimer(AutoAttackAbility.Cooldown);
-            yield return ((IObservable<Unit>)timer).StartAsCoroutine();
+            yield return timer.StartAsCoroutine();
             // A rebirth begun during the wait ends the loop too, as its camp is being torn down.
             if (GameModel.Current.rebirthActive.Value)
             {
