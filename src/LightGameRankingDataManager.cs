@@ -58,9 +58,7 @@ public class LightGameRankingDataManager : MonoBehaviour {
 
     void SortHiScores() {
         // The comparer puts lower scores before higher ones, and equal scores compare as 0.
-        hiScoreData.Sort((HiScoreInfo user1o, HiScoreInfo user2o) => {
-            var user1 = user1o;
-            var user2 = user2o;
+        hiScoreData.Sort((HiScoreInfo user1, HiScoreInfo user2) => {
             if(user1.score == user2.score) {
                 return 0;
             }
