@@ -33,8 +33,8 @@ public class ModelTypeContainer : MonoBehaviour
         isLoad.Value = true;
     }
 
-    public Type GetComponentType<Type>(Type type) where Type : Component
+    public T GetComponentType<T>(T defaultValue) where T : Component
     {
-        return MyLibrary.GetCompType.GetType(type, modelTypes);
+        return MyLibrary.GetCompType.GetType(defaultValue, modelTypes);
     }
 }
