@@ -73,7 +73,7 @@ public class LoadStep : MonoBehaviour
 
         foreach (var p in prefabs)
         {
-            GameObject go = Instantiate(p) as GameObject;
+            GameObject go = Instantiate(p);
 
             go.transform.SetParent(this.transform, false);
         }

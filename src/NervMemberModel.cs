@@ -392,7 +392,7 @@ public class NervMemberModel : ChangeObservableModelBase, IAbilityOwner, ICustom
                 break;
             }
             animationBase.PlayAttack();
-            GameObject go = UnityEngine.Object.Instantiate(effect) as GameObject;
+            GameObject go = UnityEngine.Object.Instantiate(effect);
             go.transform.SetParent(animationBase.transform.parent, false);
 
             var comp = go.GetComponent<MemberAttackBattleBase>();

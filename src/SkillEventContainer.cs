@@ -44,6 +44,6 @@ public class SkillEventContainer : MonoBehaviour
     GameObject CreateSkillEventItem(string name)
     {
         GameObject gameOb = Resources.Load("Prefabs/SkillEvent/" + name) as GameObject;
-        return Instantiate(gameOb) as GameObject;
+        return Instantiate(gameOb);
     }
 }

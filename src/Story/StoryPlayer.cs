@@ -677,7 +677,7 @@ namespace Story
 			{
 				prefab = normalBalloonPrefab;
 			}
-			var gameObject = Instantiate(prefab) as GameObject;
+			var gameObject = Instantiate(prefab);
 			gameObject.transform.SetParent(scrollContents.transform);
 			gameObject.transform.localScale = Vector3.one;
 			textBalloon = gameObject.GetComponent<IStoryTextBalloon>();
@@ -708,7 +708,7 @@ namespace Story
 			}
 			
 			// The name must be one of the six keys above, or the lookup throws.
-			var gameObjct = Instantiate(charBalloonDict[name]) as GameObject;
+			var gameObjct = Instantiate(charBalloonDict[name]);
 			// The prefab's own scale is restored after parenting under the portrait.
 			var localScale = gameObjct.transform.localScale;
 			gameObjct.transform.SetParent(image.transform);
